@@ -1,0 +1,31 @@
+using UnityEngine;
+
+public class RectScript : MonoBehaviour 
+{
+	private Rect aimRect;
+	public float width;
+	public float height;
+	public GameObject cubePos;
+	public Vector3 newPos;
+	// Use this for initialization
+	void Start () 
+	{
+		// Centred on screen, e.g. a 200x100 box on a 1920x1080 screen starts at (860, 490).
+		aimRect = new Rect(Screen.width / 2 - width / 2, Screen.height / 2 - height / 2, width, height);
+	}
+	
+	void OnGUI () 
+	{
+		Vector3 temp = Camera.main.WorldToScreenPoint(cubePos.transform.position);
+		temp.y = Screen.height - temp.y;//As the point origin from WorldToScreenPoint is at the bottom left of the screen,invert it
+		
+		if (aimRect.Contains(temp)) 
+		{
+			GUI.Box(aimRect, "Box In Rect");
+		}
+		else 
+		{
+			GUI.Box(aimRect, "This is a title");
+		}
+	}
+}

@@ -1,0 +1,40 @@
+using UnityEngine;
+
+public class Tank3DEncounter : MonoBehaviour {
+
+	public int Id;
+
+	public static System.Action<int> OnTankEncounter;
+
+	void Start () {
+	
+	}
+	
+	void Update () {
+	
+	}
+
+	/// <summary>
+	/// Only the player's collider counts. The Id tells listeners which checkpoint was reached.
+	/// </summary>
+	void OnTriggerEnter(Collider other) {
+
+		if(other.CompareTag("PlayerTank")){
+
+			if(OnTankEncounter != null){
+				OnTankEncounter(Id);
+			}
+
+			this.enabled = false;
+		}
+
+	}
+
+	void OnTriggerExit(Collider other) {
+
+	}
+
+	void OnTriggerStay(Collider other) {
+
+	}
+}
