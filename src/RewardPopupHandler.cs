@@ -1,0 +1,34 @@
+using UnityEngine;
+using System;
+
+/// <summary>
+/// Pop-up for one leaderboard news item (a reward won). SetUp shows it; closing it hides it and
+/// runs the action given, which shows the next item. The news item carries no fields to show, so
+/// the pop-up shows its own reward text.
+/// </summary>
+public class RewardPopupHandler : MonoBehaviour
+{
+	Action onClosed;
+
+	public void SetUp(LeaderBoardNewsBo news, Action onClosed)
+	{
+		this.onClosed = onClosed;
+		gameObject.SetActive(true);
+		AnimateTweenUsingPositionArray tween = GetComponent<AnimateTweenUsingPositionArray>();
+		if (tween != null)
+			tween.MoveToPostion(0);
+	}
+
+	public void OnClosePressed()
+	{
+		Action action = onClosed;
+		onClosed = null;
+		AnimateTweenUsingPositionArray tween = GetComponent<AnimateTweenUsingPositionArray>();
+		if (tween != null)
+			tween.MoveToPostion(1);
+		else
+			gameObject.SetActive(false);
+		if (action != null)
+			action();
+	}
+}

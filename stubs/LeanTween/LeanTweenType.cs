@@ -1,0 +1,6 @@
+// Stand-in for LeanTween: LeanTweenType, the easing curves src uses.
+public enum LeanTweenType
+{
+    linear,
+    easeInQuart
+}

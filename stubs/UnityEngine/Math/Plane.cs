@@ -1,0 +1,40 @@
+// Stand-in for the Unity engine: Plane (unit normal and distance from the origin).
+namespace UnityEngine
+{
+	public struct Plane
+	{
+		public Vector3 normal;
+		public float distance;
+
+		public Plane(Vector3 inNormal, Vector3 inPoint)
+		{
+			normal = inNormal.normalized;
+			distance = -Vector3.Dot(normal, inPoint);
+		}
+
+		// Signed: positive on the side the normal points to.
+		public float GetDistanceToPoint(Vector3 inPt)
+		{
+			return Vector3.Dot(normal, inPt) + distance;
+		}
+
+		public bool GetSide(Vector3 inPt)
+		{
+			return GetDistanceToPoint(inPt) > 0f;
+		}
+
+		// True when the ray meets the plane ahead of its origin; enter is the distance along it.
+		public bool Raycast(Ray ray, out float enter)
+		{
+			float vdot = Vector3.Dot(ray.direction, normal);
+			float ndot = -Vector3.Dot(ray.origin, normal) - distance;
+			if (Mathf.Approximately(vdot, 0f))
+			{
+				enter = 0f;
+				return false;
+			}
+			enter = ndot / vdot;
+			return enter > 0f;
+		}
+	}
+}

@@ -1,0 +1,33 @@
+// Stand-in for the Unity engine: AudioSource and AudioClip (they hold what is set; nothing is played).
+namespace UnityEngine
+{
+	public class AudioClip : Object
+	{
+	}
+
+	public class AudioSource : Behaviour
+	{
+		public AudioClip clip;
+		public float volume = 1f;
+		public bool loop;
+		public bool mute;
+		public bool isPlaying { get; private set; }
+		// Our own: how many times PlayOneShot was called.
+		public int OneShotCount;
+
+		public void Play()
+		{
+			isPlaying = true;
+		}
+
+		public void Stop()
+		{
+			isPlaying = false;
+		}
+
+		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
+		{
+			OneShotCount++;
+		}
+	}
+}

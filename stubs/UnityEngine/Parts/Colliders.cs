@@ -1,0 +1,129 @@
+// Stand-in for the Unity engine: Collider, BoxCollider, SphereCollider, WheelCollider (axis-aligned bounds from the transform), Collision, ContactPoint.
+namespace UnityEngine
+{
+	public class Collider : Component
+	{
+		public bool enabled = true;
+		public bool isTrigger;
+
+		// The Rigidbody on this object or the nearest parent.
+		public Rigidbody attachedRigidbody
+		{
+			get
+			{
+				for (Transform t = transform; t != null; t = t.parent)
+				{
+					Rigidbody body = t.GetComponent<Rigidbody>();
+					if (body != null)
+						return body;
+				}
+				return null;
+			}
+		}
+
+		// A plain collider is the unit box of its transform.
+		public virtual Bounds bounds
+		{
+			get { return BoxBounds(transform, Vector3.zero, Vector3.one); }
+		}
+
+		public bool Raycast(Ray ray, out RaycastHit hitInfo, float distance)
+		{
+			hitInfo = new RaycastHit();
+			return enabled && gameObject.activeInHierarchy && Physics.HitBounds(this, ray.origin, ray.direction, 0f, distance, ref hitInfo);
+		}
+
+		// World axis-aligned box around a local box (center, size) of the transform, rotated and scaled.
+		internal static Bounds BoxBounds(Transform t, Vector3 center, Vector3 size)
+		{
+			Vector3 scale = t.lossyScale;
+			Quaternion rotation = t.rotation;
+			Vector3 half = Vector3.Scale(size, scale) * 0.5f;
+			Vector3 extents = Abs(rotation * Vector3.right) * Mathf.Abs(half.x)
+				+ Abs(rotation * Vector3.up) * Mathf.Abs(half.y)
+				+ Abs(rotation * Vector3.forward) * Mathf.Abs(half.z);
+			return new Bounds(t.position + rotation * Vector3.Scale(center, scale), extents * 2f);
+		}
+
+		static Vector3 Abs(Vector3 v)
+		{
+			return new Vector3(Mathf.Abs(v.x), Mathf.Abs(v.y), Mathf.Abs(v.z));
+		}
+	}
+
+	public class BoxCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public Vector3 size = Vector3.one;
+
+		public override Bounds bounds
+		{
+			get { return BoxBounds(transform, center, size); }
+		}
+	}
+
+	public class SphereCollider : Collider
+	{
+		public Vector3 center = Vector3.zero;
+		public float radius = 0.5f;
+
+		public override Bounds bounds
+		{
+			get
+			{
+				Vector3 s = transform.lossyScale;
+				float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
+				return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
+			}
+		}
+	}
+
+	// Holds the values set on it; rpm follows the body's speed along the wheel's forward direction.
+	public class WheelCollider : Collider
+	{
+		public float radius = 0.5f;
+		public float motorTorque;
+		public float brakeTorque;
+		public float steerAngle;
+
+		public float rpm
+		{
+			get
+			{
+				Rigidbody body = attachedRigidbody;
+				if (body == null || radius <= 0f)
+					return 0f;
+				float forwardSpeed = Vector3.Dot(body.velocity, transform.forward);
+				return forwardSpeed / (2f * Mathf.PI * radius) * 60f;
+			}
+		}
+	}
+
+	public struct ContactPoint
+	{
+		public Vector3 point;
+		public Vector3 normal;          // points from the other collider towards this one
+		public Collider thisCollider;
+		public Collider otherCollider;
+	}
+
+	// What one side of a contact is told about the other side.
+	public class Collision
+	{
+		public Collider collider { get; private set; }
+		public ContactPoint[] contacts { get; private set; }
+		public Vector3 relativeVelocity { get; private set; }
+
+		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
+		// The object of the other side's body when it has one, else of its collider.
+		public GameObject gameObject { get { return transform.gameObject; } }
+		public Transform transform { get { Rigidbody body = rigidbody; return body != null ? body.transform : collider.transform; } }
+
+		internal Collision(Collider other, ContactPoint contact, Vector3 relativeVelocity)
+		{
+			collider = other;
+			contacts = new ContactPoint[] { contact };
+			this.relativeVelocity = relativeVelocity;
+		}
+	}
+}

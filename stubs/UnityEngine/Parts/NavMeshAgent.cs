@@ -1,0 +1,16 @@
+// Stand-in for the Unity engine: NavMeshAgent (keeps its destination and settings; nothing navigates).
+namespace UnityEngine
+{
+	public class NavMeshAgent : Behaviour
+	{
+		public Vector3 destination;
+		public float baseOffset;
+		public float speed = 3.5f;
+
+		public bool SetDestination(Vector3 target)
+		{
+			destination = target;
+			return true;
+		}
+	}
+}

@@ -1,0 +1,61 @@
+using System;
+using UnityEngine;
+using Xunit;
+
+// The engine stand-in is one static world, so the tests run one at a time.
+[assembly: CollectionBehavior(DisableTestParallelization = true)]
+
+/// <summary>
+/// Base of the tests: each starts from an empty engine and an empty store of preferences, with the
+/// example's scene builders registered, as the start registers them.
+/// </summary>
+public abstract class GameTest : IDisposable
+{
+	static bool registered;
+	static string serverURL;
+
+	protected GameTest()
+	{
+		if (!registered)
+		{
+			Scenes.RegisterAll();
+			registered = true;
+		}
+		Engine.Reset();
+		PlayerPrefs.DeleteAll();
+		Time.timeScale = 1f;
+	}
+
+	/// <summary>Starts the game server stand-in once and points the game at it.</summary>
+	protected static void StartServer()
+	{
+		if (serverURL == null)
+			serverURL = GameServer.Start(ServerConstants.GetDecryptedText, ServerConstants.GetEncryptedText);
+		ServerCallHandler.BaseURL = serverURL;
+	}
+
+	/// <summary>Loads a scene as the game does and runs the frames of its Awake and Start.</summary>
+	protected static void Load(string scene)
+	{
+		Application.LoadLevel(scene);
+		Engine.Step();
+		Engine.Step();
+	}
+
+	/// <summary>Boots the game (GameState, the managers) and then loads the scene.</summary>
+	protected static void Boot(string scene)
+	{
+		Load("Boot");
+		Load(scene);
+	}
+
+	protected static T Find<T>() where T : UnityEngine.Object
+	{
+		return UnityEngine.Object.FindObjectOfType<T>();
+	}
+
+	public void Dispose()
+	{
+		Engine.Reset();
+	}
+}
