@@ -1,5 +1,6 @@
 using System;
 using System.Globalization;
+using System.Reflection;
 using System.Threading;
 using UnityEngine;
 
@@ -73,7 +74,10 @@ public static class Program
 				GameObject go = Find(w, 1);
 				if (go == null)
 					return false;
-				go.SendMessage(w.Length > 2 ? w[2] : "OnClick");
+				if (w.Length > 3)
+					Call(go, w[2], w);
+				else
+					go.SendMessage(w.Length > 2 ? w[2] : "OnClick");
 				Frame();
 				return false;
 			}
@@ -94,6 +98,22 @@ public static class Program
 				return false;
 			case "joystick":
 			{
+				// With a name, that stick of the two-joystick scheme: direction and force -100..100, held.
+				if (w.Length > 3)
+				{
+					GameObject go = Find(w, 3);
+					UMJDemo_Joystick stick = go == null ? null : go.GetComponent<UMJDemo_Joystick>();
+					if (stick == null)
+					{
+						if (go != null)
+							Console.WriteLine("Not a two-joystick stick: " + w[3]);
+						return false;
+					}
+					stick.JSK_Direction = new Vector2(Number(w, 1), Number(w, 2)) * 100f;
+					stick.JSK_TouchForce = stick.JSK_Direction.magnitude;
+					Frame();
+					return false;
+				}
 				CNJoystick joystick = UnityEngine.Object.FindObjectOfType<CNJoystick>();
 				if (joystick == null)
 				{
@@ -113,6 +133,15 @@ public static class Program
 				else
 					for (double t = 0; t < seconds - 1e-4; t += Engine.FrameTime)
 						Frame();
+				return false;
+			}
+			case "enable":
+			{
+				GameObject go = Find(w, 1);
+				if (go == null)
+					return false;
+				go.SetActive(true);
+				Frame();
 				return false;
 			}
 			case "show":
@@ -159,6 +188,44 @@ public static class Program
 		}
 	}
 
+	// tap OBJECT METHOD ARG...: the call another script would make, with numbers, "x,y,z" points or
+	// object names (for GameObject or Transform parameters); a returned value is printed.
+	static void Call(GameObject go, string method, string[] w)
+	{
+		foreach (MonoBehaviour mb in go.GetComponents<MonoBehaviour>())
+			foreach (MethodInfo m in mb.GetType().GetMethods(BindingFlags.Instance | BindingFlags.Public | BindingFlags.NonPublic))
+			{
+				ParameterInfo[] p = m.GetParameters();
+				if (m.Name != method || p.Length != w.Length - 3)
+					continue;
+				object[] values = new object[p.Length];
+				for (int i = 0; i < p.Length; i++)
+					values[i] = Argument(w[i + 3], p[i].ParameterType);
+				object result = m.Invoke(mb, BindingFlags.DoNotWrapExceptions, null, values, null);
+				if (result != null)
+					Console.WriteLine(method + " -> " + result);
+				return;
+			}
+		Console.WriteLine("No " + method + " with " + (w.Length - 3) + " arguments on " + go.name);
+	}
+
+	static object Argument(string text, Type type)
+	{
+		if (type == typeof(GameObject) || type == typeof(Transform))
+		{
+			GameObject go = GameObject.Find(text) ?? Scenes.FindInactive(text);
+			if (go == null)
+				throw new ArgumentException("unknown object " + text);
+			return type == typeof(GameObject) ? (object)go : go.transform;
+		}
+		if (type == typeof(Vector3))
+		{
+			string[] v = text.Split(',');
+			return new Vector3(Number(v, 0), Number(v, 1), Number(v, 2));
+		}
+		return Convert.ChangeType(float.Parse(text, CultureInfo.InvariantCulture), type, CultureInfo.InvariantCulture);
+	}
+
 	static float Number(string[] w, int i)
 	{
 		if (w.Length <= i)
@@ -200,6 +267,9 @@ public static class Program
 		touch.phase = phase;
 		touch.tapCount = 1;
 		Input.SetTouches(touch);
+		// As on the device, the first touch is also the mouse.
+		Input.mousePosition = position;
+		Input.SetMouseButton(0, phase != TouchPhase.Ended);
 		Frame();
 
 		lastTouch = position;
@@ -236,6 +306,6 @@ public static class Program
 			value = " fill=" + sprite.fillAmount.ToString(CultureInfo.InvariantCulture);
 
 		Console.WriteLine(go.name + ":" + text + value + " active=" + go.activeInHierarchy
-			+ " position=" + go.transform.position + " scale=" + go.transform.localScale);
+			+ " position=" + go.transform.position + " rotation=" + go.transform.eulerAngles + " scale=" + go.transform.localScale);
 	}
 }

@@ -68,9 +68,9 @@ public class AirStrikeScript : MonoBehaviour {
 			yield return new WaitForEndOfFrame();
 			distance = jet.transform.position.z - player.transform.position.z;
 
-			// bombsDropped limits the drop to once per strike even if the jet stays inside the
-			// window for several frames.
-			if(Mathf.Abs(distance) < DROP_BOMB_DISTANCE && !bombsDropped)
+			// Drops when the jet reaches the player's z or has crossed it in its flight direction,
+			// however far it moves a frame; bombsDropped limits the drop to once per strike.
+			if((Mathf.Abs(distance) < DROP_BOMB_DISTANCE || distance * jet.transform.forward.z > 0) && !bombsDropped)
 			{
 				Methods.playSound (launchSound);
 				bombsDropped = true;

@@ -68,8 +68,9 @@ public class Canon : MonoBehaviour {
     public void setFire(Transform posTransform){
 		BulletTransform = posTransform;
 		if (isFiredByPlayer){
-            // Started by method name so stopCPUFire can stop the loop by the same name.
-            StartCoroutine("Fire", startDelay);
+            // One shot after startDelay; the enemy loop below is started by method name so
+            // stopCPUFire can stop it by the same name.
+            Invoke("Fire", startDelay);
         }else{
             StartCoroutine("continuousFire", startDelay);
         }
@@ -104,10 +105,11 @@ public class Canon : MonoBehaviour {
         }
 	}
 
-    IEnumerator continuousFire()
+    IEnumerator continuousFire(float delay)
     {
-        // Runs until stopCPUFire or until the object is disabled or destroyed; rateOfFire is read
-        // each pass, so changes apply to the next wait.
+        // Runs after the delay until stopCPUFire or until the object is disabled or destroyed;
+        // rateOfFire is read each pass, so changes apply to the next wait.
+        yield return new WaitForSeconds(delay);
         while (true)
         {
             Fire();

@@ -71,6 +71,10 @@ public class EnergyManager : MonoBehaviour {
         }
 
         energyValue = secondsPlayed / maxSecToRefillEnergy;
+        if (onEnergyUpdate != null)
+        {
+            onEnergyUpdate(EnergyValue);
+        }
     }
 
     void OnApplicationPause(bool pauseStatus)

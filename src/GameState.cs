@@ -31,6 +31,7 @@ public class GameState : MonoBehaviour {
         Invoke("loadGameplayScene", 0.1f);
         GooglePlayGames.PlayGamesPlatform.DebugLogEnabled = true;
         GooglePlayGames.PlayGamesPlatform.Activate();
+        StartCoroutine(LoginPlayServices());
         AdManager.ShowPHContent("game_launch");
         DontDestroyOnLoad(gameObject);
         MoPubAndroid.reportApplicationOpen();

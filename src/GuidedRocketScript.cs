@@ -47,8 +47,8 @@ public class GuidedRocketScript : RocketScript
 			turn = 10f; 
 		}
 
-		// This is compared with squared distances, so 27950 is a radius of about 167 units. The
-		// loops never lower it, so the last qualifying object in list order becomes the target.
+		// This is compared with squared distances, so 27950 is a radius of about 167 units. Each
+		// target taken lowers it, so the nearest qualifying object becomes the target.
 		float shortestDistance = 27950;
 		float distanceMissile = 0;
 		float distanceShip = 0;
@@ -88,6 +88,7 @@ public class GuidedRocketScript : RocketScript
 					float distanceHelicopter = (hp.transform.position - this.transform.position).sqrMagnitude;
 					if (distanceHelicopter < shortestDistance && distanceHelicopter > distanceShip) {
 						target = hp.transform; 
+						shortestDistance = distanceHelicopter;
 						helicopterFound = true;
 					}
 				}
@@ -109,7 +110,7 @@ public class GuidedRocketScript : RocketScript
 							// -1 or lower are never targeted.
 							if(em.baseOffset>-1){
 								target = ship_.transform; 
-
+								shortestDistance = distanceShip;
 							}
 						}
 					}else{
@@ -118,6 +119,7 @@ public class GuidedRocketScript : RocketScript
 							NavMeshAgent em = ship_.GetComponent<NavMeshAgent>() ;
 							if(em.baseOffset>-1){
 								target = ship_.transform; 
+								shortestDistance = distanceShip;
 							}
 						}
 					}
@@ -135,6 +137,7 @@ public class GuidedRocketScript : RocketScript
 						NavMeshAgent em = sub.GetComponent<NavMeshAgent>() ;
 						if(em.baseOffset>-1){
 							target = sub.transform; 
+							shortestDistance = distanceShip;
 						}
 					}
 				}

@@ -56,9 +56,11 @@ public class HealthManager : MonoBehaviour {
     // Update is called once per frame
     void Update()
     {
-        // There is no cap here, so healthValue can rise above 1 until a set or deduct call resets
-        // secondsPlayed.
         secondsPlayed += Time.deltaTime;
+        if (secondsPlayed > maxSecToRefillHealth)
+        {
+            secondsPlayed = maxSecToRefillHealth;
+        }
 
         healthValue = secondsPlayed / maxSecToRefillHealth;
     }
@@ -114,8 +116,8 @@ public class HealthManager : MonoBehaviour {
 
 
     /// <summary>
-    /// Returns true only when the deduction empties health; on that path secondsPlayed is left as
-    /// it was.
+    /// Returns true only when the deduction empties health; secondsPlayed is kept in step on both
+    /// paths so that Update does not put the health back.
     /// </summary>
     bool DeductHealthLocal(float val)
     {
@@ -123,6 +125,7 @@ public class HealthManager : MonoBehaviour {
         if (healthValue < 0)
         {
             healthValue = 0;
+            secondsPlayed = 0;
             return true;
         }
 

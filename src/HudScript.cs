@@ -451,9 +451,18 @@ public class HudScript : MonoBehaviour {
 			Constants.IsBossLevel = false;
 		}
         updatePowerCapacity();
+        setPowerValues();
+        setCurrentSceneValue();
+        UpdateCoin();
+        UpdateCash();
         // GameObject.Find only returns active objects, so the fire buttons are cached here while
         // still active. Pause and level-end later deactivate them and use this reference.
         fireButtons = GameObject.Find("TempUI_1");
+        // The tutorial dialogs run in each battle until they have been shown once.
+        if (!PreferenceManager.getGameTutorialShowin()) {
+            TutorialPanel.SetActive(true);
+            TutorialPanel.GetComponent<TutorialScript>().spawnEnemiesForTutorial();
+        }
     }
 
 
@@ -614,7 +623,7 @@ public class HudScript : MonoBehaviour {
 
         if (currentPower >= pMinesPower) {
 
-            currentPower -= pAirstrikePower;
+            currentPower -= pMinesPower;
 
             updatePowerBar();
 
@@ -840,6 +849,8 @@ public class HudScript : MonoBehaviour {
 
     private void updatePowerBar() {
 
+        PowerBar.transform.localScale = new Vector3(currentPower / 100, 1, 1);
+
     }
 
 
@@ -921,7 +932,7 @@ public class HudScript : MonoBehaviour {
 
             pAirstrikePower = 99;
 
-        } else if (PreferenceManager.getAirStrikeLevel() > 12){
+        } else if (PreferenceManager.getAirStrikeLevel() > 6){
 
             pAirstrikePower = 66;
 
@@ -937,7 +948,7 @@ public class HudScript : MonoBehaviour {
 
             pInvulPower = 99;
 
-        } else if (PreferenceManager.getInvisiabilityLevel() > 12) {
+        } else if (PreferenceManager.getInvisiabilityLevel() > 6) {
 
             pInvulPower = 66;
 
@@ -953,7 +964,7 @@ public class HudScript : MonoBehaviour {
 
             pMinesPower = 99;
 
-        } else if (PreferenceManager.getMinesLevel() > 12) {
+        } else if (PreferenceManager.getMinesLevel() > 6) {
 
             pMinesPower = 66;
 

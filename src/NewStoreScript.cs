@@ -121,7 +121,7 @@ public class NewStoreScript : MonoBehaviour
     public AudioSource gunBuySound;
 
 
-    GlowScript[] _Glows;
+    GlowScript[] _Glows = new GlowScript[0];
 
     int UpdateId;
 
@@ -569,8 +569,7 @@ public class NewStoreScript : MonoBehaviour
             UpgradeConfirmation.MoveToPostion(0, false, 0);
             upgradeMenuStats2.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(1, false, 0); //  so results  can be seen to gether
 
-            // _Glows is filled by the RifleN methods. If no ship was selected through them, this
-            // array is null.
+            // _Glows is filled by the RifleN methods; it stays empty until one of them has run.
             foreach (var item in _Glows)
             {
                 item.enabled = true; 
@@ -854,6 +853,9 @@ public class NewStoreScript : MonoBehaviour
                 PreferenceManager.upgradeAirGunStabilityLevel(index, 1);
                 IsFromUpdate = true;
                 GAManager.LogDesignEvent("Ship" + (gunMoveCounter+1) + ":Upgrades:ArmorUpgrade:UpgradeSuccess");
+                // The armor is the ship's shield: the store's guide waits for this upgrade.
+                if (!PreferenceManager.getStoreTutorialShown() && OnShieldUpgraded != null)
+                    OnShieldUpgraded();
                 break;
             case 2:             // Increase Zoom
                 if (dur == 0)

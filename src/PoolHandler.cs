@@ -8,9 +8,9 @@ public class PoolHandler : MonoBehaviour {
 
 	public static PoolHandler Instance { get; private set; }
 	
-	oldRocketScript 	rocketPrefab;
+	public oldRocketScript 	rocketPrefab;
 	
-	ShipRocketScript shipRocketPrefab;
+	public ShipRocketScript shipRocketPrefab;
 	
 	public FireEffectParticleScript fireEffectPrefab;
 	
@@ -26,7 +26,9 @@ public class PoolHandler : MonoBehaviour {
 	{
 		Instance = this;
 
-		// Pools for splats, shells and fire effects are created here with five instances each.
+		// Pools for rockets, splats, shells and fire effects are created here with five instances each.
+		ObjectPool.CreatePool<oldRocketScript>( rocketPrefab, 5 );
+		ObjectPool.CreatePool<ShipRocketScript>( shipRocketPrefab, 5 );
 		ObjectPool.CreatePool<BloodSplatScript>( bslpatPrefab,5 );
 		ObjectPool.CreatePool<DestroyBullet>( bulletPrefab, 5 );
 		ObjectPool.CreatePool<FireEffectParticleScript>( fireEffectPrefab, 5 );

@@ -3,12 +3,12 @@ using System;
 
 /// <summary>
 /// The player's saved settings and progress, kept in PlayerPrefs. Values that another class already
-/// stores are handed on to it: XP and kill points to ServerPreference, the gameplay tutorial flag
-/// and the play count to Tank3DMenuTutorialManager. Ship indexes are 0-based, except the selected
-/// ship, which is 1-based.
+/// stores are handed on to it: XP and kill points to ServerPreference, the play count to
+/// Tank3DMenuTutorialManager. Ship indexes are 0-based, except the selected ship, which is 1-based.
 /// </summary>
 public static class PreferenceManager
 {
+	const string GAME_TUTORIAL_SHOWN = "GAME_TUTORIAL_SHOWN";
 	const string STORE_TUTORIAL_SHOWN = "STORE_TUTORIAL_SHOWN";
 	const string LEVEL3_TUTORIAL_SHOWN = "LEVEL3_TUTORIAL_SHOWN";
 	const string LEVEL5_TUTORIAL_SHOWN = "LEVEL5_TUTORIAL_SHOWN";
@@ -49,16 +49,16 @@ public static class PreferenceManager
 
 	#region Tutorials
 
-	// The gameplay tutorial's done flag is Tank3DMenuTutorialManager's pre-play flag, which the
-	// first battle sets.
+	// The HUD's tutorial dialogs (TutorialScript) set this when they end; until then the HUD
+	// reports its shield and refill presses to them.
 	public static bool getGameTutorialShowin()
 	{
-		return Tank3DMenuTutorialManager.IsPrePlayTutorialDone();
+		return getBool(GAME_TUTORIAL_SHOWN, false);
 	}
 
 	public static void setGameTutorialShown()
 	{
-		Tank3DMenuTutorialManager.SetPrePlayTutorialDone(1);
+		setBool(GAME_TUTORIAL_SHOWN, true);
 	}
 
 	public static bool getStoreTutorialShown()

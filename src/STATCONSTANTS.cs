@@ -6,13 +6,16 @@ public class STATCONSTANTS
 {
 
     /// <summary>
-    /// Indexed by gun number; the price, price type and name arrays must keep the same length.
+    /// Indexed by gunMoveCounter (0..24), like the 25-entry stat tables below; the price, price
+    /// type and name arrays must keep the same length.
     /// </summary>
-    public static int[] gunCashGoldPrice = { 0, 270, 983, 1165, 50, 100, 300, 600 };
+    public static int[] gunCashGoldPrice = { 0, 270, 983, 1165, 50, 100, 300, 600,
+                                             0, 270, 983, 1165, 50, 100, 300, 600,
+                                             0, 270, 983, 1165, 50, 100, 300, 600, 0 };
 
-    public static int[] gunPurchasePriceType = { 1, 1, 1, 1,1,1,1,1 };
+    public static int[] gunPurchasePriceType = { 1, 1, 1, 1,1,1,1,1, 1,1,1,1,1,1,1,1, 1,1,1,1,1,1,1,1, 1 };
 
-    public static string[] gunNames = { "", "", "", "","","","","" };
+    public static string[] gunNames = { "", "", "", "","","","","", "","","","","","","","", "","","","","","","","", "" };
     
     public const int POWER_REFILL_PRICE = 1;
     public const int HEALTH_REFILL_PRICE = 1;

@@ -72,12 +72,15 @@ public static class ServerCallHandler
 
 	/// <summary>
 	/// Loads the daily (1), weekly (2) or monthly (3) leaderboard. On failure the board is null and
-	/// the news list empty.
+	/// the news list empty. A news item is a leaderboard reward the server paid into the wallet
+	/// (Ganginfo).
 	/// </summary>
 	public static void LoadLeaderboard (MonoBehaviour owner, int type, Action<ServerConstants.ResponceStatusCodes, string, LeaderBoard, List<LeaderBoardNewsBo>> onDone)
 	{
 		var request = new {
 			imei = ServerConstants.IMEI_VALUE, sessionId = ServerConstants.SessionID,
+			cash = ServerPreference.GetCash (), gold = ServerPreference.GetGold (),
+			killPoints = ServerPreference.GetKP (), experiencePoints = ServerPreference.GetXP (),
 			type = type
 		};
 		Post (owner, ServerConstants.PageName_Leaderboard, request, (code, msg, reply) => {

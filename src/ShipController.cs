@@ -8,8 +8,8 @@ using System;
 
 /// <summary>
 /// Drives a six-wheel body from joystick input and fires its turrets; for the player tag,
-/// FixedUpdate applies the joystick's t_speed and t_brake to every wheel, while the speedLeft and
-/// speedRight set by the move methods are only halved there and never reach the wheels.
+/// FixedUpdate gives every wheel the joystick's t_speed and t_brake plus its side's speedLeft or
+/// speedRight set by the move methods, which are halved there while a middle wheel is too fast.
 /// </summary>
 public class ShipController : MonoBehaviour {
 	const float steerTorque = 1.0f;
@@ -333,13 +333,13 @@ public class ShipController : MonoBehaviour {
 				speedRight /= 2.0f;
 			}
 			
-			leftFront.motorTorque=t_speed;
-			leftMiddle.motorTorque=t_speed;
-			leftBack.motorTorque=t_speed;
+			leftFront.motorTorque=t_speed+speedLeft;
+			leftMiddle.motorTorque=t_speed+speedLeft;
+			leftBack.motorTorque=t_speed+speedLeft;
 			
-			rightFront.motorTorque=t_speed;
-			rightMiddle.motorTorque=t_speed;
-			rightBack.motorTorque=t_speed;
+			rightFront.motorTorque=t_speed+speedRight;
+			rightMiddle.motorTorque=t_speed+speedRight;
+			rightBack.motorTorque=t_speed+speedRight;
 			
 			leftFront.brakeTorque=t_brake;
 			leftMiddle.brakeTorque=t_brake;

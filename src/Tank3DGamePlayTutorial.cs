@@ -126,11 +126,12 @@ public class Tank3DGamePlayTutorial : MonoBehaviour {
 
 		// Unsubscribing here means later left turns no longer reach this handler.
 		Tank3DTurretRotationMonitor.OnLeftDone -= OnLeftDone;
-		OnRightDone();
+		Tank3DTurretRotationMonitor.OnRightDone += OnRightDone;
 	}
 
 	void OnRightDone() {
 		Right.gameObject.SetActive(false);
+		Tank3DTurretRotationMonitor.OnRightDone -= OnRightDone;
 
 		TurretMonitor.gameObject.SetActive(false);
 		Tank1.gameObject.SetActive(true);
@@ -147,6 +148,7 @@ public class Tank3DGamePlayTutorial : MonoBehaviour {
 		Right.gameObject.SetActive(false);
 
 		Tank3DTurretRotationMonitor.OnLeftDone -= OnLeftDone;
+		Tank3DTurretRotationMonitor.OnRightDone -= OnRightDone;
 
 		TurretMonitor.gameObject.SetActive(false);
 		StartCoroutine(WaitTankKill(1));

@@ -37,6 +37,9 @@ public class Tank3DLevelController : MonoBehaviour
 		EnemiesEliminated = 0;
 		Constants.LevelKills = 0;
 		LMC.g_enemiesEscaped = 0;
+		// Kept by Constants.reset() for the result screen's suggestion; cleared as a battle starts.
+		Constants.PlayerWasHeavilyDamaged = false;
+		Constants.EnemiesThatTookMoreThanTwoHits = 0;
 
 		// All enemies are counted as the first kind, worth one kill point each, so the HUD's total
 		// (LMC.calculateKp) equals the number of enemies.

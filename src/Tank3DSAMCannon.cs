@@ -18,7 +18,6 @@ public class Tank3DSAMCannon : MonoBehaviour
 	public bool IsFiring;
 
 	private GameObject fireEffect;
-	private GameObject rocket;
 
 	// Use this for initialization
 	void Start()
@@ -51,7 +50,9 @@ public class Tank3DSAMCannon : MonoBehaviour
 						LeanTween.moveLocalY (Barrel, Barrel.transform.localPosition.y + Recoil, RecoilTime / 2); 
 				});
 
-		rocket = Instantiate (BulletPrefab, transform.position, Quaternion.Euler (Vector3.left * 90)) as GameObject;
+		// Each shot steers its own rocket, even when a shot still running from an earlier surfacing
+		// overlaps this one.
+		GameObject rocket = Instantiate (BulletPrefab, transform.position, Quaternion.Euler (Vector3.left * 90)) as GameObject;
 		fireEffect = Instantiate (FireEffect, transform.position, Quaternion.Euler (Vector3.right * 90)) as GameObject;
 
 		StartCoroutine ("destroyFireEffect");  

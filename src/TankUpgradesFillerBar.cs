@@ -116,7 +116,7 @@ public class TankUpgradesFillerBar : FillerBar
     /// </summary>
     public void loadValues()
     {
-        selectedGun = PreferenceManager.getSelectedGun();
+        selectedGun = PreferenceManager.getSelectedGun() - 1;
 
         if (attribute == STATCONSTANTS.TANK_UPGRADES.TURRET)
         {

@@ -117,11 +117,12 @@ public class TutorialScript : MonoBehaviour {
 	}
 
 	void OnEnable(){
+		HudScript.OnShieldPressed += OnAirStrikePressed;
+		HudScript.OnRefillBtnPressed += OnRefillPressed;
 	}
 	
 	void OnDisable(){
-		// Nothing is subscribed in OnEnable here; these removals only undo subscriptions made
-		// somewhere else.
+		// Removes the HUD handlers added in OnEnable.
 		HudScript.OnShieldPressed -= OnAirStrikePressed;
 		HudScript.OnRefillBtnPressed -= OnRefillPressed;
 	}

@@ -12,7 +12,8 @@ using System.Threading;
 /// <summary>
 /// Answers the game's POSTs: the body is the encoded JSON request, the answer the encoded JSON
 /// reply with "ResponseStatus" (the client's ResponceStatusCodes number). The wallet it holds is the
-/// one each request reports; mission results add to it and are kept as leaderboard scores.
+/// one each request reports; mission results add to it and are kept as leaderboard scores, and
+/// leaderboard rewards add to it.
 /// </summary>
 public static class GameServer
 {
@@ -45,24 +46,27 @@ public static class GameServer
 	}
 
 	static HttpListener listener;
+	static int port;
 	static int cash, gold, killPoints, experiencePoints;
 	static HashSet<int> ships = new HashSet<int> ();
 	static List<Score> scores = new List<Score> ();
+	// The board periods whose reward a player has been paid ("player type start").
+	static HashSet<string> rewarded = new HashSet<string> ();
 
 	/// <summary>
-	/// Starts a fresh server on a free port and returns its base URL. decode/encode are the
-	/// client's text encoding (ServerConstants.GetDecryptedText / GetEncryptedText).
+	/// Starts the server and returns its base URL: on a free port the first time, on the same port
+	/// after a Stop, still holding what it held (it is fresh only per process). decode/encode are
+	/// the client's text encoding (ServerConstants.GetDecryptedText / GetEncryptedText).
 	/// </summary>
 	public static string Start (Func<string, string> decode, Func<string, string> encode)
 	{
-		var probe = new TcpListener (IPAddress.Loopback, 0);
-		probe.Start ();
-		int port = ((IPEndPoint)probe.LocalEndpoint).Port;
-		probe.Stop ();
-
-		cash = gold = killPoints = experiencePoints = 0;
-		ships.Clear ();
-		scores.Clear ();
+		if (port == 0)
+		{
+			var probe = new TcpListener (IPAddress.Loopback, 0);
+			probe.Start ();
+			port = ((IPEndPoint)probe.LocalEndpoint).Port;
+			probe.Stop ();
+		}
 
 		string url = "http://127.0.0.1:" + port + "/";
 		listener = new HttpListener ();
@@ -154,8 +158,7 @@ public static class GameServer
 			experiencePoints = Int (q, "experiencePoints") + Int (q, "xpEarned");
 			scores.Add (new Score { player = q.GetProperty ("imei").GetString (), when = DateTime.UtcNow, points = Int (q, "killPointsEarned") });
 			var reply = Status (Success);
-			reply["Ganginfo"] = new Dictionary<string, int> {
-				{ "cash", cash }, { "gold", gold }, { "killPoints", killPoints }, { "experiencePoints", experiencePoints } };
+			reply["Ganginfo"] = Gang ();
 			return reply;
 		}
 		case PageItemUpgrades:
@@ -164,9 +167,15 @@ public static class GameServer
 			return Status (Success);
 		case PageLeaderboard:
 		{
+			cash = Int (q, "cash");
+			gold = Int (q, "gold");
+			killPoints = Int (q, "killPoints");
+			experiencePoints = Int (q, "experiencePoints");
+			var news = new List<object> ();
 			var reply = Status (Success);
-			reply["LeaderBoard"] = Board (Int (q, "type"), q.GetProperty ("imei").GetString ());
-			reply["LeaderBoardNews"] = new object[0];
+			reply["LeaderBoard"] = Board (Int (q, "type"), q.GetProperty ("imei").GetString (), news);
+			reply["LeaderBoardNews"] = news;
+			reply["Ganginfo"] = Gang ();
 			return reply;
 		}
 		default:
@@ -174,11 +183,18 @@ public static class GameServer
 		}
 	}
 
+	// The wallet after the server's own change, as the client reads it (GangBO).
+	static Dictionary<string, int> Gang ()
+	{
+		return new Dictionary<string, int> {
+			{ "cash", cash }, { "gold", gold }, { "killPoints", killPoints }, { "experiencePoints", experiencePoints } };
+	}
+
 	/// <summary>
 	/// Leaderboard type 1 (day), 2 (week, from Monday) or 3 (month), in UTC: each player's points
 	/// in the period, sorted, give the tier thresholds; the asking player's own points are "count".
 	/// </summary>
-	static Dictionary<string, object> Board (int type, string player)
+	static Dictionary<string, object> Board (int type, string player, List<object> news)
 	{
 		DateTime now = DateTime.UtcNow;
 		DateTime dayEnd = now.Date.AddDays (1);
@@ -205,6 +221,14 @@ public static class GameServer
 		// The points of the last player inside each top tier.
 		foreach (int percent in TopPercents)
 			board["Top" + percent + "Percent"] = rows.Count == 0 ? 0L : rows[(int)Math.Ceiling (rows.Count * percent / 100.0) - 1].Value;
+		// The reward of the best top tier the player is in goes to the wallet once per period, told
+		// by one news item (paid at once: a run does not last to the period's end).
+		int tier = Array.FindIndex (TopPercents, percent => own > 0 && own >= (long)board["Top" + percent + "Percent"]);
+		if (tier >= 0 && rewarded.Add (player + " " + type + " " + start.ToString ("o")))
+		{
+			gold += RewardGold[type - 1][tier];
+			news.Add (new object ());
+		}
 		return board;
 	}
 

@@ -1,6 +1,8 @@
-// Stand-in for Google Play Games: PlayGamesPlatform, the social platform Activate() installs; sign-in succeeds, progress and scores are kept and logged.
+// Stand-in for Google Play Games: PlayGamesPlatform, the social platform Activate() installs; sign-in gets the client from the game's PlayGamesClientFactory and succeeds, progress and scores are kept and logged.
 using System;
 using System.Collections.Generic;
+using System.Reflection;
+using GooglePlayGames.BasicApi;
 using UnityEngine;
 using UnityEngine.SocialPlatforms;
 
@@ -11,9 +13,14 @@ namespace GooglePlayGames
         class LocalUser : ILocalUser
         {
             public bool authenticated { get; private set; }
+            public IPlayGamesClient client;
 
             public void Authenticate(Action<bool> callback)
             {
+                // The plug-in's factory ships with the game (src/GooglePlayGames), internal there.
+                if (client == null)
+                    client = (IPlayGamesClient)Type.GetType("GooglePlayGames.PlayGamesClientFactory, Game")
+                        .GetMethod("GetPlatformPlayGamesClient", BindingFlags.Static | BindingFlags.NonPublic).Invoke(null, null);
                 Log("authenticate() -> signed in");
                 authenticated = true;
                 if (callback != null)
@@ -58,6 +65,12 @@ namespace GooglePlayGames
         public ILocalUser localUser
         {
             get { return user; }
+        }
+
+        // Our own: the client that sign-in made (null before it).
+        public IPlayGamesClient Client
+        {
+            get { return user.client; }
         }
 
         public void LoadAchievements(Action<IAchievement[]> callback)

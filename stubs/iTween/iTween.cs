@@ -18,6 +18,7 @@ public class iTween : MonoBehaviour
     LoopType loopType;
     float passed;
     bool backward;
+    bool running;
 
     // Pairs of key and value: "position", target, "time", 1f, ...
     public static Hashtable Hash(params object[] args)
@@ -70,15 +71,6 @@ public class iTween : MonoBehaviour
 
     static void Launch(GameObject target, Kind kind, Vector3 from, Vector3 to, Hashtable args)
     {
-        // A new tween replaces one of the same kind still running on the object.
-        foreach (iTween other in target.GetComponents<iTween>())
-        {
-            if (other.kind == kind)
-            {
-                other.enabled = false;
-                Destroy(other);
-            }
-        }
         iTween tween = target.AddComponent<iTween>();
         tween.kind = kind;
         tween.from = from;
@@ -86,6 +78,21 @@ public class iTween : MonoBehaviour
         tween.time = Number(args, "time", 1f);
         tween.easeType = args.ContainsKey("easetype") ? (EaseType)args["easetype"] : EaseType.linear;
         tween.loopType = args.ContainsKey("looptype") ? (LoopType)args["looptype"] : LoopType.none;
+    }
+
+    // When it starts, a new tween replaces one of the same kind running on the object, so a tween
+    // launched every frame still gets its frame.
+    void Start()
+    {
+        foreach (iTween other in GetComponents<iTween>())
+        {
+            if (other.kind == kind && other.running)
+            {
+                other.enabled = false;
+                Destroy(other);
+            }
+        }
+        running = true;
     }
 
     void Update()

@@ -42,10 +42,15 @@ public abstract class GameTest : IDisposable
 		Engine.Step();
 	}
 
-	/// <summary>Boots the game (GameState, the managers) and then loads the scene.</summary>
+	/// <summary>
+	/// Boots the game (GameState, the managers), runs its boot flow to "ServerLogin" as the start
+	/// does (else GameState's timed load would replace the scene) and then loads the scene.
+	/// </summary>
 	protected static void Boot(string scene)
 	{
 		Load("Boot");
+		for (int i = 0; i < 250 && Application.loadedLevelName != "ServerLogin"; i++)
+			Engine.Step();
 		Load(scene);
 	}
 

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Collider, BoxCollider, SphereCollider, WheelCollider (axis-aligned bounds from the transform), Collision, ContactPoint.
+// Stand-in for the Unity engine: Collider, BoxCollider, SphereCollider, WheelCollider (axis-aligned bounds from the transform; wheels push, brake and steer their body), Collision, ContactPoint.
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -96,6 +96,28 @@ namespace UnityEngine
 				float forwardSpeed = Vector3.Dot(body.velocity, transform.forward);
 				return forwardSpeed / (2f * Mathf.PI * radius) * 60f;
 			}
+		}
+
+		// Our own, called by Physics.Step: the wheel stands on the ground under its (free) body. Its
+		// brakeTorque / radius slows the body along the wheel, down to a stop; then its motorTorque /
+		// radius pushes the body along the wheel's steered heading, turning it about its up axis when
+		// the wheel is off centre. The wheels keep the body from sliding sideways, and a steered wheel
+		// on a moving body turns it so that the wheel rolls along its heading.
+		internal void Roll(float dt)
+		{
+			Rigidbody body = attachedRigidbody;
+			if (body == null || body.isKinematic || radius <= 0f)
+				return;
+			Transform hull = body.transform;
+			float along = Vector3.Dot(body.velocity, transform.forward);
+			body.velocity -= transform.forward * (Mathf.Sign(along) * Mathf.Min(Mathf.Abs(along), brakeTorque / radius / body.mass * dt));
+			Vector3 push = Quaternion.AngleAxis(steerAngle, hull.up) * transform.forward * (motorTorque / radius / body.mass * dt);
+			body.velocity += push;
+			body.angularVelocity += hull.up * Vector3.Dot(Vector3.Cross(transform.position - hull.position, push), hull.up);
+			body.velocity -= hull.right * Vector3.Dot(body.velocity, hull.right);
+			float arm = Vector3.Dot(transform.position - hull.position, hull.forward);
+			if (steerAngle != 0f && arm != 0f)
+				body.angularVelocity = hull.up * (Vector3.Dot(body.velocity, hull.forward) * Mathf.Tan(steerAngle * Mathf.Deg2Rad) / arm);
 		}
 	}
 

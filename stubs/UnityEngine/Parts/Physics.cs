@@ -93,10 +93,13 @@ namespace UnityEngine
 				ignored.Remove(new Pair(collider1, collider2));
 		}
 
-		// Our own, called by the frame loop each fixed step: moves the bodies, then sends
+		// Our own, called by the frame loop each fixed step: rolls the wheels, moves the bodies, then sends
 		// OnTriggerEnter/Exit and OnCollisionEnter/Exit for contacts that began or ended.
 		public static void Step(float dt)
 		{
+			foreach (WheelCollider wheel in Object.FindObjectsOfType<WheelCollider>())
+				if (wheel.enabled)
+					wheel.Roll(dt);
 			foreach (Rigidbody body in Object.FindObjectsOfType<Rigidbody>())
 				if (!body.isKinematic && body.gameObject.activeInHierarchy)
 					body.Integrate(dt);
