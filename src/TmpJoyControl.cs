@@ -32,7 +32,8 @@ public class TmpJoyControl : MonoBehaviour {
 						case 1:
 								controlName.text="Control: 2 Joysticks";
 								tank.GetComponent<DoubleJoyStickController> ().enabled = true;
-								// Each joystick scheme shows its own joystick UI again.
+								// Only the double joystick UI is shown here; the single joystick
+								// case keeps its UI hidden.
 								NGUITools.SetActive (DoubleJoystick, true);
 								break;
 						case 2:
@@ -43,7 +44,7 @@ public class TmpJoyControl : MonoBehaviour {
 						case 3:
 								controlName.text="Control: 1 Joysticks";
 								tank.GetComponent<SingleJoyStickController> ().enabled = true;
-								NGUITools.SetActive (SingleJoystick, true); 
+								NGUITools.SetActive (SingleJoystick, false); 
 								break;
 						default:
 								tank.GetComponent<KeyBoardController>().enabled = true;

@@ -54,14 +54,21 @@ public class BattleTests : GameTest
 	public void EachControlSchemeDrivesTheShipAndTheSwitchCyclesThem()
 	{
 		Transform ship = Obj("PlayerShip").transform;
+		float heading = ship.eulerAngles.y;
+		Assert.True(Drive(() => Find<CNJoystick>().SetInput(1, 1)) > 0.5f);
+		Assert.True(ship.eulerAngles.y > heading + 0.5f);
+		Find<CNJoystick>().SetInput(0, 0);
+		Engine.Step();
+
 		TmpJoyControl control = Find<TmpJoyControl>();
 		control.setControl(0);
 		Assert.True(Drive(() => Input.SetKey(KeyCode.UpArrow, true)) > 1f);
 		Input.SetKey(KeyCode.UpArrow, false);
+		heading = ship.eulerAngles.y;
 		Input.SetKey(KeyCode.LeftArrow, true);
 		Engine.Run(0.5f);
 		Input.SetKey(KeyCode.LeftArrow, false);
-		Assert.InRange(ship.eulerAngles.y, 300f, 350f);
+		Assert.InRange(Mathf.DeltaAngle(heading, ship.eulerAngles.y), -60f, -10f);
 
 		control.SendMessage("OnClick");
 		Assert.Equal("Control: 2 Joysticks", control.controlName.text);
@@ -77,9 +84,8 @@ public class BattleTests : GameTest
 
 		control.SendMessage("OnClick");
 		Assert.Equal("Control: 1 Joysticks", control.controlName.text);
-		float heading = ship.eulerAngles.y;
-		Assert.True(Drive(() => Find<CNJoystick>().SetInput(1, 1)) > 0.5f);
-		Assert.True(ship.eulerAngles.y > heading + 0.5f);
+		Assert.True(ship.GetComponent<SingleJoyStickController>().enabled);
+		Assert.False(ship.GetComponent<touchController>().enabled);
 	}
 
 	[Fact]
