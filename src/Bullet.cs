@@ -98,10 +98,7 @@ public class Bullet : MonoBehaviour
 		{
 			health.getHitWithDamage(damage);
 		}
-		if (explosionPrefab != null)
-		{
-			explosionPrefab.Spawn(transform.position, transform.rotation).playAnim();
-		}
+		explosionPrefab.Spawn(transform.position, transform.rotation).playAnim();
 		this.Recycle();
 	}
 }

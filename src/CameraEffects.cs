@@ -9,7 +9,6 @@ public class CameraEffects : MonoBehaviour
 {
 	public static event Action<bool> OnZoomChanged;
 
-	public Camera zoomCamera;
 	public float zoomedFieldOfView = 20f;
 
 	public float fireShakeAmount = 0.2f;
@@ -17,6 +16,7 @@ public class CameraEffects : MonoBehaviour
 	public float hitShakeAmount = 0.7f;
 	public float hitShakeTime = 0.3f;
 
+	private Camera zoomCamera;
 	private float normalFieldOfView;
 	private bool isZoomed;
 
@@ -26,10 +26,7 @@ public class CameraEffects : MonoBehaviour
 
 	void Start()
 	{
-		if (zoomCamera == null)
-		{
-			zoomCamera = GetComponentInChildren<Camera>();
-		}
+		zoomCamera = GetComponentInChildren<Camera>();
 		normalFieldOfView = zoomCamera.fieldOfView;
 	}
 

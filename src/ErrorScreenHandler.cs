@@ -18,18 +18,6 @@ public class ErrorScreenHandler : MonoBehaviour
 		this.onCancel = onCancel;
 		message.text = msg;
 		gameObject.SetActive(true);
-		AnimateTweenUsingPositionArray tween = GetComponent<AnimateTweenUsingPositionArray>();
-		if (tween != null)
-			tween.MoveToPostion(0);
-	}
-
-	void Hide()
-	{
-		AnimateTweenUsingPositionArray tween = GetComponent<AnimateTweenUsingPositionArray>();
-		if (tween != null)
-			tween.MoveToPostion(1);
-		else
-			gameObject.SetActive(false);
 	}
 
 	public void OnRetryPressed()
@@ -37,7 +25,7 @@ public class ErrorScreenHandler : MonoBehaviour
 		Action action = onRetry;
 		onRetry = null;
 		onCancel = null;
-		Hide();
+		gameObject.SetActive(false);
 		if (action != null)
 			action();
 	}
@@ -47,7 +35,7 @@ public class ErrorScreenHandler : MonoBehaviour
 		Action action = onCancel;
 		onRetry = null;
 		onCancel = null;
-		Hide();
+		gameObject.SetActive(false);
 		if (action != null)
 			action();
 	}

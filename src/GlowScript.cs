@@ -26,7 +26,7 @@ public class GlowScript : MonoBehaviour
 
 	void OnEnable()
 	{
-		material = renderer != null ? renderer.material : null;
+		material = renderer.material;
 		if (material != null)
 			baseColor = material.color;
 		glowTime = 0f;

@@ -22,8 +22,7 @@ public static class InAppHandler
 				else
 					Constants.incrementPlayerCoins(amount);
 				GAManager.LogDesignEvent("IAP:" + productId + ":Success");
-				if (onCredited != null)
-					onCredited();
+				onCredited();
 			}
 			else
 			{

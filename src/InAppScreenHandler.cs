@@ -79,14 +79,6 @@ public class InAppScreenHandler : MonoBehaviour
 			menu.reloadCash();
 	}
 
-	void OnClosePressed()
-	{
-		GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(1);
-		MainMenu menu = FindObjectOfType<MainMenu>();
-		if (menu != null)
-			menu.isIAPView = false;
-	}
-
 	void Offer1Selected() { BuyPack(0); }
 	void Offer2Selected() { BuyPack(1); }
 	void Offer3Selected() { BuyPack(2); }

@@ -79,11 +79,11 @@ public static class Methods
 	/// <summary>
 	/// Counts the text from one whole number to the other over secs of real time (so it also runs
 	/// while the game is paused), on a coroutine of host. An inactive host, which cannot run
-	/// coroutines, or secs of 0 sets the final number at once.
+	/// coroutines, sets the final number at once.
 	/// </summary>
 	public static void AnimateText(MonoBehaviour host, TextMesh text, int from, int to, float secs)
 	{
-		if (secs <= 0f || !host.gameObject.activeInHierarchy)
+		if (!host.gameObject.activeInHierarchy)
 		{
 			text.text = to.ToString();
 			return;

@@ -14,8 +14,6 @@ public class PlayerScript : MonoBehaviour
 	// Movement lock the tutorial releases once the player has read the controls.
 	public PlayerControlScript controlScript;
 
-	// Shown while the shield is on; may be left empty.
-	public GameObject shieldObject;
 	public float shieldTime = 10f;
 
 	private HealthController healthController;
@@ -30,16 +28,9 @@ public class PlayerScript : MonoBehaviour
 	{
 		healthController = GetComponent<HealthController>();
 		ship = GetComponent<ShipController>();
-		if (controlScript == null)
-		{
-			controlScript = GetComponent<PlayerControlScript>();
-		}
+		controlScript = GetComponent<PlayerControlScript>();
 		hud = FindObjectOfType<HudScript>();
 		lastHealth = healthController.health;
-		if (shieldObject != null)
-		{
-			shieldObject.SetActive(false);
-		}
 		updatePlayerDetails();
 	}
 
@@ -73,10 +64,6 @@ public class PlayerScript : MonoBehaviour
 	{
 		isShieldOn = true;
 		lastHealth = healthController.health;
-		if (shieldObject != null)
-		{
-			shieldObject.SetActive(true);
-		}
 		CancelInvoke("disableShield");
 		Invoke("disableShield", shieldTime);
 	}
@@ -84,10 +71,6 @@ public class PlayerScript : MonoBehaviour
 	void disableShield()
 	{
 		isShieldOn = false;
-		if (shieldObject != null)
-		{
-			shieldObject.SetActive(false);
-		}
 		if (OnShieldDisaled != null)
 		{
 			OnShieldDisaled();
@@ -199,7 +182,7 @@ public class PlayerScript : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Shows the current health on the HealthController's own bars and on the HUD bar.
+	/// Shows the current health on the HealthController's slider and on the HUD bar.
 	/// </summary>
 	void refreshBars()
 	{
@@ -213,13 +196,6 @@ public class PlayerScript : MonoBehaviour
 		{
 			healthController.HealthBarSlider.GetComponent<UISlider>().value = fraction;
 		}
-		if (healthController.healthBar != null)
-		{
-			healthController.healthBar.updateBar(fraction);
-		}
-		if (hud != null)
-		{
-			hud.updateHealthBar(fraction);
-		}
+		hud.updateHealthBar(fraction);
 	}
 }

@@ -8,8 +8,6 @@ using System.Collections.Generic;
 /// </summary>
 public class PowerMineScript : MonoBehaviour
 {
-	// Body of a mine; may be left empty.
-	public GameObject minePrefab;
 	public int mineCount = 4;
 	public float ringRadius = 8f;
 	public float triggerRadius = 6f;
@@ -27,16 +25,8 @@ public class PowerMineScript : MonoBehaviour
 		{
 			Vector3 position = center + Quaternion.Euler(0, i * 360f / mineCount, 0) * Vector3.forward * ringRadius;
 
-			GameObject mine;
-			if (minePrefab != null)
-			{
-				mine = Instantiate(minePrefab, position, Quaternion.identity) as GameObject;
-			}
-			else
-			{
-				mine = new GameObject("Mine");
-				mine.transform.position = position;
-			}
+			GameObject mine = new GameObject("Mine");
+			mine.transform.position = position;
 			mines.Add(mine);
 			mineEndTimes.Add(Time.time + mineLifeTime);
 		}

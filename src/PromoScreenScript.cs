@@ -11,19 +11,10 @@ public class PromoScreenScript : MonoBehaviour
 	public void OnBuyPressed_Old()
 	{
 		DiscountedWeaponBO promo = Constants.discountedWeaponInfo;
-		if (promo == null)
-			return;
-
 		int id = promo.id;
 		int price = promo.discountedbuyingAmount;
 		Constants.IAPEventFlowString = "Promo:Buy:Ship" + id;
 		GAManager.LogDesignEvent(Constants.IAPEventFlowString);
-
-		if (Constants.getPlayerCoins() < price)
-		{
-			store.ShowInAppPanel(true);
-			return;
-		}
 
 		ServerCallHandler.BuyWeapon(this, id, delegate(ServerConstants.ResponceStatusCodes code, string msg, int itemId) {
 			switch (code)

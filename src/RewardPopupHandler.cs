@@ -14,20 +14,13 @@ public class RewardPopupHandler : MonoBehaviour
 	{
 		this.onClosed = onClosed;
 		gameObject.SetActive(true);
-		AnimateTweenUsingPositionArray tween = GetComponent<AnimateTweenUsingPositionArray>();
-		if (tween != null)
-			tween.MoveToPostion(0);
 	}
 
 	public void OnClosePressed()
 	{
 		Action action = onClosed;
 		onClosed = null;
-		AnimateTweenUsingPositionArray tween = GetComponent<AnimateTweenUsingPositionArray>();
-		if (tween != null)
-			tween.MoveToPostion(1);
-		else
-			gameObject.SetActive(false);
+		gameObject.SetActive(false);
 		if (action != null)
 			action();
 	}

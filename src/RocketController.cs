@@ -26,10 +26,6 @@ public class RocketController : MonoBehaviour
 	public void arialFire()
 	{
 		GameObject player = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER);
-		if (player == null)
-		{
-			return;
-		}
 		launch(Quaternion.LookRotation(player.transform.position - transform.position));
 	}
 
@@ -40,22 +36,15 @@ public class RocketController : MonoBehaviour
 
 		// The rocket starts inside its own ship, so it must not hit the ship that fired it.
 		Collider rocketCollider = rocket.GetComponent<Collider>();
-		if (rocketCollider != null)
+		for (Transform part = transform; part != null; part = part.parent)
 		{
-			for (Transform part = transform; part != null; part = part.parent)
+			if (part.collider != null)
 			{
-				if (part.collider != null)
-				{
-					Physics.IgnoreCollision(rocketCollider, part.collider);
-				}
+				Physics.IgnoreCollision(rocketCollider, part.collider);
 			}
 		}
 
-		Rigidbody body = rocket.GetComponent<Rigidbody>();
-		if (body != null)
-		{
-			body.velocity = rocket.transform.forward * launchSpeed;
-		}
+		rocket.GetComponent<Rigidbody>().velocity = rocket.transform.forward * launchSpeed;
 		Destroy(rocket, rocketLifeTime);
 	}
 }

@@ -71,8 +71,8 @@ public static class ServerCallHandler
 	}
 
 	/// <summary>
-	/// Loads the daily (1), weekly (2) or monthly (3) leaderboard. On failure the board is null and
-	/// the news list empty. A news item is a leaderboard reward the server paid into the wallet
+	/// Loads the daily (1), weekly (2) or monthly (3) leaderboard. On failure the board and the news
+	/// list are null. A news item is a leaderboard reward the server paid into the wallet
 	/// (Ganginfo).
 	/// </summary>
 	public static void LoadLeaderboard (MonoBehaviour owner, int type, Action<ServerConstants.ResponceStatusCodes, string, LeaderBoard, List<LeaderBoardNewsBo>> onDone)
@@ -85,7 +85,7 @@ public static class ServerCallHandler
 		};
 		Post (owner, ServerConstants.PageName_Leaderboard, request, (code, msg, reply) => {
 			LeaderBoard board = reply != null ? reply.LeaderBoard : null;
-			List<LeaderBoardNewsBo> news = reply != null && reply.LeaderBoardNews != null ? reply.LeaderBoardNews : new List<LeaderBoardNewsBo> ();
+			List<LeaderBoardNewsBo> news = reply != null ? reply.LeaderBoardNews : null;
 			onDone (code, msg, board, news);
 		});
 	}
@@ -115,16 +115,7 @@ public static class ServerCallHandler
 			yield break;
 		}
 
-		Reply reply = null;
-		try {
-			reply = ServerConstants.GetValueFromJSON<Reply> (ServerConstants.GetDecryptedText (www.text));
-		} catch (Exception e) {
-			PrintMessageInLog (page + " unreadable reply: " + e.Message);
-		}
-		if (reply == null) {
-			onDone (ServerConstants.ResponceStatusCodes.ServerBusy, ServerConstants.Responce_ExceptionString, null);
-			yield break;
-		}
+		Reply reply = ServerConstants.GetValueFromJSON<Reply> (ServerConstants.GetDecryptedText (www.text));
 
 		// A Ganginfo record is the server's wallet after its own change (mission rewards): it
 		// replaces the cached record and the local wallet.

@@ -49,10 +49,7 @@ public class Tank3DLevelController : MonoBehaviour
 		data.enemyCount = new int[] { (int)TotalEnemies };
 		LMC.currentLevelData = data;
 
-		if (hud != null)
-		{
-			hud.UpdateEnemyCountAndBar(Constants.getLevelKP(), LMC.calculateKp(data));
-		}
+		hud.UpdateEnemyCountAndBar(Constants.getLevelKP(), LMC.calculateKp(data));
 	}
 
 	void OnEnemyKilled()

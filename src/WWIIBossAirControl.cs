@@ -27,14 +27,6 @@ public class WWIIBossAirControl : MonoBehaviour
 		instance = this;
 	}
 
-	void OnDestroy()
-	{
-		if (instance == this)
-		{
-			instance = null;
-		}
-	}
-
 	void Start()
 	{
 		StartCoroutine(airAttack());

@@ -1,4 +1,4 @@
-// Stand-in for Google Play Games: PlayGamesPlatform, the social platform Activate() installs; sign-in gets the client from the game's PlayGamesClientFactory and succeeds, progress and scores are kept and logged.
+// Stand-in for Google Play Games: PlayGamesPlatform, the social platform Activate() installs; sign-in gets the client from the game's PlayGamesClientFactory and succeeds, progress is kept, every call is logged.
 using System;
 using System.Collections.Generic;
 using System.Reflection;
@@ -30,9 +30,6 @@ namespace GooglePlayGames
 
         class Achievement : IAchievement
         {
-            public string id { get; set; }
-            public double percentCompleted { get; set; }
-            public bool completed { get { return percentCompleted >= 100.0; } }
         }
 
         // Held only: every call is logged either way, as the service stand-ins do.
@@ -41,9 +38,8 @@ namespace GooglePlayGames
         static PlayGamesPlatform instance;
 
         readonly LocalUser user = new LocalUser();
-        // Our own: the progress reported per achievement, and the last score per board.
+        // Our own: the progress reported per achievement.
         public readonly Dictionary<string, double> Achievements = new Dictionary<string, double>();
-        public readonly Dictionary<string, long> Scores = new Dictionary<string, long>();
 
         public static PlayGamesPlatform Instance
         {
@@ -76,8 +72,8 @@ namespace GooglePlayGames
         public void LoadAchievements(Action<IAchievement[]> callback)
         {
             List<IAchievement> list = new List<IAchievement>();
-            foreach (KeyValuePair<string, double> a in Achievements)
-                list.Add(new Achievement { id = a.Key, percentCompleted = a.Value });
+            for (int i = 0; i < Achievements.Count; i++)
+                list.Add(new Achievement());
             Log("loadAchievements() -> " + list.Count);
             if (callback != null)
                 callback(list.ToArray());
@@ -86,7 +82,6 @@ namespace GooglePlayGames
         public void ReportScore(long score, string board, Action<bool> callback)
         {
             Log("reportScore(" + score + ", " + board + ")");
-            Scores[board] = score;
             if (callback != null)
                 callback(true);
         }

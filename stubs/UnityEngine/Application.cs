@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Application (scene loads through Engine, platform, OpenURL, Quit).
+// Stand-in for the Unity engine: Application (scene loads through Engine, platform, OpenURL).
 namespace UnityEngine
 {
 	public enum RuntimePlatform { WindowsPlayer = 2, WindowsEditor = 7, Android = 11, LinuxPlayer = 13 }
@@ -8,7 +8,6 @@ namespace UnityEngine
 		public static RuntimePlatform platform { get; set; } = RuntimePlatform.LinuxPlayer;
 		public static bool isEditor { get; set; }
 		public static string loadedLevelName { get; internal set; } = "";
-		public static int loadedLevel { get; internal set; } = -1;
 
 		// The load happens at the end of the current frame (see Engine).
 		public static void LoadLevel(string name) { Engine.RequestLoad(name, -1); }
@@ -16,7 +15,5 @@ namespace UnityEngine
 		public static AsyncOperation LoadLevelAsync(string levelName) { return Engine.RequestLoad(levelName, -1); }
 
 		public static void OpenURL(string url) { Debug.Log("Application.OpenURL: " + url); }
-
-		public static void Quit() { Engine.Quit(); }
 	}
 }

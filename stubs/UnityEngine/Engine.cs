@@ -14,7 +14,6 @@ namespace UnityEngine
 			public string name;
 			public MethodInfo method;
 			public double due;
-			public float rate;  // < 0: once
 			public bool cancelled;
 		}
 
@@ -64,7 +63,6 @@ namespace UnityEngine
 			GUI.Reset();
 			Input.Clear();
 			Application.loadedLevelName = "";
-			Application.loadedLevel = -1;
 		}
 
 		public static void Run(float seconds)
@@ -253,7 +251,6 @@ namespace UnityEngine
 			AsyncOperation op = pendingOp;
 			pendingLoad = -1;
 			foreach (GameObject go in SceneObjects()) if (go.transform.parent == null && !go.keepOnLoad) DestroyNow(go);
-			Application.loadedLevel = index;
 			Application.loadedLevelName = scenes[index].Key;
 			building++;
 			try { scenes[index].Value(); }
@@ -314,13 +311,13 @@ namespace UnityEngine
 			Debug.LogError(e.GetType().Name + ": " + e.Message + " (in " + where + ")");
 		}
 
-		internal static void Message(GameObject go, string name, object value, SendMessageOptions options, bool broadcast)
+		internal static void Message(GameObject go, string name, object value, SendMessageOptions options)
 		{
-			if (!Send(go, name, value, broadcast) && options == SendMessageOptions.RequireReceiver)
+			if (!Send(go, name, value) && options == SendMessageOptions.RequireReceiver)
 				Debug.LogError("SendMessage " + name + " has no receiver!");
 		}
 
-		static bool Send(GameObject go, string name, object value, bool broadcast)
+		static bool Send(GameObject go, string name, object value)
 		{
 			if (!Live(go)) return false;
 			bool received = false;
@@ -334,14 +331,12 @@ namespace UnityEngine
 				var routine = Call(mb, m, value) as IEnumerator;
 				if (routine != null) StartCoroutine(mb, routine, name);
 			}
-			if (broadcast)
-				foreach (Transform child in go.transform.children.ToArray()) received |= Send(child.gameObject, name, value, true);
 			return received;
 		}
 
 		// ---- invokes ----
 
-		internal static void Invoke(MonoBehaviour mb, string name, float delay, float rate)
+		internal static void Invoke(MonoBehaviour mb, string name, float delay)
 		{
 			MethodInfo m = Methods(mb.GetType(), name).Find(x => x.GetParameters().Length == 0);
 			if (m == null)
@@ -349,7 +344,7 @@ namespace UnityEngine
 				Debug.LogError("Trying to Invoke method: " + mb.GetType().Name + "." + name + " couldn't be called.");
 				return;
 			}
-			invokes.Add(new Invocation { owner = mb, name = name, method = m, due = Time.now + delay, rate = rate });
+			invokes.Add(new Invocation { owner = mb, name = name, method = m, due = Time.now + delay });
 		}
 
 		internal static void CancelInvoke(MonoBehaviour mb, string name)
@@ -358,18 +353,12 @@ namespace UnityEngine
 			invokes.RemoveAll(i => i.cancelled);
 		}
 
-		internal static bool IsInvoking(MonoBehaviour mb, string name)
-		{
-			return invokes.Exists(i => !i.cancelled && i.owner == mb && i.name == name);
-		}
-
 		static void RunInvokes()
 		{
 			foreach (Invocation i in invokes.ToArray())
 			{
 				if (i.cancelled || i.due > Time.now + Epsilon) continue;
-				if (i.rate < 0) i.cancelled = true;
-				else i.due = Math.Max(i.due + i.rate, Time.now + Epsilon * 2);
+				i.cancelled = true;
 				if (!i.owner.destroyed) Call(i.owner, i.method, null);
 			}
 			invokes.RemoveAll(i => i.cancelled);

@@ -70,43 +70,36 @@ namespace UnityEngine
 
 		public Component GetComponentInChildren(Type type)
 		{
-			Component[] all = GetComponentsInChildren(type, false);
+			Component[] all = GetComponentsInChildren(type);
 			return all.Length > 0 ? all[0] : null;
 		}
 
-		public T[] GetComponentsInChildren<T>(bool includeInactive = false)
+		public T[] GetComponentsInChildren<T>()
 		{
-			return Array.ConvertAll(GetComponentsInChildren(typeof(T), includeInactive), c => (T)(object)c);
+			return Array.ConvertAll(GetComponentsInChildren(typeof(T)), c => (T)(object)c);
 		}
 
-		public Component[] GetComponentsInChildren(Type type, bool includeInactive = false)
+		public Component[] GetComponentsInChildren(Type type)
 		{
 			var found = new List<Component>();
-			Collect(this, type, includeInactive, found);
+			Collect(this, type, found);
 			return found.ToArray();
 		}
 
-		static void Collect(GameObject go, Type type, bool includeInactive, List<Component> found)
+		static void Collect(GameObject go, Type type, List<Component> found)
 		{
-			if (!includeInactive && !go.activeInHierarchy) return;
+			if (!go.activeInHierarchy) return;
 			foreach (Component c in go.components) if (type.IsInstanceOfType(c)) found.Add(c);
-			foreach (Transform child in go.transform.children) Collect(child.gameObject, type, includeInactive, found);
+			foreach (Transform child in go.transform.children) Collect(child.gameObject, type, found);
 		}
 
 		// Messages reach every MonoBehaviour of an active object that has a method of that name.
 		public void SendMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
 		{
-			Engine.Message(this, methodName, value, options, false);
+			Engine.Message(this, methodName, value, options);
 		}
 
-		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Message(this, methodName, null, options, false); }
-
-		public void BroadcastMessage(string methodName, object value = null, SendMessageOptions options = SendMessageOptions.RequireReceiver)
-		{
-			Engine.Message(this, methodName, value, options, true);
-		}
-
-		public void BroadcastMessage(string methodName, SendMessageOptions options) { Engine.Message(this, methodName, null, options, true); }
+		public void SendMessage(string methodName, SendMessageOptions options) { Engine.Message(this, methodName, null, options); }
 
 		// Unity 4 shortcuts.
 		public Rigidbody rigidbody { get { return GetComponent<Rigidbody>(); } }

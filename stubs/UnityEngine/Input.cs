@@ -5,9 +5,7 @@ namespace UnityEngine
 {
 	public enum KeyCode
 	{
-		None = 0, Backspace = 8, Tab = 9, Return = 13, Escape = 27, Space = 32,
-		Alpha0 = 48, Alpha1, Alpha2, Alpha3, Alpha4, Alpha5, Alpha6, Alpha7, Alpha8, Alpha9,
-		A = 97, B, C, D, E, F, G, H, I, J, K, L, M, N, O, P, Q, R, S, T, U, V, W, X, Y, Z,
+		Escape = 27, Space = 32, A = 97, D = 100, P = 112,
 		UpArrow = 273, DownArrow, RightArrow, LeftArrow
 	}
 
@@ -73,7 +71,6 @@ namespace UnityEngine
 		// The touches stay as given until the next SetTouches.
 		public static void SetTouches(params Touch[] touches) { current = (Touch[])touches.Clone(); }
 		public static int touchCount { get { return current.Length; } }
-		public static Touch[] touches { get { return (Touch[])current.Clone(); } }
 		public static Touch GetTouch(int index) { return current[index]; }
 
 		internal static void Clear()

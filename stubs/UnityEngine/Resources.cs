@@ -11,7 +11,5 @@ namespace UnityEngine
 		public static void Register(string path, Object asset) { assets[path] = asset; }
 
 		public static Object Load(string path) { Object a; return assets.TryGetValue(path, out a) && a != null ? a : null; }
-
-		public static T Load<T>(string path) where T : Object { return Load(path) as T; }
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: WWW, a real HTTP request (HttpClient); POST when there is a body.
+// Stand-in for the Unity engine: WWW, a real HTTP POST request (HttpClient).
 using System;
 using System.Net.Http;
 using System.Net.Http.Headers;
@@ -12,8 +12,6 @@ namespace UnityEngine
 		readonly Task request;
 		volatile bool done;
 
-		public WWW(string url) : this(url, null) { }
-
 		public WWW(string url, byte[] postData)
 		{
 			this.url = url;
@@ -24,20 +22,14 @@ namespace UnityEngine
 		public string url { get; private set; }
 		public string text { get; private set; }
 		public string error { get; private set; }
-		public bool isDone { get { return done; } }
 
 		async Task Fetch(byte[] body)
 		{
 			try
 			{
-				HttpResponseMessage answer;
-				if (body == null) answer = await client.GetAsync(url).ConfigureAwait(false);
-				else
-				{
-					var content = new ByteArrayContent(body);
-					content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
-					answer = await client.PostAsync(url, content).ConfigureAwait(false);
-				}
+				var content = new ByteArrayContent(body);
+				content.Headers.ContentType = new MediaTypeHeaderValue("application/x-www-form-urlencoded");
+				HttpResponseMessage answer = await client.PostAsync(url, content).ConfigureAwait(false);
 				text = await answer.Content.ReadAsStringAsync().ConfigureAwait(false);
 				if (!answer.IsSuccessStatusCode) error = (int)answer.StatusCode + " " + answer.ReasonPhrase;
 			}

@@ -12,17 +12,6 @@ namespace UnityEngine
 			distance = -Vector3.Dot(normal, inPoint);
 		}
 
-		// Signed: positive on the side the normal points to.
-		public float GetDistanceToPoint(Vector3 inPt)
-		{
-			return Vector3.Dot(normal, inPt) + distance;
-		}
-
-		public bool GetSide(Vector3 inPt)
-		{
-			return GetDistanceToPoint(inPt) > 0f;
-		}
-
 		// True when the ray meets the plane ahead of its origin; enter is the distance along it.
 		public bool Raycast(Ray ray, out float enter)
 		{

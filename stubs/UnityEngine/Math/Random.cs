@@ -1,22 +1,11 @@
-// Stand-in for the Unity engine: Random (seedable random numbers, points and directions).
+// Stand-in for the Unity engine: Random (random numbers and points).
 using System;
 
 namespace UnityEngine
 {
 	public static class Random
 	{
-		static int currentSeed = Environment.TickCount;
-		static System.Random rng = new System.Random(currentSeed);
-
-		public static int seed
-		{
-			get { return currentSeed; }
-			set
-			{
-				currentSeed = value;
-				rng = new System.Random(value);
-			}
-		}
+		static readonly System.Random rng = new System.Random(Environment.TickCount);
 
 		// 0..1, both ends included.
 		public static float value
@@ -49,32 +38,6 @@ namespace UnityEngine
 					Vector3 p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
 					if (p.sqrMagnitude <= 1f)
 						return p;
-				}
-			}
-		}
-
-		public static Vector2 insideUnitCircle
-		{
-			get
-			{
-				while (true)
-				{
-					Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
-					if (p.sqrMagnitude <= 1f)
-						return p;
-				}
-			}
-		}
-
-		public static Vector3 onUnitSphere
-		{
-			get
-			{
-				while (true)
-				{
-					Vector3 p = insideUnitSphere;
-					if (p.sqrMagnitude > 1e-4f)
-						return p.normalized;
 				}
 			}
 		}

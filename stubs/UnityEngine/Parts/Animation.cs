@@ -10,8 +10,6 @@ namespace UnityEngine
 		public AnimationClip clip;
 		string playing;
 
-		public bool isPlaying { get { return playing != null; } }
-
 		public bool Play()
 		{
 			return clip != null && Play(clip.name);
@@ -21,16 +19,6 @@ namespace UnityEngine
 		{
 			playing = animation;
 			return true;
-		}
-
-		public void CrossFade(string animation)
-		{
-			playing = animation;
-		}
-
-		public bool IsPlaying(string name)
-		{
-			return playing == name;
 		}
 
 		public void Stop()

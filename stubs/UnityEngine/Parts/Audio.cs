@@ -8,9 +8,6 @@ namespace UnityEngine
 	public class AudioSource : Behaviour
 	{
 		public AudioClip clip;
-		public float volume = 1f;
-		public bool loop;
-		public bool mute;
 		public bool isPlaying { get; private set; }
 		// Our own: how many times PlayOneShot was called.
 		public int OneShotCount;
@@ -25,7 +22,7 @@ namespace UnityEngine
 			isPlaying = false;
 		}
 
-		public void PlayOneShot(AudioClip clip, float volumeScale = 1f)
+		public void PlayOneShot(AudioClip clip)
 		{
 			OneShotCount++;
 		}

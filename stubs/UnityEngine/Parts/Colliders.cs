@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: Collider, BoxCollider, SphereCollider, WheelCollider (axis-aligned bounds from the transform; wheels push, brake and steer their body), Collision, ContactPoint.
+// Stand-in for the Unity engine: Collider, BoxCollider, WheelCollider (axis-aligned bounds from the transform; wheels push, brake and steer their body), Collision, ContactPoint.
 namespace UnityEngine
 {
 	public class Collider : Component
@@ -62,22 +62,6 @@ namespace UnityEngine
 		}
 	}
 
-	public class SphereCollider : Collider
-	{
-		public Vector3 center = Vector3.zero;
-		public float radius = 0.5f;
-
-		public override Bounds bounds
-		{
-			get
-			{
-				Vector3 s = transform.lossyScale;
-				float r = radius * Mathf.Max(Mathf.Abs(s.x), Mathf.Max(Mathf.Abs(s.y), Mathf.Abs(s.z)));
-				return new Bounds(transform.TransformPoint(center), Vector3.one * (2f * r));
-			}
-		}
-	}
-
 	// Holds the values set on it; rpm follows the body's speed along the wheel's forward direction.
 	public class WheelCollider : Collider
 	{
@@ -125,8 +109,6 @@ namespace UnityEngine
 	{
 		public Vector3 point;
 		public Vector3 normal;          // points from the other collider towards this one
-		public Collider thisCollider;
-		public Collider otherCollider;
 	}
 
 	// What one side of a contact is told about the other side.
@@ -134,18 +116,16 @@ namespace UnityEngine
 	{
 		public Collider collider { get; private set; }
 		public ContactPoint[] contacts { get; private set; }
-		public Vector3 relativeVelocity { get; private set; }
 
 		public Rigidbody rigidbody { get { return collider.attachedRigidbody; } }
 		// The object of the other side's body when it has one, else of its collider.
 		public GameObject gameObject { get { return transform.gameObject; } }
 		public Transform transform { get { Rigidbody body = rigidbody; return body != null ? body.transform : collider.transform; } }
 
-		internal Collision(Collider other, ContactPoint contact, Vector3 relativeVelocity)
+		internal Collision(Collider other, ContactPoint contact)
 		{
 			collider = other;
 			contacts = new ContactPoint[] { contact };
-			this.relativeVelocity = relativeVelocity;
 		}
 	}
 }

@@ -6,8 +6,7 @@ namespace UnityEngine
 	public enum ScaleMode
 	{
 		StretchToFill,
-		ScaleAndCrop,
-		ScaleToFit
+		ScaleAndCrop
 	}
 
 	public static class GUI

@@ -5,7 +5,6 @@ namespace UnityEngine
 	{
 		public Vector3 destination;
 		public float baseOffset;
-		public float speed = 3.5f;
 
 		public bool SetDestination(Vector3 target)
 		{

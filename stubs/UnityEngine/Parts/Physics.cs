@@ -12,7 +12,6 @@ namespace UnityEngine
 		public float distance;
 		public Collider collider;
 
-		public Rigidbody rigidbody { get { return collider != null ? collider.attachedRigidbody : null; } }
 		public Transform transform
 		{
 			get
@@ -28,11 +27,6 @@ namespace UnityEngine
 	{
 		// The engine's built-in layer names; the project defines no others here.
 		static readonly string[] names = { "Default", "TransparentFX", "Ignore Raycast", "", "Water", "UI" };
-
-		public int value;
-
-		public static implicit operator int(LayerMask mask) { return mask.value; }
-		public static implicit operator LayerMask(int value) { return new LayerMask { value = value }; }
 
 		public static int NameToLayer(string layerName)
 		{
@@ -56,11 +50,6 @@ namespace UnityEngine
 			return Cast(ray.origin, ray.direction, 0f, distance, out hitInfo);
 		}
 
-		public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity)
-		{
-			return Cast(origin, direction, 0f, distance, out hitInfo);
-		}
-
 		public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float distance = float.PositiveInfinity)
 		{
 			List<RaycastHit> hits = new List<RaycastHit>();
@@ -75,22 +64,14 @@ namespace UnityEngine
 			return hits.ToArray();
 		}
 
-		public static RaycastHit[] RaycastAll(Ray ray, float distance = float.PositiveInfinity)
-		{
-			return RaycastAll(ray.origin, ray.direction, distance);
-		}
-
 		public static bool SphereCast(Vector3 origin, float radius, Vector3 direction, out RaycastHit hitInfo, float distance = float.PositiveInfinity)
 		{
 			return Cast(origin, direction, radius, distance, out hitInfo);
 		}
 
-		public static void IgnoreCollision(Collider collider1, Collider collider2, bool ignore = true)
+		public static void IgnoreCollision(Collider collider1, Collider collider2)
 		{
-			if (ignore)
-				ignored.Add(new Pair(collider1, collider2));
-			else
-				ignored.Remove(new Pair(collider1, collider2));
+			ignored.Add(new Pair(collider1, collider2));
 		}
 
 		// Our own, called by the frame loop each fixed step: rolls the wheels, moves the bodies, then sends
@@ -176,11 +157,10 @@ namespace UnityEngine
 			if (overlap.x <= overlap.y && overlap.x <= overlap.z) normal = new Vector3(d.x >= 0f ? 1f : -1f, 0f, 0f);
 			else if (overlap.y <= overlap.z) normal = new Vector3(0f, d.y >= 0f ? 1f : -1f, 0f);
 			else normal = new Vector3(0f, 0f, d.z >= 0f ? 1f : -1f);
-			Vector3 velocityA = Velocity(pair.a), velocityB = Velocity(pair.b);
-			ContactPoint forA = new ContactPoint { point = point, normal = normal, thisCollider = pair.a, otherCollider = pair.b };
-			ContactPoint forB = new ContactPoint { point = point, normal = -normal, thisCollider = pair.b, otherCollider = pair.a };
-			Tell(pair.a, message, new Collision(pair.b, forA, velocityB - velocityA));
-			Tell(pair.b, message, new Collision(pair.a, forB, velocityA - velocityB));
+			ContactPoint forA = new ContactPoint { point = point, normal = normal };
+			ContactPoint forB = new ContactPoint { point = point, normal = -normal };
+			Tell(pair.a, message, new Collision(pair.b, forA));
+			Tell(pair.b, message, new Collision(pair.a, forB));
 		}
 
 		// The message goes to the collider's object and, when different, to its body's object.
@@ -193,12 +173,6 @@ namespace UnityEngine
 			target.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
 			if (body != null && body.gameObject != target && body.gameObject != null)
 				body.gameObject.SendMessage(message, arg, SendMessageOptions.DontRequireReceiver);
-		}
-
-		static Vector3 Velocity(Collider c)
-		{
-			Rigidbody body = c.attachedRigidbody;
-			return body != null ? body.velocity : Vector3.zero;
 		}
 
 		static bool Live(Collider c)

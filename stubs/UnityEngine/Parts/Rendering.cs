@@ -54,22 +54,11 @@ namespace UnityEngine
 
 	public class Material : Object
 	{
-		public Shader shader;
-		public Texture mainTexture;
 		readonly Dictionary<string, Color> colors = new Dictionary<string, Color>();
 
 		public Material(Shader shader)
 		{
-			this.shader = shader;
 			color = Color.white;
-		}
-
-		public Material(Material source)
-		{
-			name = source.name;
-			shader = source.shader;
-			mainTexture = source.mainTexture;
-			colors = new Dictionary<string, Color>(source.colors);
 		}
 
 		// The "_Color" property.

@@ -6,9 +6,7 @@ namespace UnityEngine
 	public enum ForceMode
 	{
 		Force = 0,
-		Acceleration = 5,
-		Impulse = 1,
-		VelocityChange = 2
+		Impulse = 1
 	}
 
 	[Flags]
@@ -21,8 +19,6 @@ namespace UnityEngine
 		FreezeRotationX = 16,
 		FreezeRotationY = 32,
 		FreezeRotationZ = 64,
-		FreezePosition = 14,
-		FreezeRotation = 112,
 		FreezeAll = 126
 	}
 
@@ -43,30 +39,15 @@ namespace UnityEngine
 			velocity += Change(force, mode);
 		}
 
-		public void AddForce(float x, float y, float z, ForceMode mode = ForceMode.Force)
-		{
-			AddForce(new Vector3(x, y, z), mode);
-		}
-
-		public void AddRelativeForce(Vector3 force, ForceMode mode = ForceMode.Force)
-		{
-			AddForce(transform.TransformDirection(force), mode);
-		}
-
 		// The inertia is taken as the mass about every axis.
-		public void AddTorque(Vector3 torque, ForceMode mode = ForceMode.Force)
+		public void AddTorque(Vector3 torque)
 		{
-			angularVelocity += Change(torque, mode);
+			angularVelocity += Change(torque, ForceMode.Force);
 		}
 
-		public void AddTorque(float x, float y, float z, ForceMode mode = ForceMode.Force)
+		public void AddTorque(float x, float y, float z)
 		{
-			AddTorque(new Vector3(x, y, z), mode);
-		}
-
-		public void MovePosition(Vector3 position)
-		{
-			transform.position = position;
+			AddTorque(new Vector3(x, y, z));
 		}
 
 		public void MoveRotation(Quaternion rotation)
@@ -79,8 +60,6 @@ namespace UnityEngine
 			switch (mode)
 			{
 				case ForceMode.Impulse: return amount / mass;
-				case ForceMode.VelocityChange: return amount;
-				case ForceMode.Acceleration: return amount * Time.fixedDeltaTime;
 				default: return amount / mass * Time.fixedDeltaTime;
 			}
 		}

@@ -13,9 +13,6 @@ namespace UnityEngine.SocialPlatforms
 
 	public interface IAchievement
 	{
-		string id { get; }
-		double percentCompleted { get; }
-		bool completed { get; }
 	}
 
 	public interface ISocialPlatform
@@ -26,7 +23,7 @@ namespace UnityEngine.SocialPlatforms
 		void ReportProgress(string achievementID, double progress, Action<bool> callback);
 	}
 
-	// The engine's own platform: the user signs in at once, progress and scores are kept here.
+	// The engine's own platform: the user signs in at once, the achievements reported are kept here.
 	public class Local : ISocialPlatform
 	{
 		class User : ILocalUser
@@ -44,15 +41,11 @@ namespace UnityEngine.SocialPlatforms
 
 		class Achievement : IAchievement
 		{
-			public string id { get; set; }
-			public double percentCompleted { get; set; }
-			public bool completed { get { return percentCompleted >= 100.0; } }
+			public string id;
 		}
 
 		readonly User user = new User();
 		readonly List<Achievement> achievements = new List<Achievement>();
-		// Our own: the scores reported, in order.
-		public readonly List<KeyValuePair<string, long>> Scores = new List<KeyValuePair<string, long>>();
 
 		public ILocalUser localUser { get { return user; } }
 
@@ -66,7 +59,6 @@ namespace UnityEngine.SocialPlatforms
 		public void ReportScore(long score, string board, Action<bool> callback)
 		{
 			Debug.Log("[Social] reportScore(" + score + ", " + board + ")");
-			Scores.Add(new KeyValuePair<string, long>(board, score));
 			if (callback != null)
 				callback(true);
 		}
@@ -74,10 +66,8 @@ namespace UnityEngine.SocialPlatforms
 		public void ReportProgress(string achievementID, double progress, Action<bool> callback)
 		{
 			Debug.Log("[Social] reportProgress(" + achievementID + ", " + progress + ")");
-			Achievement a = achievements.Find(x => x.id == achievementID);
-			if (a == null)
-				achievements.Add(a = new Achievement { id = achievementID });
-			a.percentCompleted = progress;
+			if (!achievements.Exists(x => x.id == achievementID))
+				achievements.Add(new Achievement { id = achievementID });
 			if (callback != null)
 				callback(true);
 		}

@@ -8,10 +8,7 @@ namespace UnityEngine
 {
 	public enum DeviceType
 	{
-		Unknown,
-		Handheld,
-		Console,
-		Desktop
+		Desktop = 3
 	}
 
 	public static class SystemInfo
