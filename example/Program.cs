@@ -19,6 +19,8 @@ public static class Program
 	{
 		Scenes.RegisterAll();
 		StartServer();
+		// The game runs as its Android build.
+		Application.platform = RuntimePlatform.Android;
 
 		// The boot scene's GameState loads "LoadingScene", whose SwitchScreenScript loads "ServerLogin".
 		Application.LoadLevel("Boot");

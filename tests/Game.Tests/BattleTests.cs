@@ -105,10 +105,8 @@ public class BattleTests : GameTest
 		Tank3DTurretRotationMonitor.OnLeftDone = () => leftDone = true;
 		new GameObject("Monitor").AddComponent<Tank3DTurretRotationMonitor>();
 		float heading = Obj("Turret").transform.eulerAngles.y;
-		Application.platform = RuntimePlatform.Android;
 		Touch(1000, 300, TouchPhase.Began);
 		Touch(700, 300, TouchPhase.Moved);
-		Application.platform = RuntimePlatform.LinuxPlayer;
 		Input.SetTouches();
 		Assert.True(leftDone);
 		Assert.True(Obj("Turret").transform.eulerAngles.y < heading - 0.4f);

@@ -7,7 +7,7 @@ using Xunit;
 
 /// <summary>
 /// Base of the tests: each starts from an empty engine and an empty store of preferences, with the
-/// example's scene builders registered, as the start registers them.
+/// example's scene builders registered and the Android player, as the start has them.
 /// </summary>
 public abstract class GameTest : IDisposable
 {
@@ -24,6 +24,7 @@ public abstract class GameTest : IDisposable
 		Engine.Reset();
 		PlayerPrefs.DeleteAll();
 		Time.timeScale = 1f;
+		Application.platform = RuntimePlatform.Android;
 	}
 
 	/// <summary>Starts the game server stand-in once and points the game at it.</summary>

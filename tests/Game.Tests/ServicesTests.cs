@@ -97,6 +97,9 @@ public class ServicesTests : GameTest
 		Assert.Contains("[Upsight] sendContentRequest(game_launch)", log);
 		Assert.Contains("[MoPub] reportApplicationOpen()", log);
 		Assert.Contains("[Tapstream] create(", log);
+		Assert.Contains("[Tapjoy] requestTapjoyConnect(", log);
+		Assert.Contains("C#: HandleTapjoyConnectSuccess", log);
+		Assert.Contains("[Tapjoy] actionComplete(", log);
 		Assert.True(platform.localUser.authenticated);
 		Assert.True(PreferenceManager.HasLogIn);
 		Assert.IsType<AndroidClient>(platform.Client);
@@ -191,7 +194,7 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void PartnerServicesTapjoyAnswersAmazonBuildEditorClientAndRateUs()
+	public void PartnerServicesAmazonBuildEditorClientAndRateUs()
 	{
 		Constants.isAmazonBuild = true;
 		Application.isEditor = true;
@@ -213,18 +216,6 @@ public class ServicesTests : GameTest
 		}
 		Assert.DoesNotContain("[Tapstream]", log);
 		Assert.IsType<DummyClient>(platform.Client);
-
-		// The connect itself is Android-only (UNITY_ANDROID); the plug-in's answers reach the script.
-		GameObject tapjoy = GameObject.Find("TapjoyManager");
-		log = Logged(() =>
-		{
-			TapjoyPlugin.RequestTapjoyConnect(AdManager.TAPJOY_APP_ID, AdManager.TAPJOY_APP_SECRET_KEY, new Dictionary<string, object>());
-			Engine.Step();
-			Engine.Step();
-			tapjoy.SendMessage("HandleTapjoyConnectFailed");
-		});
-		Assert.Contains("[Tapjoy] actionComplete(", log);
-		Assert.Contains("C#: HandleTapjoyConnectFailed", log);
 
 		AnimateTweenUsingPositionArray rateUs = GameObject.Find("RateUs").GetComponent<AnimateTweenUsingPositionArray>();
 		rateUs.SendMessage("OnMayBe");
