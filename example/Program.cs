@@ -76,6 +76,13 @@ public static class Program
 				GameObject go = Find(w, 1);
 				if (go == null)
 					return false;
+				// As on the device, a click on a button whose collider is off does nothing.
+				Collider collider = go.GetComponent<Collider>();
+				if (w.Length <= 3 && collider != null && !collider.enabled)
+				{
+					Console.WriteLine(go.name + ": its collider is off, the tap does nothing");
+					return false;
+				}
 				if (w.Length > 3)
 					Call(go, w[2], w);
 				else

@@ -21,6 +21,6 @@ public class EffectsManager : MonoBehaviour
 	/// </summary>
 	public void AnimateBlast(GameObject target)
 	{
-		Debug.Log("Blast at " + target.name + " " + target.transform.position);
+		Instantiate(Resources.Load("Prefabs/Explosion"), target.transform.position, target.transform.rotation);
 	}
 }

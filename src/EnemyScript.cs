@@ -16,6 +16,15 @@ public class EnemyScript : MonoBehaviour
 		return !isKilled;
 	}
 
+	// An exploding air strike bomb's collider hurts a live enemy it touches, once per bomb.
+	void OnTriggerEnter(Collider other)
+	{
+		if (!isKilled && other.GetComponent<AirStrikeBomb>() != null)
+		{
+			GetComponent<HealthController>().getHitWithDamage(Constants.AIRSTRIKE_DAMAGE);
+		}
+	}
+
 	// Sent by HealthController after the hit that destroys this enemy.
 	void HealthControllerDeathHook()
 	{

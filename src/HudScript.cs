@@ -1266,7 +1266,7 @@ public class HudScript : MonoBehaviour {
 
     public void onBackPause() {
 
-        // Pause hides the aim, HUD and fire buttons. onPauseNo restores the HUD and fire buttons.
+        // Pause hides the aim, HUD and fire buttons; onPauseNo restores them.
         aim.SetActive(false);
 
         Methods.pauseGame();
@@ -1321,6 +1321,8 @@ public class HudScript : MonoBehaviour {
         hudItems.SetActive(true);
 
         fireButtons.SetActive(true);
+
+        aim.SetActive(true);
 
         pausePanel.SetActive(false);
 

@@ -31,12 +31,12 @@ public class Tank3DAnimator : MonoBehaviour {
 		{
 		// ArrowsPerSecond must be above zero; zero gives an infinite wait.
 		yield return new WaitForSeconds(1.0f / ArrowsPerSecond);
-		Arrows[index++].gameObject.SetActive(true);
 		if(index == Arrows.Length)
 		{
 			index = 0;
 			HideArrows();
 		}
+		Arrows[index++].gameObject.SetActive(true);
 		}
 	}
 

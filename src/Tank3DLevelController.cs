@@ -36,6 +36,8 @@ public class Tank3DLevelController : MonoBehaviour
 		TotalEnemies = FindObjectsOfType<EnemyScript>().Length;
 		EnemiesEliminated = 0;
 		Constants.LevelKills = 0;
+		Constants.currentCash = 0;
+		Constants.currentCoin = 0;
 		LMC.g_enemiesEscaped = 0;
 		// Kept by Constants.reset() for the result screen's suggestion; cleared as a battle starts.
 		Constants.PlayerWasHeavilyDamaged = false;

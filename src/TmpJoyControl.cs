@@ -32,8 +32,6 @@ public class TmpJoyControl : MonoBehaviour {
 						case 1:
 								controlName.text="Control: 2 Joysticks";
 								tank.GetComponent<DoubleJoyStickController> ().enabled = true;
-								// Only the double joystick UI is shown here; the single joystick
-								// case keeps its UI hidden.
 								NGUITools.SetActive (DoubleJoystick, true);
 								break;
 						case 2:
@@ -44,7 +42,7 @@ public class TmpJoyControl : MonoBehaviour {
 						case 3:
 								controlName.text="Control: 1 Joysticks";
 								tank.GetComponent<SingleJoyStickController> ().enabled = true;
-								NGUITools.SetActive (SingleJoystick, false); 
+								NGUITools.SetActive (SingleJoystick, true); 
 								break;
 						default:
 								tank.GetComponent<KeyBoardController>().enabled = true;

@@ -256,6 +256,7 @@ public class TutorialScript : MonoBehaviour {
 	}
 
 	public void spawnEnemiesForTutorial(){
+		disableAllBtns();
 		Invoke("useAirStrike",5);
 	}
 	public void useAirStrike(){
@@ -347,6 +348,9 @@ public class TutorialScript : MonoBehaviour {
 		enableAllBtns();
 	}
 	void disableAllBtns(){
+		enableCollider(btnInVul,false);
+		enableCollider(btnHealthUp,false);
+		enableCollider(btnPowerUp,false);
 	}
 	public void enableAllBtns(){
 		enableCollider(btnInVul,true);

@@ -84,8 +84,10 @@ public class BattleTests : GameTest
 
 		control.SendMessage("OnClick");
 		Assert.Equal("Control: 1 Joysticks", control.controlName.text);
-		Assert.True(ship.GetComponent<SingleJoyStickController>().enabled);
 		Assert.False(ship.GetComponent<touchController>().enabled);
+		heading = ship.eulerAngles.y;
+		Assert.True(Drive(() => Find<CNJoystick>().SetInput(1, 1)) > 0.5f);
+		Assert.True(Mathf.DeltaAngle(heading, ship.eulerAngles.y) > 0.5f);
 	}
 
 	[Fact]
@@ -160,6 +162,7 @@ public class BattleTests : GameTest
 		Constants.currentCash = 0;
 		Constants.currentCoin = 0;
 		HealthController enemy = Health("Enemy1");
+		Vector3 position = enemy.transform.position;
 		GameObject slider = enemy.HealthBarSlider;
 		enemy.getHitWithDamage(40);
 		Assert.Equal(0.6f, slider.GetComponent<UISlider>().value, 3);
@@ -167,6 +170,8 @@ public class BattleTests : GameTest
 		Engine.Run(0.3f);
 		Assert.Equal(700, Constants.currentCash);
 		Assert.Equal(1, Constants.currentCoin);
+		// The sinking's explosion and the blast of the effects manager.
+		Assert.Equal(2, Array.FindAll(All<ParticleSystem>(), p => p.name == "Explosion(Clone)" && p.transform.position == position).Length);
 		Assert.False(slider);
 		Assert.Null(enemy.GetComponentInChildren<AIController>());
 		Engine.Run(5f);
@@ -270,6 +275,9 @@ public class BattleTests : GameTest
 		GameObject jet = Obj("StrikeJet");
 		// At 2 units a frame the jet never comes within 0.2 of the player's z.
 		jet.transform.position = new Vector3(0, 30, -151.1f);
+		// An enemy under the player takes the damage of each bomb whose explosion touches it.
+		HealthController enemy = Health("Enemy1");
+		enemy.transform.position = Vector3.zero;
 		AirStrikeScript strike = Find<AirStrikeScript>();
 		strike.setPowerDetails();
 		strike.launchStrike();
@@ -277,6 +285,8 @@ public class BattleTests : GameTest
 		Assert.Equal(10, All<AirStrikeBomb>().Length);
 		Engine.Run(1f);
 		Assert.All(All<AirStrikeBomb>(), b => Assert.InRange(b.transform.position.y, -1.5f, 1.5f));
+		Assert.True(enemy.health < 100);
+		Assert.Equal(0, (100 - enemy.health) % Constants.AIRSTRIKE_DAMAGE);
 		Assert.False(completed);
 		Engine.Run(4f);
 		AirStrikeScript.OnAirstrikeComplete -= done;

@@ -15,8 +15,7 @@ public class HudTests : GameTest
 		Constants.Selected_Level = 3;
 		Constants.shouldShowPromoWeapon = false;
 		Constants.hasPlayedWithPromo = false;
-		// As the result screen's buttons leave it, and past the battle's tutorials.
-		Constants.reset();
+		// Past the battle's tutorials.
 		Methods.resumeGame();
 		Tank3DMenuTutorialManager.SetPrePlayTutorialDone(1);
 		Tank3DMenuTutorialManager.SetAirstrikeTutorialDone(1);
@@ -169,7 +168,9 @@ public class HudTests : GameTest
 		Assert.False(hud.hudItems.activeSelf);
 		Assert.True(Methods.isPaused());
 
+		Assert.False(hud.aim.activeSelf);
 		hud.SendMessage("onPauseNo");
+		Assert.True(hud.aim.activeSelf);
 		Assert.False(hud.pausePanel.activeSelf);
 		Assert.True(GameObject.Find("TempUI_1").activeSelf);
 		Assert.Equal(1f, Time.timeScale);
@@ -227,6 +228,12 @@ public class HudTests : GameTest
 	[Fact]
 	public void WinReportsTheRewardsAndPaysGoldOnlyOnTheFirstWin()
 	{
+		// A kill in a battle left through the pause menu is not paid again by the next result.
+		HudScript hud = Battle();
+		Sink("Enemy1");
+		Engine.Run(0.3f);
+		hud.onBackPause();
+		hud.onPauseYes();
 		ServerPreference.SetGold(0);
 		ServerPreference.SetCash(0);
 		Battle();

@@ -254,6 +254,14 @@ public class TutorialTests : GameTest
 		Assert.True(Shown("JoystickArrow"));
 		Assert.False(Shown("fireBTN"));
 		Assert.False(Shown("ZoomButton"));
+		// The trail shows its arrows one by one, the last one too.
+		bool lastArrow = false;
+		for (int i = 0; i < 60; i++)
+		{
+			Engine.Step();
+			lastArrow |= Shown("Arrow3");
+		}
+		Assert.True(lastArrow);
 
 		Obj("PlayerShip").transform.position = new Vector3(0, 0, 14);
 		Engine.Step();
@@ -315,19 +323,23 @@ public class TutorialTests : GameTest
 	{
 		Load("ShipLevel");
 		Assert.True(Shown("HudTutorial"));
+		// The shield and refills are locked until their step, so an early press cannot stall it.
+		Assert.False(Obj("ShieldPowerButton").collider.enabled);
+		Assert.False(Obj("PowerRefillButton").collider.enabled);
 		Wait(5.1f, 0.5f);
 		Assert.True(Shown("AirstrikeDialog"));
 		Assert.Equal(0f, Time.timeScale);
 		Send("HudTutorial", "OnAirstrikeContinuePressed");
 		Assert.True(Shown("AirstrikeArrow"));
-		Send("HUD", "OnInvulPressed");
+		Assert.True(Obj("ShieldPowerButton").collider.enabled);
+		Send("ShieldPowerButton", "OnClick");
 		Assert.False(Shown("AirstrikeArrow"));
 		Assert.Equal(1f, Time.timeScale);
 
 		Wait(8.1f, 0.5f);
 		Assert.True(Shown("RefillDialog"));
 		Send("HudTutorial", "OnRefillContinuePressed");
-		Send("HUD", "OnPowerUpBtnPressed");
+		Send("PowerRefillButton", "OnClick");
 		Assert.False(Shown("RefillArrow"));
 		Wait(10.1f, 0.5f);
 		Assert.True(Shown("InstructionArrow"));
