@@ -17,14 +17,8 @@ public class ItemUpgradePanel : MonoBehaviour {
 			// The suggestion flag is already cleared, so returning here drops this suggestion for
 			// good.
 			if(!Tank3DMenuTutorialManager.IsPostPlayTutorialDone()) return;
-			//Dont show upgrade pop-up if gun is already upgraded
 			int selectedGun = PreferenceManager.getSelectedGun() - 1;
 			int currentDamageLevel = PreferenceManager.getAirGunDamageLevel(selectedGun);
-			// Level 10 and up is taken as fully upgraded, so no popup appears.
-			if(currentDamageLevel >= 10)
-			{
-				return;
-			}
 			int cost = store.GunLevelPrice[selectedGun].GetDamageCost(currentDamageLevel);
 
 			// Type picks the stat: 0 damage, 1 stability, 2 clip size, 3 zoom; another value keeps
@@ -47,6 +41,12 @@ public class ItemUpgradePanel : MonoBehaviour {
 					currentDamageLevel = PreferenceManager.getAirGunZoomLevel(selectedGun);
 					cost = store.GunLevelPrice[selectedGun].GetZoomCost(currentDamageLevel);
 					break;
+			}
+			//Dont show upgrade pop-up if the suggested stat is already upgraded
+			// Level 10 and up is taken as fully upgraded, so no popup appears.
+			if(currentDamageLevel >= 10)
+			{
+				return;
 			}
 
 			bool hasEnough = false;

@@ -54,6 +54,8 @@ public class MainMenu : MonoBehaviour
 	public GameObject equippedMark;
 	// The flame effect drawing the eye to the play button.
 	public GameObject playButtonFire;
+	// The rate-us panel, shown as the menu starts until the player rates or declines for good.
+	public AnimateTweenUsingPositionArray rateUs;
 
 	public View currentView = View.Main;
 	// True while the store's in-app purchase screen is open.
@@ -76,6 +78,8 @@ public class MainMenu : MonoBehaviour
 		Constants.Current_Scene = Constants.Android_Scene.MENU;
 		reloadCash();
 		int level = ShowLevel();
+		if (!PreferenceManager.HasRatedUs)
+			rateUs.MoveToPostion(0);
 		if (Constants.ShouldShowLevelUp)
 		{
 			Constants.ShouldShowLevelUp = false;
@@ -150,12 +154,15 @@ public class MainMenu : MonoBehaviour
 		}
 	}
 
-	// The store's play button when the store was opened from the menu.
+	// The store's play button when the store was opened from the menu: the level starts as from
+	// the level buttons.
 	public void OnPlayFromStorePressed()
 	{
 		if (ignoreInput)
 			return;
-		store.SendMessage("onPlayPressed");
+		if (OnPlayFromStore != null)
+			OnPlayFromStore();
+		PlayLevel(Constants.Selected_Level);
 	}
 
 	#endregion

@@ -156,7 +156,7 @@ public class NewStoreScript : MonoBehaviour
     public void UpdateGunsStats(int index)
     {
         // Stability
-        StabilityText.text = ((int)PreferenceManager.getAirGunStability(index)).ToString() + " + " + ((int)StepCountStability()).ToString();
+        StabilityText.text = ((int)PreferenceManager.getAirGunStability(index)).ToString() + " + " + ((int)StepCountStability(index)).ToString();
         StabilityText.transform.GetChild(0).GetComponent<TextMesh>().text = ((int)PreferenceManager.getAirGunStability(index)).ToString();
 
 
@@ -176,7 +176,7 @@ public class NewStoreScript : MonoBehaviour
 
 
         // Zoom
-        ZoomText.text = (PreferenceManager.getAirGunZoom(index)).ToString("0.0") + " + " + StepCountZoom().ToString("0.0");
+        ZoomText.text = (PreferenceManager.getAirGunZoom(index)).ToString("0.0") + " + " + StepCountZoom(index).ToString("0.0");
         ZoomText.transform.GetChild(0).GetComponent<TextMesh>().text = (PreferenceManager.getAirGunZoom(index)).ToString("0.0");
 
 
@@ -194,7 +194,7 @@ public class NewStoreScript : MonoBehaviour
 
 
         // Damage
-        DamageText.text = ((int)PreferenceManager.getAirGunDamage(index)).ToString() + " + " + ((int)StepCountDamage()).ToString();
+        DamageText.text = ((int)PreferenceManager.getAirGunDamage(index)).ToString() + " + " + ((int)StepCountDamage(index)).ToString();
         DamageText.transform.GetChild(0).GetComponent<TextMesh>().text = ((int)PreferenceManager.getAirGunDamage(index)).ToString();
 
         Debug.Log("DamageFromPref" + PreferenceManager.getAirGunDamage(index));
@@ -212,7 +212,7 @@ public class NewStoreScript : MonoBehaviour
         }
 
         // Clip Size
-        ClipSize.text = ((int)PreferenceManager.getAirGunCapacity(index)).ToString() + " + " + ((int)StepCountClipSize()).ToString();
+        ClipSize.text = ((int)PreferenceManager.getAirGunCapacity(index)).ToString() + " + " + ((int)StepCountClipSize(index)).ToString();
         ClipSize.transform.GetChild(0).GetComponent<TextMesh>().text = ((int)PreferenceManager.getAirGunCapacity(index)).ToString();
 
 
@@ -741,12 +741,11 @@ public class NewStoreScript : MonoBehaviour
 
     /// <summary>
     /// Each upgrade adds one ninth of the stat range, so nine upgrades take a stat from min to max.
-    /// For example, min 10 and max 100 give a step of 10. The id comes from the selected ship,
-    /// stored 1-based, not from gunMoveCounter.
+    /// For example, min 10 and max 100 give a step of 10. The id is the 0-based index of the ship
+    /// that its caller shows or upgrades.
     /// </summary>
-    float StepCountDamage()
+    float StepCountDamage(int id)
     {
-        int id = PreferenceManager.getSelectedGun() - 1;
         Debug.Log("DamageCalculated=" + (STATCONSTANTS.GunMaxDamage[id] - STATCONSTANTS.GunMinDamage[id]) / 9f);
         return (STATCONSTANTS.GunMaxDamage[id] - STATCONSTANTS.GunMinDamage[id]) / 9f;
     }
@@ -755,9 +754,8 @@ public class NewStoreScript : MonoBehaviour
     /// <summary>
     /// Armor step: (GunMaxArmor - GunMinArmor) / 9 for the selected ship.
     /// </summary>
-    float StepCountStability()
+    float StepCountStability(int id)
     {
-        int id = PreferenceManager.getSelectedGun() - 1;
         Debug.Log("StaabilityCalculated=" + (STATCONSTANTS.GunMaxArmor[id] - STATCONSTANTS.GunMinArmor[id]) / 9f);
         return (STATCONSTANTS.GunMaxArmor[id] - STATCONSTANTS.GunMinArmor[id]) / 9f;
     }
@@ -765,9 +763,8 @@ public class NewStoreScript : MonoBehaviour
     /// <summary>
     /// Reload step is taken from the barrel table, divided into nine steps.
     /// </summary>
-    float StepCountZoom()
+    float StepCountZoom(int id)
     {
-        int id = PreferenceManager.getSelectedGun() - 1;
         Debug.Log("ZoomCalculated=" + (STATCONSTANTS.GunMaxBarrel[id] - STATCONSTANTS.GunMinBarrel[id]) / 9f);
         return (STATCONSTANTS.GunMaxBarrel[id] - STATCONSTANTS.GunMinBarrel[id]) / 9f;
     }
@@ -775,9 +772,8 @@ public class NewStoreScript : MonoBehaviour
     /// <summary>
     /// Speed step is taken from the engine table, divided into nine steps.
     /// </summary>
-    float StepCountClipSize()
+    float StepCountClipSize(int id)
     {
-        int id = PreferenceManager.getSelectedGun() - 1;
         return (STATCONSTANTS.GunMaxEngine[id] - STATCONSTANTS.GunMinEngine[id]) / 9f;
     }
 
@@ -794,19 +790,19 @@ public class NewStoreScript : MonoBehaviour
         switch (DelayedUpdateId)
         {
             case 1:
-                PreferenceManager.upgradeAirGunDamage(DelayedGunId, StepCountDamage());
+                PreferenceManager.upgradeAirGunDamage(DelayedGunId, StepCountDamage(DelayedGunId));
                 PreferenceManager.setGunUpgrading(DelayedGunId, 0);
                 break;
             case 2:
-                PreferenceManager.upgradeAirGunStability(DelayedGunId, StepCountStability());
+                PreferenceManager.upgradeAirGunStability(DelayedGunId, StepCountStability(DelayedGunId));
                 PreferenceManager.setGunUpgrading(DelayedGunId, 0);
                 break;
             case 3:
-                PreferenceManager.upgradeAirGunZoom(DelayedGunId, StepCountZoom());
+                PreferenceManager.upgradeAirGunZoom(DelayedGunId, StepCountZoom(DelayedGunId));
                 PreferenceManager.setGunUpgrading(DelayedGunId, 0);
                 break;
             case 4:
-                PreferenceManager.upgradeAirGunCapacity(DelayedGunId, StepCountClipSize());
+                PreferenceManager.upgradeAirGunCapacity(DelayedGunId, StepCountClipSize(DelayedGunId));
                 PreferenceManager.setGunUpgrading(DelayedGunId, 0);
                 break;
         }
@@ -836,7 +832,7 @@ public class NewStoreScript : MonoBehaviour
             case 0:             // Increase Damage
                 if (dur == 0)
                 {
-                    PreferenceManager.upgradeAirGunDamage(index, StepCountDamage());
+                    PreferenceManager.upgradeAirGunDamage(index, StepCountDamage(index));
                     DamageText1.gameObject.GetComponent<ScaleAnimation>().enabled = true;
                 }
                 PreferenceManager.upgradeAirGunDamageLevel(index, 1);
@@ -847,7 +843,7 @@ public class NewStoreScript : MonoBehaviour
             case 1:             // increase Stability
                 if (dur == 0)
                 {
-                    PreferenceManager.upgradeAirGunStability(index, StepCountStability());
+                    PreferenceManager.upgradeAirGunStability(index, StepCountStability(index));
                     StabilityText1.gameObject.GetComponent<ScaleAnimation>().enabled = true;
                 }
                 PreferenceManager.upgradeAirGunStabilityLevel(index, 1);
@@ -860,7 +856,7 @@ public class NewStoreScript : MonoBehaviour
             case 2:             // Increase Zoom
                 if (dur == 0)
                 {
-                    PreferenceManager.upgradeAirGunZoom(index, StepCountZoom());
+                    PreferenceManager.upgradeAirGunZoom(index, StepCountZoom(index));
                     ZoomText1.gameObject.GetComponent<ScaleAnimation>().enabled = true;
                 }
                 
@@ -871,7 +867,7 @@ public class NewStoreScript : MonoBehaviour
             case 3:             // increase Fire flow
                 if (dur == 0)
                 {
-                    PreferenceManager.upgradeAirGunCapacity(index, StepCountClipSize());
+                    PreferenceManager.upgradeAirGunCapacity(index, StepCountClipSize(index));
                     ClipSize1.gameObject.GetComponent<ScaleAnimation>().enabled = true;
                 }
                 

@@ -67,7 +67,13 @@ public static class ServerCallHandler
 			energy = energy, health = health, stamina = stamina, status = status, level = level,
 			killPointsEarned = killPoints, xpEarned = xp, goldEarned = gold, cashEarned = cash
 		};
-		Post (owner, ServerConstants.PageName_MissionComplete, request, (code, msg, reply) => onDone (code, msg));
+		// The reply's wallet carries the earned XP: a higher level gets the level-up popup.
+		int playerLevel = PreferenceManager.getXP_LEVEL ();
+		Post (owner, ServerConstants.PageName_MissionComplete, request, (code, msg, reply) => {
+			if (PreferenceManager.getXP_LEVEL () > playerLevel)
+				Constants.ShouldShowLevelUp = true;
+			onDone (code, msg);
+		});
 	}
 
 	/// <summary>

@@ -103,6 +103,26 @@ public class EnergyTests : GameTest
 	}
 
 	[Fact]
+	public void PlayFromTheStoreChecksTheFuelStartsTheMissionAndSpendsOneLevel()
+	{
+		StartServer();
+		Boot("Menu");
+		MainMenu menu = Find<MainMenu>();
+		EnergyManager.SetEnergyValues(10);
+		menu.OnUpgrade();
+		menu.OnPlayFromStorePressed();
+		Engine.Run(0.1f);
+		Assert.Equal("Menu", Application.loadedLevelName);
+		Assert.True(Scenes.FindInactive("ErrorScreen").activeSelf);
+
+		EnergyManager.SetEnergyValues(20);
+		menu.OnPlayFromStorePressed();
+		Engine.Run(0.1f);
+		Assert.InRange(EnergyManager.EnergyValue, 10f, 10.1f);
+		Assert.Equal("ShipLevel", SwitchScreenScript.Target);
+	}
+
+	[Fact]
 	public void HealthPoolRefillsUpToFullAndIsSetFilledAndDeducted()
 	{
 		Load("Boot");

@@ -236,12 +236,13 @@ public class HudTests : GameTest
 		hud.onPauseYes();
 		ServerPreference.SetGold(0);
 		ServerPreference.SetCash(0);
+		ServerPreference.SetXP(800);
 		Battle();
 		SinkAllEnemies();
 		Engine.Run(3.5f);
 		Assert.True(Scenes.FindInactive("WinTitle").activeSelf);
 		Assert.Equal(3, ServerPreference.GetGold());
-		Assert.Equal(280, ServerPreference.GetXP());
+		Assert.Equal(1080, ServerPreference.GetXP());
 		Assert.Equal("2800", Text("CashReward"));
 		Assert.Equal("3", Text("TotalReward"));
 		Assert.Equal("4", Text("TotalKP"));
@@ -252,6 +253,12 @@ public class HudTests : GameTest
 		Assert.Equal(3, ServerPreference.GetGold());
 		Assert.Equal(5600, ServerPreference.GetCash());
 		Assert.Equal("0", Text("TotalReward"));
+
+		// The first win raised the player to level 2: the menu pops it up as it starts.
+		Load("Menu");
+		Engine.Run(0.5f);
+		Assert.Equal("LEVEL 2", Text("LevelUpText"));
+		Assert.Equal(0f, Scenes.FindInactive("LevelUpPopup").transform.localPosition.y);
 	}
 
 	[Fact]

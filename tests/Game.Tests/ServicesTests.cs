@@ -218,6 +218,8 @@ public class ServicesTests : GameTest
 		Assert.IsType<DummyClient>(platform.Client);
 
 		AnimateTweenUsingPositionArray rateUs = GameObject.Find("RateUs").GetComponent<AnimateTweenUsingPositionArray>();
+		Engine.Run(0.5f);
+		Assert.Equal(rateUs.positions[0], rateUs.transform.localPosition);
 		rateUs.SendMessage("OnMayBe");
 		Assert.False(PreferenceManager.HasRatedUs);
 		Assert.Contains("Application.OpenURL: market://details?id=", Logged(() => rateUs.SendMessage("OnYes")));
@@ -225,8 +227,9 @@ public class ServicesTests : GameTest
 		PreferenceManager.HasRatedUs = false;
 		rateUs.SendMessage("OnDontShow");
 		Assert.True(PreferenceManager.HasRatedUs);
-		Engine.Run(1.5f);
-		Assert.Equal(rateUs.positions[1], rateUs.transform.localPosition);
+		Load("Menu");
+		Engine.Run(0.5f);
+		Assert.Equal(rateUs.positions[1], GameObject.Find("RateUs").transform.localPosition);
 	}
 
 	[Fact]

@@ -37,6 +37,7 @@ public class StoreTests : GameTest
 	public void BrowsingShowsEachShipsPriceStatsAndLock()
 	{
 		PreferenceManager.setSelectedGun(2);
+		ServerPreference.SetCash(100);
 		Boot("Menu");
 		// The bars take their range from the equipped ship (1-based id 2 is table entry 1).
 		TankUpgradesFillerBar bar = GameObject.Find("UpgradeStatsTURRETBar").GetComponent<TankUpgradesFillerBar>();
@@ -58,6 +59,13 @@ public class StoreTests : GameTest
 		Tap("Store", "Rifle9");
 		Assert.Equal(24, Find<NewStoreScript>().gunMoveCounter);
 		Assert.Equal("0", Text("ShipPrice"));
+
+		// The step shown and added is the shown ship's own, not the equipped one's.
+		Tap("Store", "Rifle5");
+		Assert.Equal("517 + 109", Text("DamageText"));
+		Tap("Store", "upgradeDamage");
+		Tap("Store", "OnUpgradeConfirmationYes");
+		Assert.Equal("626 + 109", Text("DamageText"));
 	}
 
 	[Fact]
@@ -211,6 +219,13 @@ public class StoreTests : GameTest
 		Tap("Store", "OnUpgradeConfirmationYes");
 		Assert.Equal(1, PreferenceManager.getAirGunDamageLevel(0));
 		Assert.Equal(100, Constants.getPlayerCash());
+
+		// No suggestion for a stat at its cap, whatever the damage level.
+		PreferenceManager.upgradeAirGunStabilityLevel(0, 10);
+		Constants.shouldShowUpgradeSuggestion = true;
+		Constants.UpgradeSuggestionType = 1;
+		Load("Menu");
+		Assert.Equal("", Text("SuggestionText"));
 	}
 
 	[Fact]
