@@ -144,15 +144,6 @@ public static class Program
 						Frame();
 				return false;
 			}
-			case "enable":
-			{
-				GameObject go = Find(w, 1);
-				if (go == null)
-					return false;
-				go.SetActive(true);
-				Frame();
-				return false;
-			}
 			case "show":
 			{
 				GameObject go = Find(w, 1);
@@ -316,5 +307,9 @@ public static class Program
 
 		Console.WriteLine(go.name + ":" + text + value + " active=" + go.activeInHierarchy
 			+ " position=" + go.transform.position + " rotation=" + go.transform.eulerAngles + " scale=" + go.transform.localScale);
+		// What it drew with GUI in the last frame.
+		foreach (GUI.Call call in GUI.Calls)
+			if (call.gameObject == go)
+				Console.WriteLine("  GUI." + call.control + (call.text != null ? ": " + call.text : ""));
 	}
 }

@@ -73,10 +73,15 @@ public class MainMenu : MonoBehaviour
 		NewStoreScript.OnStorePlayPressed -= OnStorePlay;
 	}
 
+	// Also on a menu that is switched off (the battle's store has one): its texts show the wallet.
+	void Awake()
+	{
+		reloadCash();
+	}
+
 	void Start()
 	{
 		Constants.Current_Scene = Constants.Android_Scene.MENU;
-		reloadCash();
 		int level = ShowLevel();
 		if (!PreferenceManager.HasRatedUs)
 			rateUs.MoveToPostion(0);
@@ -232,12 +237,11 @@ public class MainMenu : MonoBehaviour
 	}
 
 	/// <summary>
-	/// Called by the store when it is entered: slides the store in. A store entered from the menu
-	/// starts the battle when its play button is pressed.
+	/// Called by the store when it is entered: slides the store in and shows the wallet.
 	/// </summary>
 	public void OnStoreButtonPressed()
 	{
-		Constants.StoreFromMenu = true;
+		reloadCash();
 		isIAPView = false;
 		mainSection.MoveToPostion(1);
 		levelsSection.MoveToPostion(1);

@@ -92,10 +92,18 @@ namespace UnityEngine
 				if (Runs(mb) && !mb.started) StartBehaviour(mb);
 				if (Runs(mb)) Call(mb, "Update");
 			}
+			NavMeshAgent.Move(dt);
 			RunInvokes();
 			RunCoroutines(0);
 			Each("LateUpdate");
-			Each("OnGUI");
+			// Each GUI call is marked with the object whose OnGUI made it.
+			foreach (MonoBehaviour mb in behaviours.ToArray())
+				if (Runs(mb) && mb.started)
+				{
+					GUI.drawer = mb.gameObject;
+					Call(mb, "OnGUI");
+				}
+			GUI.drawer = null;
 			RunCoroutines(2);
 			RunDestroys();
 			if (pendingLoad >= 0) Load();

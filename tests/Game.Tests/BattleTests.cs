@@ -93,7 +93,8 @@ public class BattleTests : GameTest
 	[Fact]
 	public void TurretTurnsFromKeysAndDragsLocksShipsAndMarksAircraft()
 	{
-		Engine.Step();
+		// The camera aims once the intro's fly-through has handed it to the follow.
+		Engine.Run(4f);
 		Assert.Equal(Obj("Enemy1"), TurretAimScript.getTargettedShip());
 		Assert.True(Quaternion.Angle(Obj("Turret1").transform.rotation, Quaternion.LookRotation(Obj("Enemy1").transform.position - Obj("Turret1").transform.position)) < 1f);
 

@@ -160,6 +160,8 @@ public class HudTests : GameTest
 	public void BackKeyPausesNoResumesAndYesQuitsToTheMenu()
 	{
 		HudScript hud = Battle();
+		// The back key is off during the intro's fly-through.
+		Engine.Run(3.5f);
 		Input.SetKey(KeyCode.Escape, true);
 		Engine.Step();
 		Input.SetKey(KeyCode.Escape, false);
@@ -190,13 +192,23 @@ public class HudTests : GameTest
 	[Fact]
 	public void StoreInBattleResumesWithPowersResetOnPlay()
 	{
+		ServerPreference.SetCash(250);
 		HudScript hud = Battle();
 		hud.OnAirStrikePressed();
 		hud.showStore();
 		Assert.True(hud.store.gameObject.activeSelf);
 		Assert.Equal(Constants.Android_Scene.STORE, Constants.Current_Scene);
+		Assert.Equal("250", GameObject.Find("MenuCash").GetComponent<TextMesh>().text);
 
+		// An upgrade bought here is paid and read again by the battle.
+		hud.store.SendMessage("OnRifle");
+		hud.store.SendMessage("upgradeDamage");
+		hud.store.SendMessage("OnUpgradeConfirmationYes");
+		Assert.Equal(150, Constants.getPlayerCash());
 		hud.store.SendMessage("onPlayPressed");
+		Engine.Step();
+		Assert.Equal("ShipLevel", Application.loadedLevelName);
+		Assert.Equal(PreferenceManager.getAirGunDamage(0), Find<RocketController>().damage);
 		Assert.False(hud.store.gameObject.activeSelf);
 		Assert.Equal(Constants.Android_Scene.GAMEPLAY, Constants.Current_Scene);
 		Assert.Equal(1f, Power(hud));

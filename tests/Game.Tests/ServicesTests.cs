@@ -240,8 +240,7 @@ public class ServicesTests : GameTest
 		Tank3DMenuTutorialManager.SetAirstrikeTutorialDone(1);
 		Boot("ShipLevel");
 		HudScript hud = Find<HudScript>();
-		GameObject intro = Scenes.FindInactive("IntroCamera");
-		intro.SetActive(true);
+		GameObject intro = Camera.main.gameObject;
 		Engine.Run(0.3f);
 		string caption = intro.GetComponentInChildren<TextMesh>().text;
 		Assert.True(caption.Length > 1 && caption.Length < "Enemy ahead".Length && "Enemy ahead".StartsWith(caption), caption);
@@ -356,6 +355,8 @@ public class ServicesTests : GameTest
 	public void AimBoxNamesATargetInsideItAndAClickMovesTheNpcToWhatItHits()
 	{
 		Boot("ShipLevel");
+		// After the intro's fly-through.
+		Engine.Run(3.5f);
 		Transform cam = Camera.main.transform;
 		RectScript rect = Find<RectScript>();
 		rect.cubePos = new GameObject("Cube");
@@ -377,5 +378,9 @@ public class ServicesTests : GameTest
 		Press(1, Screen.height - 1, true);
 		Press(1, Screen.height - 1, false);
 		Assert.Equal(reached, npc.destination);
+		// It heads straight there at its speed.
+		float left = Vector3.Distance(npc.transform.position, reached);
+		Engine.Run(1f);
+		Assert.InRange(left - Vector3.Distance(npc.transform.position, reached), 3.4f, 3.6f);
 	}
 }

@@ -1,4 +1,4 @@
-// Stand-in for the Unity engine: GUI immediate-mode controls (each call is recorded; nothing is drawn), ScaleMode.
+// Stand-in for the Unity engine: GUI immediate-mode controls (each call is recorded with the object that made it; nothing is drawn), ScaleMode.
 using System.Collections.Generic;
 
 namespace UnityEngine
@@ -19,6 +19,8 @@ namespace UnityEngine
 			public string text;
 			public Texture image;
 			public ScaleMode scaleMode;
+			// The object whose OnGUI made the call.
+			public GameObject gameObject;
 		}
 
 		// Our own: the calls made in the current (or, between frames, the last) frame.
@@ -33,6 +35,8 @@ namespace UnityEngine
 
 		static readonly List<Call> calls = new List<Call>();
 		static int frame = -1;
+		// Set by the frame loop while an object's OnGUI runs.
+		internal static GameObject drawer;
 
 		public static void Box(Rect position, string text)
 		{
@@ -53,6 +57,7 @@ namespace UnityEngine
 
 		static void Record(Call call)
 		{
+			call.gameObject = drawer;
 			Fresh();
 			calls.Add(call);
 		}
