@@ -1,8 +1,6 @@
 /// <summary>
-/// One line of a leaderboard's reward table: the gold paid to players in the top topPercent.
+/// One line of a leaderboard's reward table; the game reads none of its values.
 /// </summary>
 public class LeaderboarRewardBO
 {
-	public int topPercent;
-	public int gold;
 }

@@ -48,7 +48,6 @@ public static class GameServer
 	static HttpListener listener;
 	static int port;
 	static int cash, gold, killPoints, experiencePoints;
-	static HashSet<int> ships = new HashSet<int> ();
 	static List<Score> scores = new List<Score> ();
 	// The board periods whose reward a player has been paid ("player type start").
 	static HashSet<string> rewarded = new HashSet<string> ();
@@ -143,7 +142,6 @@ public static class GameServer
 				if (cash < price) return Status (StoreNotEnoughCash);
 				cash -= price;
 			}
-			ships.Add (Int (q, "weaponId"));
 			return Status (Success);
 		}
 		case PageMissionStart:

@@ -163,6 +163,7 @@ public class EnergyTests : GameTest
 		timer.ID = "upgrade";
 		Timer stopwatch = go.AddComponent<Timer>();
 		Engine.Run(3f);
+		System.Diagnostics.Stopwatch outside = System.Diagnostics.Stopwatch.StartNew();
 		stopwatch.startTime();
 
 		// 3 s played and 60 s away of 600 s: 10.5 of 100.
@@ -176,7 +177,11 @@ public class EnergyTests : GameTest
 		Assert.Equal(0f, timer.RemainingSeconds);
 		Assert.Equal(1f, PreferenceManager.getGenericTimerValue("upgrade"));
 
+		// Whole seconds: the half second slept rounds up to one, and no more than the time that passed.
 		Thread.Sleep(520);
-		Assert.Equal(1f, stopwatch.stopTime());
+		float seconds = stopwatch.stopTime();
+		outside.Stop();
+		Assert.Equal(Mathf.Round(seconds), seconds);
+		Assert.InRange(seconds, 1f, Mathf.Round((float)outside.Elapsed.TotalSeconds));
 	}
 }

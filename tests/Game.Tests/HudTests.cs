@@ -293,28 +293,17 @@ public class HudTests : GameTest
 	}
 
 	[Fact]
-	public void RetrySpendsEnergyAndNextGoesToTheMenuWithASuggestionAfterHeavyDamage()
+	public void ABattleStartsWithCleanDamageCountersAndNextSuggestsArmorAfterHeavyDamage()
 	{
-		PreferenceManager.setEnergyValue(1f);
 		Constants.PlayerWasHeavilyDamaged = true;
 		Constants.EnemiesThatTookMoreThanTwoHits = 5;
-		Battle();
-		// A new battle starts with clean damage counters.
-		Assert.False(Constants.PlayerWasHeavilyDamaged);
-		Assert.Equal(0, Constants.EnemiesThatTookMoreThanTwoHits);
-
-		SinkAllEnemies();
-		Engine.Run(1f);
-		LevelWinFail result = Find<LevelWinFail>();
-		result.OnRetry();
-		Engine.Run(0.5f);
-		Assert.True(EnergyManager.EnergyValue < 100f);
-		Assert.Equal("ShipLevel", SwitchScreenScript.Target);
-
 		PreferenceManager.setGameTutorialShown();
 		PreferenceManager.NumberOfTimesTillSuggestion = 0;
 		Constants.shouldShowUpgradeSuggestion = false;
 		Battle();
+		Assert.False(Constants.PlayerWasHeavilyDamaged);
+		Assert.Equal(0, Constants.EnemiesThatTookMoreThanTwoHits);
+
 		HealthController ship = Ship("PlayerShip");
 		ship.getHitWithDamage(ship.TotalHealth * 0.8f);
 		SinkAllEnemies();

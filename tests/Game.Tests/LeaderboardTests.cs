@@ -63,7 +63,6 @@ public class LeaderboardTests : GameTest
 		Assert.True(Child("Bar1/Self").gameObject.activeSelf);
 		Assert.Equal(Top.ToString("N0"), Text("Bar1/Self/KillVal"));
 		Assert.Equal(0L.ToString("N0"), Text("Bar5/Other/KillVal"));
-		Assert.EndsWith(" PARTICIPANTS", Text("Participants"));
 		Assert.Matches(@"^(\d+ HOURS, )?\d+ MINUTES REMAINING\.$", Text("LeaderboardTimer"));
 		Assert.True(Child("DailyRewards").gameObject.activeSelf);
 		Assert.False(Child("MonthlyRewards").gameObject.activeSelf);
@@ -78,6 +77,13 @@ public class LeaderboardTests : GameTest
 		popup.OnClosePressed();
 		Assert.False(popup.gameObject.activeSelf);
 		Assert.False(Constants.isBackButtonDisabled);
+
+		// Each player with a score counts once among the participants.
+		long participants = long.Parse(Text("Participants").Split(' ')[0], System.Globalization.NumberStyles.AllowThousands);
+		RivalScore(board, 1);
+		board.OnDailyPressed();
+		Engine.Run(0.1f);
+		Assert.Equal((participants + 1).ToString("N0") + " PARTICIPANTS", Text("Participants"));
 	}
 
 	[Fact]
@@ -133,12 +139,12 @@ public class LeaderboardTests : GameTest
 	[Fact]
 	public void MessagesRoundTripThroughTheEncodingAndBadGangNamesAreRejected()
 	{
-		string plain = "{\"topPercent\":5,\"gold\":120}";
-		string encoded = ServerConstants.GetJSONFromObject(new LeaderboarRewardBO { topPercent = 5, gold = 120 });
+		string plain = "{\"cash\":5,\"gold\":120,\"killPoints\":0,\"experiencePoints\":0}";
+		string encoded = ServerConstants.GetJSONFromObject(new GangBO { cash = 5, gold = 120 });
 		Assert.NotEqual(plain, encoded);
 		Assert.Equal(plain, ServerConstants.GetDecryptedText(encoded));
-		LeaderboarRewardBO back = ServerConstants.GetValueFromJSON<LeaderboarRewardBO>(ServerConstants.GetDecryptedText(encoded));
-		Assert.Equal(5, back.topPercent);
+		GangBO back = ServerConstants.GetValueFromJSON<GangBO>(ServerConstants.GetDecryptedText(encoded));
+		Assert.Equal(5, back.cash);
 		Assert.Equal(120, back.gold);
 
 		Assert.True(ServerConstants.ValidateGangName("Sea_Wolves-20"));

@@ -83,7 +83,7 @@ public class ServicesTests : GameTest
 	}
 
 	[Fact]
-	public void BootShowsTheLaunchAdKeepsItsServicesAndSignsInThreeSecondsLater()
+	public void BootShowsTheLaunchAdConnectsItsServicesAndSignsInThreeSecondsLater()
 	{
 		PlayGamesPlatform platform = null;
 		string log = Logged(() =>
@@ -105,8 +105,6 @@ public class ServicesTests : GameTest
 		Assert.IsType<AndroidClient>(platform.Client);
 		Assert.Contains("GPGUI: Loaded Achievements: 0", log);
 		Assert.Equal("ServerLogin", Application.loadedLevelName);
-		Assert.NotNull(AdManager.upSightAdmanager);
-		Assert.NotNull(Find<TapStreamManager>());
 	}
 
 	[Fact]

@@ -9,8 +9,6 @@ namespace UnityEngine
 	{
 		public AudioClip clip;
 		public bool isPlaying { get; private set; }
-		// Our own: how many times PlayOneShot was called.
-		public int OneShotCount;
 
 		public void Play()
 		{
@@ -24,7 +22,6 @@ namespace UnityEngine
 
 		public void PlayOneShot(AudioClip clip)
 		{
-			OneShotCount++;
 		}
 	}
 }
