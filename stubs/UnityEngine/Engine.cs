@@ -96,14 +96,7 @@ namespace UnityEngine
 			RunInvokes();
 			RunCoroutines(0);
 			Each("LateUpdate");
-			// Each GUI call is marked with the object whose OnGUI made it.
-			foreach (MonoBehaviour mb in behaviours.ToArray())
-				if (Runs(mb) && mb.started)
-				{
-					GUI.drawer = mb.gameObject;
-					Call(mb, "OnGUI");
-				}
-			GUI.drawer = null;
+			Each("OnGUI");
 			RunCoroutines(2);
 			RunDestroys();
 			if (pendingLoad >= 0) Load();
@@ -130,9 +123,16 @@ namespace UnityEngine
 
 		static bool Runs(MonoBehaviour mb) { return !mb.destroyed && mb.enabledFlag && mb.awoken && Live(mb.gameObject); }
 
+		// A GUI call made meanwhile is marked with the object whose script made it.
 		static void Each(string message)
 		{
-			foreach (MonoBehaviour mb in behaviours.ToArray()) if (Runs(mb) && mb.started) Call(mb, message);
+			foreach (MonoBehaviour mb in behaviours.ToArray())
+				if (Runs(mb) && mb.started)
+				{
+					GUI.drawer = mb.gameObject;
+					Call(mb, message);
+				}
+			GUI.drawer = null;
 		}
 
 		static void StartBehaviour(MonoBehaviour mb)

@@ -19,7 +19,7 @@ namespace UnityEngine
 			public string text;
 			public Texture image;
 			public ScaleMode scaleMode;
-			// The object whose OnGUI made the call.
+			// The object whose script made the call.
 			public GameObject gameObject;
 		}
 
@@ -35,7 +35,7 @@ namespace UnityEngine
 
 		static readonly List<Call> calls = new List<Call>();
 		static int frame = -1;
-		// Set by the frame loop while an object's OnGUI runs.
+		// Set by the frame loop while an object's per-frame calls (OnGUI among them) run.
 		internal static GameObject drawer;
 
 		public static void Box(Rect position, string text)

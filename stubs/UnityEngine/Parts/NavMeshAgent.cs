@@ -22,10 +22,11 @@ namespace UnityEngine
 		{
 			foreach (NavMeshAgent agent in Object.FindObjectsOfType<NavMeshAgent>())
 			{
+				if (!agent.enabled || !agent.hasDestination)
+					continue;
 				Vector3 way = agent.destination - agent.transform.position;
 				float step = agent.speed * dt;
-				if (agent.enabled && agent.hasDestination)
-					agent.transform.position = way.magnitude <= step ? agent.destination : agent.transform.position + way.normalized * step;
+				agent.transform.position = way.magnitude <= step ? agent.destination : agent.transform.position + way.normalized * step;
 			}
 		}
 	}
