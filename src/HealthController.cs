@@ -275,7 +275,8 @@ public class HealthController : MonoBehaviour
                 thisUnitBatchForHelp = this.GetComponentInChildren<AIController>().batchIdForHelp;
 
             }
-            if (bomberActor.GetComponentInChildren<AIController>().canGoForHelp
+            if (bomberActor.GetComponentInChildren<AIController>() != null
+            	&& bomberActor.GetComponentInChildren<AIController>().canGoForHelp
             	&&
                 bomberActor.GetComponentInChildren<AIController>().batchId == thisUnitBatchForHelp
                 )
@@ -430,7 +431,7 @@ public class HealthController : MonoBehaviour
 
         }
 		
-		this.tag=string.Empty;
+		this.tag="Untagged";
 
         //Code to disable tank physics, turrets etc. and disable all FX that are attached to the dead tank
 		TankController vTC=this.GetComponent<TankController>();

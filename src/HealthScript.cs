@@ -25,6 +25,11 @@ public class HealthScript : MonoBehaviour
             return;
         }
 		Vector3 pos =Camera.main.WorldToScreenPoint(transform.position);
+		// Behind the camera the point would come out mirrored.
+		if (pos.z < 0)
+		{
+			return;
+		}
 		// Screen space has Y going up and GUI space has Y going down, so the point is flipped.
 		pos.y = Screen.height - pos.y;
          

@@ -39,9 +39,9 @@ public class PlayerRocketScript : MonoBehaviour
 		{
 			yield return new WaitForEndOfFrame();
 			
-			// A deactivated target is swapped for the next enemy; when none is left the rocket
-			// returns itself to the pool.
-			if(!target.activeSelf)
+			// A missing or deactivated target is swapped for the next enemy; when none is left the
+			// rocket returns itself to the pool.
+			if(target == null || !target.activeSelf)
 			{
 				 target = getEnemy();
 				

@@ -15,11 +15,12 @@ public class Tank3DEncounter : MonoBehaviour {
 	}
 
 	/// <summary>
-	/// Only the player's collider counts. The Id tells listeners which checkpoint was reached.
+	/// Only the player's collider counts, once: trigger messages still reach a disabled script. The
+	/// Id tells listeners which checkpoint was reached.
 	/// </summary>
 	void OnTriggerEnter(Collider other) {
 
-		if(other.CompareTag("PlayerTank")){
+		if(this.enabled && other.CompareTag("PlayerTank")){
 
 			if(OnTankEncounter != null){
 				OnTankEncounter(Id);

@@ -33,7 +33,9 @@ public class Tank3DSAMCannon : MonoBehaviour
 
 	void OnEnable ()
 	{
-		StartCoroutine("FireRoutine");
+		// A shot still in flight from before a switch-off finishes and hands over as usual.
+		if (!IsFiring)
+			StartCoroutine("FireRoutine");
 	}
 
 	void OnDisable ()
@@ -50,8 +52,6 @@ public class Tank3DSAMCannon : MonoBehaviour
 						LeanTween.moveLocalY (Barrel, Barrel.transform.localPosition.y + Recoil, RecoilTime / 2); 
 				});
 
-		// Each shot steers its own rocket, even when a shot still running from an earlier surfacing
-		// overlaps this one.
 		GameObject rocket = Instantiate (BulletPrefab, transform.position, Quaternion.Euler (Vector3.left * 90)) as GameObject;
 		fireEffect = Instantiate (FireEffect, transform.position, Quaternion.Euler (Vector3.right * 90)) as GameObject;
 

@@ -24,8 +24,9 @@ public class Tank3DSAMController : MonoBehaviour
 	{
 		if (other.CompareTag (Constants.TANK3D_TAG_PLAYER))
 		{
-			Tank3DSAMCannon cannon = GetComponentInChildren<Tank3DSAMCannon> ();
-			cannon.enabled = false;
+			foreach (Tank3DSAMCannon cannon in GetComponentsInChildren<Tank3DSAMCannon> ()) {
+				cannon.enabled = false;
+			}
 		}
 	}
 

@@ -22,7 +22,9 @@ namespace UnityEngine
 
 		public Transform transform { get; private set; }
 		public GameObject gameObject { get { return this; } }
-		public string tag { get; set; }
+		// As in Unity, a tag must be defined: the empty one is not.
+		public string tag { get { return tagName; } set { if (string.IsNullOrEmpty(value)) throw new Exception("Tag: " + value + " is not defined."); tagName = value; } }
+		string tagName;
 		public bool CompareTag(string tag) { return this.tag == tag; }
 
 		public bool activeSelf { get { return activeFlag; } }

@@ -201,6 +201,8 @@ public class BattleTests : GameTest
 		AIController otherBatch = Obj("Enemy3").GetComponentInChildren<AIController>();
 		caller.canCallForHelp = sameBatch.canGoForHelp = otherBatch.canGoForHelp = true;
 		otherBatch.batchId = 2;
+		// An aircraft may have no AI controller; the call passes it by.
+		new GameObject("Plane").tag = Constants.TANK3D_TAG_AIRATTACK;
 		Vector3 player = Obj("PlayerShip").transform.position + Vector3.forward;
 		Obj("PlayerShip").transform.position = player;
 
@@ -329,23 +331,39 @@ public class BattleTests : GameTest
 		Engine.Run(1f);
 		Assert.True(Vector3.Distance(Obj("PlayerRocket").transform.position, Obj("OldTarget").transform.position) < Vector3.Distance(start, Obj("OldTarget").transform.position) - 10f);
 		Assert.Equal(-10f, rocket.transform.position.z, 0);
+
+		// With its target gone and no enemy left, the homing rocket is removed.
+		GameObject homing = Obj("PlayerRocket");
+		UnityEngine.Object.Destroy(Obj("OldTarget"));
+		Engine.Run(0.1f);
+		Assert.False(homing);
 	}
 
 	[Fact]
-	public void EachSamShotSteersItsOwnRocket()
+	public void ASamCannonFiresOneShotAtATimeAndAllStopWhenThePlayerLeaves()
 	{
-		Tank3DSAMCannon cannon = Obj("SAMCannon1").GetComponent<Tank3DSAMCannon>();
-		cannon.enabled = true;
+		Tank3DSAMCannon[] cannons = Obj("SAM").GetComponentsInChildren<Tank3DSAMCannon>();
+		cannons[0].enabled = true;
 		Engine.Run(0.2f);
 		GuidedRocketScriptEnemy first = Assert.Single(All<GuidedRocketScriptEnemy>());
-		// Switched off and on again while its shot still climbs: a second shot overlaps the first.
-		cannon.enabled = false;
+		// Switched off and on again while its shot still climbs: the shot goes on alone, and its
+		// fire effect is removed.
+		cannons[0].enabled = false;
 		Engine.Step();
-		cannon.enabled = true;
+		cannons[0].enabled = true;
 		Engine.Step();
 		float y = first.transform.position.y;
 		Engine.Run(0.4f);
-		Assert.Equal(2, All<GuidedRocketScriptEnemy>().Length);
+		Assert.Single(All<GuidedRocketScriptEnemy>());
 		Assert.InRange(first.transform.position.y - y, 7f, 9f);
+		Engine.Run(0.7f);
+		Assert.Null(GameObject.Find("CannonFlash(Clone)"));
+
+		// The player leaves while the second cannon has the turn: both are switched off.
+		for (int i = 0; i < 500 && !cannons[1].enabled; i++)
+			Engine.Step();
+		Obj("PlayerShip").transform.position = new Vector3(0, 0, -200);
+		Engine.Run(0.1f);
+		Assert.True(!cannons[0].enabled && !cannons[1].enabled);
 	}
 }
