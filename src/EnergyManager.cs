@@ -24,9 +24,9 @@ public class EnergyManager : MonoBehaviour {
     {
         get
         {
-            // Fraction of the current tenth of the bar, so the formula assumes 10 energy units per
-            // tenth. Example: fraction 0.435, max 100, 600 s gives 600 / 100 * (1 - 0.35) = 3.9 s.
-            float diff = energyValue * 10;
+            // Part of the current energy unit already filled. Example: fraction 0.435, max 100,
+            // 600 s gives 600 / 100 * (1 - 0.5) = 3 s.
+            float diff = energyValue * instance.maxEnergy;
             diff -= (int)diff;
             return instance.maxSecToRefillEnergy / EnergyValueMax * (1 - diff);
         }

@@ -939,12 +939,12 @@ public class NewStoreScript : MonoBehaviour
 
 
 	/// <summary>
-	/// Matches only when every level equals 9 exactly. A level above 9 does not count.
+	/// Matches when every level is at least 9, the level that reaches the stat's maximum.
 	/// </summary>
 	bool checkUpgradeAchievements(int index)
 	{
-		if (PreferenceManager.getAirGunCapacityLevel (index) == 9 && PreferenceManager.getAirGunDamageLevel(index) == 9 && PreferenceManager.getAirGunZoomLevel(index) == 9
-			&& PreferenceManager.getAirGunStabilityLevel(index) == 9) {
+		if (PreferenceManager.getAirGunCapacityLevel (index) >= 9 && PreferenceManager.getAirGunDamageLevel(index) >= 9 && PreferenceManager.getAirGunZoomLevel(index) >= 9
+			&& PreferenceManager.getAirGunStabilityLevel(index) >= 9) {
 
 			return true;
 
@@ -1043,7 +1043,7 @@ public class NewStoreScript : MonoBehaviour
     }
 
     /// <summary>
-    /// Uses modulo 8 but clears only the next three entries, so only four of the eight are reset.
+    /// Same rotation over 8 entries. ActiveIndex must be 0..7.
     /// </summary>
     void setDownSpriteSpecial(int ActiveIndex)
     {
@@ -1051,6 +1051,10 @@ public class NewStoreScript : MonoBehaviour
         DownSpritesSpecial[(ActiveIndex + 1) % 8].SetActive(false);
         DownSpritesSpecial[(ActiveIndex + 2) % 8].SetActive(false);
         DownSpritesSpecial[(ActiveIndex + 3) % 8].SetActive(false);
+        DownSpritesSpecial[(ActiveIndex + 4) % 8].SetActive(false);
+        DownSpritesSpecial[(ActiveIndex + 5) % 8].SetActive(false);
+        DownSpritesSpecial[(ActiveIndex + 6) % 8].SetActive(false);
+        DownSpritesSpecial[(ActiveIndex + 7) % 8].SetActive(false);
     }
 
     /// <summary>
@@ -1644,6 +1648,9 @@ public class NewStoreScript : MonoBehaviour
         }
     }
 
+    // The cancel handler of the last suggested pack.
+    static Action suggestionCanceled;
+
     /// <summary>
     /// Chooses the smallest pack that covers the shortfall. For example, 100 coins and a price of
     /// 120 fail the +15 check but pass +30, so Offer2 is selected. If no threshold is reached, the
@@ -1726,10 +1733,12 @@ public class NewStoreScript : MonoBehaviour
 
         AdManager.ShowPHContent("iap_open");
 
-        // Every call subscribes another handler to InAppCanceled, and none is removed here. After
-        // a cancel, the IAP screen reopens on the matching currency tab.
-        InAppHandler.InAppCanceled += delegate
+        // Only this suggestion's handler stays subscribed to InAppCanceled, and it removes itself
+        // once it has run. After a cancel, the IAP screen reopens on the matching currency tab.
+        InAppHandler.InAppCanceled -= suggestionCanceled;
+        suggestionCanceled = delegate
         {
+            InAppHandler.InAppCanceled -= suggestionCanceled;
             IAPScreen.MoveToPostion(0, false, 0, delegate
             {
                 if (GunIsGoldPurchase)
@@ -1742,6 +1751,7 @@ public class NewStoreScript : MonoBehaviour
                 }
             });
         };
+        InAppHandler.InAppCanceled += suggestionCanceled;
 
 
     }

@@ -32,6 +32,15 @@ public class EnergyTests : GameTest
 	}
 
 	[Fact]
+	public void TimeTillNextEnergyIsWhatIsLeftOfTheCurrentUnit()
+	{
+		Boot("Menu");
+		// 600 s fill 100, so 6 s a unit: half of the 44th unit is left.
+		EnergyManager.SetEnergyValues(43.5f);
+		Assert.InRange(EnergyManager.TimeTillNextEnergy, 2.99f, 3.01f);
+	}
+
+	[Fact]
 	public void ResumeAddsTheOfflineTimeCappedAtFull()
 	{
 		PreferenceManager.setEnergyValue(0.5f);

@@ -133,6 +133,22 @@ public class StoreTests : GameTest
 	}
 
 	[Fact]
+	public void ACancelledSuggestionLeavesNoHandlerForTheNextCancel()
+	{
+		Boot("Menu");
+		Tap("Store", "OnRifle");
+		Tap("Store", "Rifle3");
+		Tap("Store", "OnBuyGun");
+		Engine.Run(0.6f);
+		Assert.True(Active("CashPacks"));
+
+		// A gold pack picked on the open screen and cancelled keeps the gold packs shown.
+		Tap("IAPScreen", "Offer1Selected");
+		Engine.Run(0.6f);
+		Assert.True(Active("GoldPacks"));
+	}
+
+	[Fact]
 	public void BuyingNeedsTheCashThenUnlocksAndEquipsTheShip()
 	{
 		Boot("Menu");
