@@ -249,14 +249,14 @@ public static class Program
 	}
 
 	// One finger at (x, y); deltaPosition is the move since the previous touch. A held finger is
-	// stationary in the frames after; after "ended" the next frame has no touch.
+	// stationary in the frames after; after "ended" or "canceled" the next frame has no touch.
 	static void Touch(string[] w)
 	{
 		TouchPhase phase;
 		if (w.Length < 4 || !Enum.TryParse(w[3], true, out phase)
-			|| (phase != TouchPhase.Began && phase != TouchPhase.Moved && phase != TouchPhase.Ended))
+			|| (phase != TouchPhase.Began && phase != TouchPhase.Moved && phase != TouchPhase.Ended && phase != TouchPhase.Canceled))
 		{
-			Console.WriteLine("Usage: touch X Y began|moved|ended");
+			Console.WriteLine("Usage: touch X Y began|moved|ended|canceled");
 			return;
 		}
 		Vector2 position = new Vector2(Number(w, 1), Number(w, 2));
@@ -269,11 +269,11 @@ public static class Program
 		Input.SetTouches(touch);
 		// As on the device, the first touch is also the mouse.
 		Input.mousePosition = position;
-		Input.SetMouseButton(0, phase != TouchPhase.Ended);
+		Input.SetMouseButton(0, phase < TouchPhase.Ended);
 		Frame();
 
 		lastTouch = position;
-		touching = phase != TouchPhase.Ended;
+		touching = phase < TouchPhase.Ended;
 		if (touching)
 		{
 			touch.deltaPosition = Vector2.zero;

@@ -870,16 +870,19 @@ public class HudScript : MonoBehaviour {
 
 
 
-        // Below 0.6 and above 0.3 the bar turns yellow, and at or below 0.25 it turns red. Outside
-        // those ranges the color is left as it was, so a value such as 0.28 keeps its previous
-        // color.
+        // Below 0.6 and above 0.3 the bar turns yellow, at or below 0.3 it turns red, and from 0.6
+        // up it takes the sprite's own white again.
         if (a < 0.6f && a > 0.3f) {
 
             hBarSprite.color = Color.yellow;
 
-        } else if (a <= 0.25f) {
+        } else if (a <= 0.3f) {
 
             hBarSprite.color = Color.red;
+
+        } else {
+
+            hBarSprite.color = Color.white;
 
         }
 
@@ -910,9 +913,13 @@ public class HudScript : MonoBehaviour {
 
             hBarSprite.color = Color.yellow;
 
-        } else if (hp <= 0.25f) {
+        } else if (hp <= 0.3f) {
 
             hBarSprite.color = Color.red;
+
+        } else {
+
+            hBarSprite.color = Color.white;
 
         }
 

@@ -170,7 +170,7 @@ public class SingleJoyStickController : MonoBehaviour {
                         }
                         if(myFingerId == touch.fingerId){
                         
-                            if(touch.phase == TouchPhase.Ended){
+                            if(touch.phase == TouchPhase.Ended || touch.phase == TouchPhase.Canceled){
                             
                                 isMouseDown = false;
                                 myFingerId = -1 ;
@@ -178,6 +178,11 @@ public class SingleJoyStickController : MonoBehaviour {
                             }
                         }
                 
+                    }
+                    // A finger gone without an ended phase gives up turret control too.
+                    if (myFingerId != -1 && FindMyFingerId() == -1) {
+                        isMouseDown = false;
+                        myFingerId = -1;
                     }
                     // The index lookup is needed because touch indices shift between frames while
                     // fingerId stays stable.
@@ -227,7 +232,7 @@ public class SingleJoyStickController : MonoBehaviour {
 				return  i;
 			}
 		}
-		// -1 here would make Input.GetTouch throw in Update.
+		// -1 when the finger is no longer on screen; Update then releases the turret.
 		return -1;
 	}
 }

@@ -106,9 +106,9 @@ public class Tank3DGamePlayTutorial : MonoBehaviour {
 
 		if(id==1){
 			TankEncounter1.gameObject.SetActive(false);
-			// If the first target is still alive at checkpoint 1, the turret drills are dropped
-			// and fire training starts directly.
-			if(Tank1 && Tank1.GetComponent<HealthController>().health > 0){
+			// If the turret drills are still running and the first target is alive at checkpoint 1,
+			// the drills are dropped and fire training starts directly.
+			if(TurretMonitor.gameObject.activeSelf && Tank1 && Tank1.GetComponent<HealthController>().health > 0){
 				ByPassLeftRightTurret();
 			}
 		}
@@ -151,6 +151,7 @@ public class Tank3DGamePlayTutorial : MonoBehaviour {
 		Tank3DTurretRotationMonitor.OnRightDone -= OnRightDone;
 
 		TurretMonitor.gameObject.SetActive(false);
+		Tank1.gameObject.SetActive(true);
 		StartCoroutine(WaitTankKill(1));
 		ButtonFire.gameObject.SetActive(true);
 

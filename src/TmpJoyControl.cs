@@ -74,6 +74,7 @@ public class TmpJoyControl : MonoBehaviour {
 		case 3:
 			controlName.text="Control: 1 Joysticks";
 			tank.GetComponent<SingleJoyStickController> ().enabled = true;
+			NGUITools.SetActive (SingleJoystick, true);
 			break;
 		default:
 			tank.GetComponent<KeyBoardController>().enabled = true;

@@ -72,9 +72,8 @@ public abstract class TouchHandler : MonoBehaviour
 	public GameObject[] GetTouchedGameObjs (Vector3 tapPosition)
 	{
 		if (cam != null) {
-			// This casts from the raw screen position along world forward, not through the camera
-			// as GetTouchedGameObj does.
-			RaycastHit[] hit = Physics.RaycastAll (tapPosition, Vector3.forward, cam.far);
+			Ray ray = cam.ScreenPointToRay (tapPosition);
+			RaycastHit[] hit = Physics.RaycastAll (ray.origin, ray.direction, cam.far);
 			if (hit.Length > 0) {
 				var gameObjArray = new GameObject[hit.Length];
 				
@@ -121,10 +120,8 @@ public abstract class TouchHandler : MonoBehaviour
 		} else if (!Input.GetMouseButton (0)) {
 			// User ends the touching
 			if (touchStarted || touchIsMoving) {
-				// State is reset before OnTouchEnd runs, so the touch type passed along is already
-				// TouchNormal.
-				ResetAllVarOnTouchEnd ();
 				OnTouchEnd (currMousePos, duration, touchType);
+				ResetAllVarOnTouchEnd ();
 			}
 		}
 	}

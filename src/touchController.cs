@@ -14,6 +14,8 @@ public class touchController : MonoBehaviour
 	
 	int leftTouchIndex=-1;
 	int rightTouchIndex=-1;
+	int leftFingerId=-1;
+	int rightFingerId=-1;
 	
 	/// <summary>
 	/// Thresholds scale with screen size; on a 1280 by 720 screen the turret and turn dead zones
@@ -30,6 +32,10 @@ public class touchController : MonoBehaviour
 	
 	void touchInput()
 	{
+		// Touch indices shift when other fingers lift, so each side keeps its finger id and finds
+		// that finger's index again every frame.
+		leftTouchIndex=-1;
+		rightTouchIndex=-1;
 		for(int a=0;a<Input.touchCount;a++)
 		{
 
@@ -38,27 +44,33 @@ public class touchController : MonoBehaviour
 				// A touch landing exactly on the centre line claims neither side.
 				if(Input.GetTouch(a).position.x<Screen.width/2)
 				{
-					leftTouchIndex=a;
+					leftFingerId=Input.GetTouch(a).fingerId;
 					initialPositionLeft=Input.GetTouch(a).position;
 				}
 				else if(Input.GetTouch(a).position.x>Screen.width/2)
 				{
-					rightTouchIndex=a;
+					rightFingerId=Input.GetTouch(a).fingerId;
 					initialPositionRight=Input.GetTouch(a).position;
 				}
 			}
-			else if(Input.GetTouch(a).phase==TouchPhase.Ended)
+			else if(Input.GetTouch(a).phase==TouchPhase.Ended || Input.GetTouch(a).phase==TouchPhase.Canceled)
 			{
-				// Touch indices shift when other fingers lift, so a stored index can come to point
-				// at a different finger.
-				if(a==leftTouchIndex)
+				if(Input.GetTouch(a).fingerId==leftFingerId)
 				{
-					leftTouchIndex=-1;	
+					leftFingerId=-1;	
 				}
-				else if(a==rightTouchIndex)
+				else if(Input.GetTouch(a).fingerId==rightFingerId)
 				{
-					rightTouchIndex=-1;		
+					rightFingerId=-1;		
 				}
+			}
+			if(Input.GetTouch(a).fingerId==leftFingerId)
+			{
+				leftTouchIndex=a;
+			}
+			if(Input.GetTouch(a).fingerId==rightFingerId)
+			{
+				rightTouchIndex=a;
 			}
 		}
 		if(rightTouchIndex>-1)

@@ -39,6 +39,13 @@ public class BattleTests : GameTest
 		Engine.Step();
 	}
 
+	// One frame of several fingers, each given as id, x and phase at y 300.
+	static void Touches(params (int id, float x, TouchPhase phase)[] fingers)
+	{
+		Input.SetTouches(Array.ConvertAll(fingers, f => new Touch { fingerId = f.id, position = new Vector2(f.x, 300), phase = f.phase }));
+		Engine.Step();
+	}
+
 	// How far the ship goes along its heading in a second of the input, from standstill.
 	static float Drive(Action input)
 	{
@@ -88,6 +95,25 @@ public class BattleTests : GameTest
 		heading = ship.eulerAngles.y;
 		Assert.True(Drive(() => Find<CNJoystick>().SetInput(1, 1)) > 0.5f);
 		Assert.True(Mathf.DeltaAngle(heading, ship.eulerAngles.y) > 0.5f);
+		// Chosen by its index, the single joystick shows its joystick too.
+		control.setControl(3);
+		Assert.True(Drive(() => Find<CNJoystick>().SetInput(1, 1)) > 0.5f);
+	}
+
+	[Fact]
+	public void TouchSchemeStopsOnACancelledFingerAndDrivesAfterTwoFingersLift()
+	{
+		Find<TmpJoyControl>().setControl(2);
+		Drive(() => { Touch(200, 300, TouchPhase.Began); Touch(200, 500, TouchPhase.Stationary); });
+		Touch(200, 500, TouchPhase.Canceled);
+		Input.SetTouches();
+		Assert.True(Drive(() => { }) < 0.5f);
+
+		// The left finger lifts before the right one; a new left finger then drives.
+		Touches((0, 200, TouchPhase.Began), (1, 1000, TouchPhase.Began));
+		Touches((0, 200, TouchPhase.Ended), (1, 1000, TouchPhase.Stationary));
+		Touches((1, 1000, TouchPhase.Ended));
+		Assert.True(Drive(() => { Touch(200, 300, TouchPhase.Began); Touch(200, 500, TouchPhase.Stationary); }) > 1f);
 	}
 
 	[Fact]
@@ -121,6 +147,20 @@ public class BattleTests : GameTest
 		Find<TurretAimScript>().UpdateList();
 		Engine.Step();
 		Assert.NotEqual(-200f, GameObject.FindWithTag("AimAir").transform.localPosition.x);
+	}
+
+	[Fact]
+	public void TurretDragPassesToANewFingerOnceItsFingerIsCancelled()
+	{
+		Engine.Run(4f);
+		Transform turret = Obj("Turret").transform;
+		Touches((0, 1000, TouchPhase.Began), (1, 900, TouchPhase.Began));
+		Touches((0, 1000, TouchPhase.Canceled), (1, 900, TouchPhase.Stationary));
+		float heading = turret.eulerAngles.y;
+		Touches((1, 900, TouchPhase.Stationary), (2, 1000, TouchPhase.Began));
+		Touches((1, 900, TouchPhase.Stationary), (2, 700, TouchPhase.Moved));
+		Input.SetTouches();
+		Assert.True(Mathf.DeltaAngle(heading, turret.eulerAngles.y) < -0.4f);
 	}
 
 	[Fact]

@@ -290,6 +290,8 @@ public class ServicesTests : GameTest
 		Assert.True(model.localEulerAngles.y > 5f, model.localEulerAngles.ToString());
 		Assert.True(display.angularVelocity.y < -1f);
 		Assert.True(display.GetComponent<Collider>().enabled);
+		// The objects under a tap are those on the camera's ray through it.
+		Assert.Contains(display.gameObject, display.GetComponent<TouchDragRotate>().GetTouchedGameObjs(new Vector3(640, 360, 0)));
 
 		// A drag that begins off the ship leaves it to its idle turn; a disabled workshop spins nothing.
 		float yaw = model.localEulerAngles.y;

@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -295,6 +296,46 @@ public class TutorialTests : GameTest
 		Load("ShipLevel");
 		Assert.False(Shown("GamePlayTutorial"));
 		Assert.True(Shown("fireBTN"));
+	}
+
+	[Fact]
+	public void GameplayGuideShowsTheFirstEnemyAtCheckpointOneBeforeTheTurretDrill()
+	{
+		PreferenceManager.setGameTutorialShown();
+		Load("ShipLevel");
+		// As in the first battle's scene, the guide shows the first enemy itself.
+		Obj("Enemy1").SetActive(false);
+		Obj("PlayerShip").transform.position = new Vector3(0, 0, 14);
+		Engine.Step();
+		Obj("PlayerShip").transform.position = new Vector3(0, 0, 34);
+		Engine.Step();
+		Assert.True(Shown("Enemy1"));
+	}
+
+	[Fact]
+	public void GameplayGuideReportsTheFirstKillOnceAfterTheTurretDrill()
+	{
+		PreferenceManager.setGameTutorialShown();
+		Load("ShipLevel");
+		Obj("PlayerShip").transform.position = new Vector3(0, 0, 14);
+		Engine.Step();
+		Drag(600, 500);
+		Drag(600, 720);
+		Obj("PlayerShip").transform.position = new Vector3(0, 0, 34);
+		Engine.Step();
+		Obj("Enemy1").GetComponent<HealthController>().getHitWithDamage(1e6f);
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			Wait(2.1f);
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		Assert.Equal(2, log.ToString().Split("newEvent(Welcome:Play:Joystick:FireShip1)").Length);
 	}
 
 	[Fact]
