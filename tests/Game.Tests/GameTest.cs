@@ -1,4 +1,5 @@
 using System;
+using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -53,6 +54,28 @@ public abstract class GameTest : IDisposable
 		for (int i = 0; i < 250 && Application.loadedLevelName != "ServerLogin"; i++)
 			Engine.Step();
 		Load(scene);
+	}
+
+	// What the game and the service stand-ins log while run runs.
+	protected static string Logged(Action run)
+	{
+		TextWriter console = Console.Out;
+		StringWriter log = new StringWriter();
+		Console.SetOut(log);
+		try
+		{
+			run();
+		}
+		finally
+		{
+			Console.SetOut(console);
+		}
+		return log.ToString();
+	}
+
+	protected static int Count(string log, string call)
+	{
+		return log.Split(call).Length - 1;
 	}
 
 	protected static T Find<T>() where T : UnityEngine.Object

@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using GooglePlayGames;
 using GooglePlayGames.Android;
 using GooglePlayGames.BasicApi;
@@ -13,28 +12,6 @@ using Xunit;
 /// </summary>
 public class ServicesTests : GameTest
 {
-	// What the game and the service stand-ins log while run runs.
-	static string Logged(Action run)
-	{
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			run();
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		return log.ToString();
-	}
-
-	static int Count(string log, string call)
-	{
-		return log.Split(call).Length - 1;
-	}
-
 	// Boots with a Play Games player not signed in yet; sign-in comes 3 s after launch.
 	static PlayGamesPlatform BootUnsignedIn(string scene)
 	{

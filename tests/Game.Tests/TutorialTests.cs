@@ -1,5 +1,4 @@
 using System;
-using System.IO;
 using UnityEngine;
 using Xunit;
 
@@ -324,18 +323,7 @@ public class TutorialTests : GameTest
 		Obj("PlayerShip").transform.position = new Vector3(0, 0, 34);
 		Engine.Step();
 		Obj("Enemy1").GetComponent<HealthController>().getHitWithDamage(1e6f);
-		TextWriter console = Console.Out;
-		StringWriter log = new StringWriter();
-		Console.SetOut(log);
-		try
-		{
-			Wait(2.1f);
-		}
-		finally
-		{
-			Console.SetOut(console);
-		}
-		Assert.Equal(2, log.ToString().Split("newEvent(Welcome:Play:Joystick:FireShip1)").Length);
+		Assert.Equal(1, Count(Logged(() => Wait(2.1f)), "newEvent(Welcome:Play:Joystick:FireShip1)"));
 	}
 
 	[Fact]
