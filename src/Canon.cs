@@ -34,7 +34,7 @@ public class Canon : MonoBehaviour {
         // set on the component.
         if (isFiredByPlayer)
         {
-            setBulletDmaage();
+            setBulletDamage();
         }
 
         if (isTriggerOn){
@@ -157,7 +157,7 @@ public class Canon : MonoBehaviour {
 		return newBullet;
 	}
 
-    private void setBulletDmaage()
+    private void setBulletDamage()
     {
         mBulletDamage = PreferenceManager.getAirGunAttack(Constants.currentSelectedGunAttack);
         

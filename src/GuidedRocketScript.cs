@@ -83,11 +83,11 @@ public class GuidedRocketScript : RocketScript
 
 		//Looking for Helicopters on the map
 		if (HelicoptersList.Count > 0) {
-			foreach (GameObject hp in HelicoptersList) {
-				if (IsVisible (hp)) {
-					float distanceHelicopter = (hp.transform.position - this.transform.position).sqrMagnitude;
+			foreach (GameObject helicopter in HelicoptersList) {
+				if (IsVisible (helicopter)) {
+					float distanceHelicopter = (helicopter.transform.position - this.transform.position).sqrMagnitude;
 					if (distanceHelicopter < shortestDistance && distanceHelicopter > distanceShip) {
-						target = hp.transform; 
+						target = helicopter.transform; 
 						shortestDistance = distanceHelicopter;
 						helicopterFound = true;
 					}
@@ -105,10 +105,10 @@ public class GuidedRocketScript : RocketScript
 					if (TurretAimScript.getTargettedShip () && TurretAimScript.getTargettedShip ().Equals (ship_)){
 						distanceShip = (ship_.transform.position - this.transform.position).sqrMagnitude;
 						if (distanceShip < shortestDistance && distanceShip > distanceMissile) {
-							NavMeshAgent em = ship_.GetComponent<NavMeshAgent>() ;
+							NavMeshAgent agent = ship_.GetComponent<NavMeshAgent>() ;
 							// Every candidate needs a NavMeshAgent. Agents with a base offset of
 							// -1 or lower are never targeted.
-							if(em.baseOffset>-1){
+							if(agent.baseOffset>-1){
 								target = ship_.transform; 
 								shortestDistance = distanceShip;
 							}
@@ -116,8 +116,8 @@ public class GuidedRocketScript : RocketScript
 					}else{
 						distanceShip = (ship_.transform.position - this.transform.position).sqrMagnitude;
 						if (distanceShip < shortestDistance && distanceShip > distanceMissile) {
-							NavMeshAgent em = ship_.GetComponent<NavMeshAgent>() ;
-							if(em.baseOffset>-1){
+							NavMeshAgent agent = ship_.GetComponent<NavMeshAgent>() ;
+							if(agent.baseOffset>-1){
 								target = ship_.transform; 
 								shortestDistance = distanceShip;
 							}
@@ -134,8 +134,8 @@ public class GuidedRocketScript : RocketScript
 				if (IsVisible (sub)) {
 					distanceShip = (sub.transform.position - this.transform.position).sqrMagnitude;
 					if (distanceShip < shortestDistance && distanceShip > distanceMissile) {
-						NavMeshAgent em = sub.GetComponent<NavMeshAgent>() ;
-						if(em.baseOffset>-1){
+						NavMeshAgent agent = sub.GetComponent<NavMeshAgent>() ;
+						if(agent.baseOffset>-1){
 							target = sub.transform; 
 							shortestDistance = distanceShip;
 						}
@@ -155,12 +155,9 @@ public class GuidedRocketScript : RocketScript
 
 	}
 
-	/// <summary>
-	/// Inside this method, target is the Collision parameter and hides the target field.
-	/// </summary>
-	void OnCollisionEnter(Collision target){
+	void OnCollisionEnter(Collision collision){
 
-		ContactPoint contactPoint = target.contacts [0];
+		ContactPoint contactPoint = collision.contacts [0];
 		Quaternion rotation = Quaternion.FromToRotation (Vector3.up, contactPoint.normal);
 
 		//Explosion effect
@@ -168,36 +165,36 @@ public class GuidedRocketScript : RocketScript
 
 		KillObject ();
 
-		if (target.gameObject.CompareTag ("PlayerTank")) {
+		if (collision.gameObject.CompareTag ("PlayerTank")) {
 			GameObject.FindGameObjectWithTag ("cameraholder").GetComponent<CameraEffects> ().hitShakeCamera ();
-			target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+			collision.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
 
 
-		} else if (target.gameObject.CompareTag ("EnemyTank")) {
-			target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+		} else if (collision.gameObject.CompareTag ("EnemyTank")) {
+			collision.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
 
-			if (target.gameObject.GetComponentInChildren<AIController> ().canTriggerOnHit) {
+			if (collision.gameObject.GetComponentInChildren<AIController> ().canTriggerOnHit) {
 				Vector3 playerTankCurrentPosition = GameObject.FindGameObjectWithTag ("PlayerTank").transform.position;
-				target.gameObject.GetComponent<NavMeshAgent> ().SetDestination (playerTankCurrentPosition);
+				collision.gameObject.GetComponent<NavMeshAgent> ().SetDestination (playerTankCurrentPosition);
 			}
 
-		}else if (target.gameObject.CompareTag ("Submarine")) {
-			target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+		}else if (collision.gameObject.CompareTag ("Submarine")) {
+			collision.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
 
 
-			if (target.gameObject.GetComponentInChildren<AIController> ().canTriggerOnHit) {
+			if (collision.gameObject.GetComponentInChildren<AIController> ().canTriggerOnHit) {
 				Vector3 playerTankCurrentPosition = GameObject.FindGameObjectWithTag ("PlayerTank").transform.position;
-				target.gameObject.GetComponent<NavMeshAgent> ().SetDestination (playerTankCurrentPosition);
+				collision.gameObject.GetComponent<NavMeshAgent> ().SetDestination (playerTankCurrentPosition);
 			}
-		}else if (target.gameObject.CompareTag (Constants.TANK3D_TAG_AIRATTACK)) {
-			target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+		}else if (collision.gameObject.CompareTag (Constants.TANK3D_TAG_AIRATTACK)) {
+			collision.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
 			// Air-attack objects without an AIController take damage but are not sent toward the
 			// player.
-			bool AIBoolean= target.gameObject.GetComponentInChildren<AIController> () != null;
-			if (AIBoolean)
-			if (target.gameObject.GetComponentInChildren<AIController> ().canTriggerOnHit) {
+			bool hasAIController= collision.gameObject.GetComponentInChildren<AIController> () != null;
+			if (hasAIController)
+			if (collision.gameObject.GetComponentInChildren<AIController> ().canTriggerOnHit) {
 				Vector3 playerTankCurrentPosition = GameObject.FindGameObjectWithTag ("PlayerTank").transform.position;
-				target.gameObject.GetComponent<NavMeshAgent> ().SetDestination (playerTankCurrentPosition);
+				collision.gameObject.GetComponent<NavMeshAgent> ().SetDestination (playerTankCurrentPosition);
 			}
 		}
 

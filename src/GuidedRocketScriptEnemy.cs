@@ -22,20 +22,19 @@ public class GuidedRocketScriptEnemy : RocketScript
 		float shortestDistance = Mathf.Infinity;
 		GameObject[] targets = GameObject.FindGameObjectsWithTag (Constants.TANK3D_TAG_PLAYER);
 
-		foreach (GameObject taret in targets) {
-			float distance = (taret.transform.position - transform.position).sqrMagnitude;
+		foreach (GameObject player in targets) {
+			float distance = (player.transform.position - transform.position).sqrMagnitude;
 			if (distance < shortestDistance) {
 				shortestDistance = distance;
-				target = taret.transform;
+				target = player.transform;
 			}
 		}
 	}
 
 	//Missile collision events
-	void OnCollisionEnter(Collision target){
+	void OnCollisionEnter(Collision collision){
 		
-		// Here target is the Collision parameter, not the target field.
-		ContactPoint contactPoint = target.contacts [0];
+		ContactPoint contactPoint = collision.contacts [0];
 		Quaternion rotation = Quaternion.FromToRotation (Vector3.up, contactPoint.normal);
 
 		//Explosion effect
@@ -43,33 +42,33 @@ public class GuidedRocketScriptEnemy : RocketScript
 
 		KillObject ();
 
-		if (target.gameObject.CompareTag ("PlayerTank")) {
+		if (collision.gameObject.CompareTag ("PlayerTank")) {
 			GameObject.FindGameObjectWithTag ("cameraholder").GetComponent<CameraEffects> ().hitShakeCamera ();
-			target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+			collision.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
 
 
-		} else if (target.gameObject.CompareTag ("EnemyTank")) {
-			target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+		} else if (collision.gameObject.CompareTag ("EnemyTank")) {
+			collision.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
 
 			// Each EnemyTank, Submarine or air-attack object hit needs an AIController on itself
 			// or a child, and a NavMeshAgent when canTriggerOnHit is set.
-			if (target.gameObject.GetComponentInChildren<AIController> ().canTriggerOnHit) {
+			if (collision.gameObject.GetComponentInChildren<AIController> ().canTriggerOnHit) {
 				Vector3 playerTankCurrentPosition = GameObject.FindGameObjectWithTag ("PlayerTank").transform.position;
-				target.gameObject.GetComponent<NavMeshAgent> ().SetDestination (playerTankCurrentPosition);
+				collision.gameObject.GetComponent<NavMeshAgent> ().SetDestination (playerTankCurrentPosition);
 			}
 
-		}else if (target.gameObject.CompareTag ("Submarine")) {
-			target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+		}else if (collision.gameObject.CompareTag ("Submarine")) {
+			collision.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
 
-			if(target.gameObject.GetComponentInChildren<AIController>().canTriggerOnHit){
+			if(collision.gameObject.GetComponentInChildren<AIController>().canTriggerOnHit){
 				Vector3 playerTankCurrentPosition = GameObject.FindGameObjectWithTag ("PlayerTank").transform.position;
-				target.gameObject.GetComponent<NavMeshAgent> ().SetDestination (playerTankCurrentPosition);
+				collision.gameObject.GetComponent<NavMeshAgent> ().SetDestination (playerTankCurrentPosition);
 			}
-		}else if (target.gameObject.CompareTag (Constants.TANK3D_TAG_AIRATTACK)) {
-			target.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
-			if (target.gameObject.GetComponentInChildren<AIController> ().canTriggerOnHit) {
+		}else if (collision.gameObject.CompareTag (Constants.TANK3D_TAG_AIRATTACK)) {
+			collision.gameObject.GetComponent<HealthController> ().getHitWithDamage (damage);
+			if (collision.gameObject.GetComponentInChildren<AIController> ().canTriggerOnHit) {
 				Vector3 playerTankCurrentPosition = GameObject.FindGameObjectWithTag ("PlayerTank").transform.position;
-				target.gameObject.GetComponent<NavMeshAgent> ().SetDestination (playerTankCurrentPosition);
+				collision.gameObject.GetComponent<NavMeshAgent> ().SetDestination (playerTankCurrentPosition);
 			}
 		}
 		

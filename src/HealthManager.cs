@@ -71,12 +71,12 @@ public class HealthManager : MonoBehaviour {
         healthValue = secondsPlayed / maxSecToRefillHealth;
     }
 
-    void SetHealthLocal(float curE, float maxE, float timeToFillOne)
+    void SetHealthLocal(float curH, float maxH, float timeToFillOne)
     {
-        secondsPlayed = curE * timeToFillOne;
-        maxHealth = maxE;
+        secondsPlayed = curH * timeToFillOne;
+        maxHealth = maxH;
         // Example: max 100 at 60 s per point gives a 6000 s full refill.
-        maxSecToRefillHealth = maxE * timeToFillOne;
+        maxSecToRefillHealth = maxH * timeToFillOne;
         healthValue = secondsPlayed / maxSecToRefillHealth;
         isReady = true;
 
@@ -87,9 +87,9 @@ public class HealthManager : MonoBehaviour {
         }
     }
 
-    void SetHealthLocal(float curE)
+    void SetHealthLocal(float curH)
     {
-        secondsPlayed = curE * (maxSecToRefillHealth / maxHealth);
+        secondsPlayed = curH * (maxSecToRefillHealth / maxHealth);
         healthValue = secondsPlayed / maxSecToRefillHealth; 
         isReady = true;
          if (healthValue >= 0.99f)

@@ -864,19 +864,19 @@ public class HudScript : MonoBehaviour {
     public void updateHealthBar() {
 
         // HealthPercentage is used as a 0..1 fraction that scales the bar directly.
-        float a = HealthManager.HealthPercentage;
+        float hp = HealthManager.HealthPercentage;
 
-        HealthBar.transform.localScale = new Vector3(a, 1, 1);
+        HealthBar.transform.localScale = new Vector3(hp, 1, 1);
 
 
 
         // Below 0.6 and above 0.3 the bar turns yellow, at or below 0.3 it turns red, and from 0.6
         // up it takes the sprite's own white again.
-        if (a < 0.6f && a > 0.3f) {
+        if (hp < 0.6f && hp > 0.3f) {
 
             hBarSprite.color = Color.yellow;
 
-        } else if (a <= 0.3f) {
+        } else if (hp <= 0.3f) {
 
             hBarSprite.color = Color.red;
 

@@ -18,33 +18,33 @@ public class ItemUpgradePanel : MonoBehaviour {
 			// good.
 			if(!Tank3DMenuTutorialManager.IsPostPlayTutorialDone()) return;
 			int selectedGun = PreferenceManager.getSelectedGun() - 1;
-			int currentDamageLevel = PreferenceManager.getAirGunDamageLevel(selectedGun);
-			int cost = store.GunLevelPrice[selectedGun].GetDamageCost(currentDamageLevel);
+			int currentStatLevel = PreferenceManager.getAirGunDamageLevel(selectedGun);
+			int cost = store.GunLevelPrice[selectedGun].GetDamageCost(currentStatLevel);
 
 			// Type picks the stat: 0 damage, 1 stability, 2 clip size, 3 zoom; another value keeps
 			// the damage cost.
 			switch(Constants.UpgradeSuggestionType)
 			{
 				case 0:
-					currentDamageLevel = PreferenceManager.getAirGunDamageLevel(selectedGun);
-					cost = store.GunLevelPrice[selectedGun].GetDamageCost(currentDamageLevel);
+					currentStatLevel = PreferenceManager.getAirGunDamageLevel(selectedGun);
+					cost = store.GunLevelPrice[selectedGun].GetDamageCost(currentStatLevel);
 					break;
 				case 1:
-					currentDamageLevel = PreferenceManager.getAirGunStabilityLevel(selectedGun);
-					cost = store.GunLevelPrice[selectedGun].GetStabilityCost(currentDamageLevel);
+					currentStatLevel = PreferenceManager.getAirGunStabilityLevel(selectedGun);
+					cost = store.GunLevelPrice[selectedGun].GetStabilityCost(currentStatLevel);
 					break;
 				case 2:
-					currentDamageLevel = PreferenceManager.getAirGunCapacityLevel(selectedGun);
-					cost = store.GunLevelPrice[selectedGun].GetClipSizeCost(currentDamageLevel);
+					currentStatLevel = PreferenceManager.getAirGunCapacityLevel(selectedGun);
+					cost = store.GunLevelPrice[selectedGun].GetClipSizeCost(currentStatLevel);
 					break;
 				case 3:
-					currentDamageLevel = PreferenceManager.getAirGunZoomLevel(selectedGun);
-					cost = store.GunLevelPrice[selectedGun].GetZoomCost(currentDamageLevel);
+					currentStatLevel = PreferenceManager.getAirGunZoomLevel(selectedGun);
+					cost = store.GunLevelPrice[selectedGun].GetZoomCost(currentStatLevel);
 					break;
 			}
 			//Dont show upgrade pop-up if the suggested stat is already upgraded
 			// Level 10 and up is taken as fully upgraded, so no popup appears.
-			if(currentDamageLevel >= 10)
+			if(currentStatLevel >= 10)
 			{
 				return;
 			}

@@ -121,9 +121,9 @@ public class LeaderboardViewHandler : MonoBehaviour
 		var totalDistance = positionBars[0].localPosition.y - positionBars[positionBars.Length-1].localPosition.y;
 		// Normal gap is 70% of a quarter of the span; the player's bar gets a 30%-of-span gap
 		// instead. For a span of 400, the gaps are 70 and 120.
-		var mxDist  = totalDistance/4 * 0.7f;
-		var dist = totalDistance * 0.3f;
-		var startDist = mxDist;
+		var barGap  = totalDistance/4 * 0.7f;
+		var playerBarGap = totalDistance * 0.3f;
+		var startDist = barGap;
 		
 		//Off all bars
 		for (var i = 1; i < positionBars.Length-1; ++i)
@@ -146,7 +146,7 @@ public class LeaderboardViewHandler : MonoBehaviour
 			{
 				// Widens only the gap above the player's bar; later bars keep the extra offset.
 				// With a span of 400 and pos 1, the bar moves 120 and the next moves 190.
-				startDist += (dist - mxDist);
+				startDist += (playerBarGap - barGap);
 				
 				var self = positionBars[i].FindChild("Self");
 				self.gameObject.SetActive(true);
@@ -163,7 +163,7 @@ public class LeaderboardViewHandler : MonoBehaviour
 			}
 			
 			positionBars[i].Translate(0,- startDist  ,0);
-			startDist += mxDist;
+			startDist += barGap;
 		}
 		
 		// The player sits in the bottom bar only when pos is 5, so this assumes positionBars has

@@ -16,10 +16,10 @@ public class RectScript : MonoBehaviour
 	
 	void OnGUI () 
 	{
-		Vector3 temp = Camera.main.WorldToScreenPoint(cubePos.transform.position);
-		temp.y = Screen.height - temp.y;//As the point origin from WorldToScreenPoint is at the bottom left of the screen,invert it
+		Vector3 screenPoint = Camera.main.WorldToScreenPoint(cubePos.transform.position);
+		screenPoint.y = Screen.height - screenPoint.y;//As the point origin from WorldToScreenPoint is at the bottom left of the screen,invert it
 		
-		if (aimRect.Contains(temp)) 
+		if (aimRect.Contains(screenPoint)) 
 		{
 			GUI.Box(aimRect, "Box In Rect");
 		}

@@ -32,11 +32,11 @@ public class ShipController : MonoBehaviour {
 	public TurretController[] shipTurrets;
 	public GuidedTurretController guidedTurret;
 	
-	private ArrayList StreamSpray;
+	private ArrayList SteamSprays;
 	
 	private float movementThreshold = 0.05f;
 
-	private Vector3 pos1;
+	private Vector3 startPosition;
 	private GameObject _SteeringWheel;
 	public float t_speed_max=10f,t_streerAngle=10f;
 	private SmoothFollow CameraObject;
@@ -52,18 +52,18 @@ public class ShipController : MonoBehaviour {
 
 
 		Transform[] Sprayers = GetComponentsInChildren<Transform>();
-		StreamSpray = new ArrayList();
+		SteamSprays = new ArrayList();
 		
 		foreach(Transform sprayer in Sprayers){
 			if(sprayer.gameObject.name.Equals("SteamSpray")){
-				StreamSpray.Add(sprayer.gameObject);
+				SteamSprays.Add(sprayer.gameObject);
 				
 			}
 		}
 		 player = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER);
 
 		
-		pos1 = transform.position;
+		startPosition = transform.position;
 		// Lowering the centre of mass 1.8 units below the origin keeps the hull from rolling over
 		// in sharp turns.
 		rigidbody.centerOfMass = new Vector3(0, -1.8f, 0);

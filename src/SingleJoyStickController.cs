@@ -180,15 +180,15 @@ public class SingleJoyStickController : MonoBehaviour {
                 
                     }
                     // A finger gone without an ended phase gives up turret control too.
-                    if (myFingerId != -1 && FindMyFingerId() == -1) {
+                    if (myFingerId != -1 && FindMyTouchIndex() == -1) {
                         isMouseDown = false;
                         myFingerId = -1;
                     }
                     // The index lookup is needed because touch indices shift between frames while
                     // fingerId stays stable.
                     if (myFingerId != -1) {
-                        int finger = FindMyFingerId();
-                        var touch = Input.GetTouch(finger);
+                        int touchIndex = FindMyTouchIndex();
+                        var touch = Input.GetTouch(touchIndex);
                         Vector3 nextTouch = touch.position;
                         dragVector = nextTouch - lastTouchPosition;
                         lastTouchPosition = nextTouch;
@@ -221,7 +221,7 @@ public class SingleJoyStickController : MonoBehaviour {
         }
 	}
 	
-	int FindMyFingerId()
+	int FindMyTouchIndex()
 	{
 		int fingerCount = Input.touchCount;
 		for(int i=0;i<fingerCount;i++)

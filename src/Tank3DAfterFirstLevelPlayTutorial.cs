@@ -41,14 +41,14 @@ public class Tank3DAfterFirstLevelPlayTutorial : MonoBehaviour {
 	void ActivateObject (Transform objectToActivate, string str, int width)
 	{
 		objectToActivate.gameObject.SetActive (true);
-		TextMesh[] textMesh = objectToActivate.GetComponentsInChildren <TextMesh>();
-		foreach (TextMesh t in textMesh)
+		TextMesh[] texts = objectToActivate.GetComponentsInChildren <TextMesh>();
+		foreach (TextMesh text in texts)
 		{
 			// Writes only into the first empty TextMesh under the object, so labelled meshes are
 			// left alone.
-			if (t.text.Equals(string.Empty))
+			if (text.text.Equals(string.Empty))
 			{
-				SetText(t, str, width);
+				SetText(text, str, width);
 				break;
 			}
 		}

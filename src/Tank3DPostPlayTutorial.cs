@@ -27,8 +27,8 @@ public class Tank3DPostPlayTutorial : MonoBehaviour {
 	void OnEnable() {
 		MainMenu.OnUpgradePressedEvent += OnStorePressed;
 		NewStoreScript.UpgradeMainEvent += OnUpgradePressed;
-		NewStoreScript.UpgradeWithCashEvent += OnUpgradePressed2;
-		NewStoreScript.UpgradeWithCashConfirmEvent += OnUpgradePressed3;
+		NewStoreScript.UpgradeWithCashEvent += OnUpgradeWithCashPressed;
+		NewStoreScript.UpgradeWithCashConfirmEvent += OnUpgradeWithCashConfirmPressed;
 		MainMenu.OnBackPressed += OnBackPressed;
 		MainMenu.OnPlayFromStore += OnLevelsPressed;
 
@@ -39,8 +39,8 @@ public class Tank3DPostPlayTutorial : MonoBehaviour {
 	void OnDisable() {
 		MainMenu.OnUpgradePressedEvent -= OnStorePressed;
 		NewStoreScript.UpgradeMainEvent -= OnUpgradePressed;
-		NewStoreScript.UpgradeWithCashEvent -= OnUpgradePressed2;
-		NewStoreScript.UpgradeWithCashConfirmEvent -= OnUpgradePressed3;
+		NewStoreScript.UpgradeWithCashEvent -= OnUpgradeWithCashPressed;
+		NewStoreScript.UpgradeWithCashConfirmEvent -= OnUpgradeWithCashConfirmPressed;
 		MainMenu.OnBackPressed -= OnBackPressed;
 		MainMenu.OnPlayFromStore -= OnLevelsPressed;
 		Constants.isBackButtonDisabled = false;
@@ -55,7 +55,7 @@ public class Tank3DPostPlayTutorial : MonoBehaviour {
 	void OnEnginePressed() {
 	}
 
-	void OnUpgradePressed3() {
+	void OnUpgradeWithCashConfirmPressed() {
 		UpgradeConfirmationEnforcer.gameObject.SetActive(false);
 		// Invoked by name after 3 seconds, so renaming DelayedInvoke silently stops the last hint.
 		Invoke("DelayedInvoke", 3);
@@ -69,7 +69,7 @@ public class Tank3DPostPlayTutorial : MonoBehaviour {
 	/// <summary>
 	/// A cash upgrade was chosen, so the confirmation pointer comes next.
 	/// </summary>
-	void OnUpgradePressed2() {
+	void OnUpgradeWithCashPressed() {
 		UpgradeEnforcer.gameObject.SetActive(false);
 		UpgradeConfirmationEnforcer.gameObject.SetActive(true);
 	}

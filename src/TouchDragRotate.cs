@@ -23,8 +23,8 @@ public class TouchDragRotate : TouchHandler
 	protected override void OnTouchStart (Vector3 tapPositon, ScreenTouchType touchType)
 	{
 		Ray touchRay = cam.ScreenPointToRay (tapPositon);
-		RaycastHit tmpRaycastHit;
-		if (this.collider.Raycast (touchRay, out tmpRaycastHit, 100000000f)) {
+		RaycastHit hit;
+		if (this.collider.Raycast (touchRay, out hit, 100000000f)) {
 			orignalPosition = this.transform.position;
 			isClicked = true;
 			// The collider is switched off for the drag and only turned back on in OnTouchEnd, so

@@ -73,12 +73,12 @@ public abstract class TouchHandler : MonoBehaviour
 	{
 		if (cam != null) {
 			Ray ray = cam.ScreenPointToRay (tapPosition);
-			RaycastHit[] hit = Physics.RaycastAll (ray.origin, ray.direction, cam.far);
-			if (hit.Length > 0) {
-				var gameObjArray = new GameObject[hit.Length];
+			RaycastHit[] hits = Physics.RaycastAll (ray.origin, ray.direction, cam.far);
+			if (hits.Length > 0) {
+				var gameObjArray = new GameObject[hits.Length];
 				
-				for (int i = 0; i < hit.Length; i++) {
-					gameObjArray [i] = hit [i].transform.gameObject;
+				for (int i = 0; i < hits.Length; i++) {
+					gameObjArray [i] = hits [i].transform.gameObject;
 				}
 				return gameObjArray;
 			} else

@@ -19,24 +19,24 @@ public class tempEvent : MonoBehaviour {
 	public static event System.Action OnAirStrike = delegate { };
 	void OnClick () {
 		if (gameObject.name.Equals ("fireBTN")) {
-			GameObject[] tank  = GameObject.FindGameObjectsWithTag("PlayerTank");
+			GameObject[] tanks  = GameObject.FindGameObjectsWithTag("PlayerTank");
 
 			// The action is repeated once per tagged tank, but each call after the first finds its
 			// cooldown already running and returns.
-			foreach (var t in tank) {
+			foreach (var tank in tanks) {
 				fireButton ();
 			}
 		}
 		if (gameObject.name.Equals ("fireGuidedBTN")) {
-			GameObject[] tank  = GameObject.FindGameObjectsWithTag("PlayerTank");
+			GameObject[] tanks  = GameObject.FindGameObjectsWithTag("PlayerTank");
 			
-			foreach (var t in tank) {
+			foreach (var tank in tanks) {
 				fireGuidedButton();
 			}		}
 		if (gameObject.name.Equals ("AircraftBTN")) {
-			GameObject[] tank  = GameObject.FindGameObjectsWithTag("PlayerTank");
+			GameObject[] tanks  = GameObject.FindGameObjectsWithTag("PlayerTank");
 			
-			foreach (var t in tank) {
+			foreach (var tank in tanks) {
 				AircraftButton();
 			}		}
 		if (gameObject.name.Equals ("ZoomButton")) {
@@ -55,11 +55,11 @@ public class tempEvent : MonoBehaviour {
 			canFire = false;
 			reloadTime = 0;	
 			reloadBar.fillAmount =0;
-			GameObject[] tank  = GameObject.FindGameObjectsWithTag("PlayerTank");
+			GameObject[] tanks  = GameObject.FindGameObjectsWithTag("PlayerTank");
 			
-			foreach (var t in tank) {
+			foreach (var tank in tanks) {
 			// Any tagged object lacking a ShipController makes this throw.
-			t.GetComponent<ShipController>().fireRocket ();
+			tank.GetComponent<ShipController>().fireRocket ();
 			}
 		}
 	}
@@ -70,10 +70,10 @@ public class tempEvent : MonoBehaviour {
 			canFireGuided = false;
 			reloadTimeGuided = 0;	
 			reloadBar.fillAmount =0;
-			GameObject[] tank  = GameObject.FindGameObjectsWithTag("PlayerTank");
+			GameObject[] tanks  = GameObject.FindGameObjectsWithTag("PlayerTank");
 			
-			foreach (var t in tank) {
-				t.GetComponent<ShipController>().fireGuidedRocket ();
+			foreach (var tank in tanks) {
+				tank.GetComponent<ShipController>().fireGuidedRocket ();
 			}
 			OnGuidedFire();
 		}
@@ -85,10 +85,10 @@ public class tempEvent : MonoBehaviour {
 			canFireAircraft = false;
 			reloadTimeAircraft = 0;	
 			reloadBar.fillAmount =0;
-			GameObject[] tank  = GameObject.FindGameObjectsWithTag("PlayerTank");
+			GameObject[] tanks  = GameObject.FindGameObjectsWithTag("PlayerTank");
 			
-			foreach (var t in tank) {
-				t.GetComponent<ShipController>().fireAircraft ();
+			foreach (var tank in tanks) {
+				tank.GetComponent<ShipController>().fireAircraft ();
 			}
 			OnAirStrike();
 		}
