@@ -282,9 +282,9 @@ public class HealthController : MonoBehaviour
                 )
             {
                 Debug.Log(bomberActor.name);
-                Vector3 targetTransform = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).transform.position;
+                Vector3 playerPosition = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).transform.position;
 
-                bomberActor.GetComponent<NavMeshAgent>().SetDestination(targetTransform);
+                bomberActor.GetComponent<NavMeshAgent>().SetDestination(playerPosition);
 
             }
 
@@ -308,9 +308,9 @@ public class HealthController : MonoBehaviour
                 )
             {
                 Debug.Log(tankActor.name);
-                Vector3 targetTransform = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).transform.position;
+                Vector3 playerPosition = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).transform.position;
 
-                tankActor.GetComponent<NavMeshAgent>().SetDestination(targetTransform);
+                tankActor.GetComponent<NavMeshAgent>().SetDestination(playerPosition);
 
             }
 
@@ -333,9 +333,9 @@ public class HealthController : MonoBehaviour
                 )
             {
                 Debug.Log(samActor.name);
-                Vector3 targetTransform = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).transform.position;
+                Vector3 playerPosition = GameObject.FindGameObjectWithTag(Constants.TANK3D_TAG_PLAYER).transform.position;
 
-                samActor.GetComponent<NavMeshAgent>().SetDestination(targetTransform);
+                samActor.GetComponent<NavMeshAgent>().SetDestination(playerPosition);
 
             }
 
@@ -383,8 +383,7 @@ public class HealthController : MonoBehaviour
                     Destroy(this.transform.FindChild("AIController").gameObject);
 
 
-                    NavMeshAgent tankAI=this.GetComponent<NavMeshAgent>();
-                    Destroy(tankAI);
+                    Destroy(this.GetComponent<NavMeshAgent>());
 				if(WWIIBossAirControl.GetInstance())
 				    WWIIBossAirControl.GetInstance().StopAllCoroutines();
 				LeanTween.rotateLocal(this.gameObject, new Vector3(-19.60388f, -101.5644f, 3.92744f), 4.5f);
@@ -395,9 +394,7 @@ public class HealthController : MonoBehaviour
             {
                
 				this.gameObject.tag="Untagged";
-                TurretAimScript ptr=GameObject.FindObjectOfType<TurretAimScript>();
-
-                ptr.UpdateList();
+                GameObject.FindObjectOfType<TurretAimScript>().UpdateList();
 
 			LeanTween.rotateY(this.gameObject, 2080.0f, 4.0f);
 			LeanTween.moveY(this.gameObject, -10.0f, 3.0f);
@@ -412,8 +409,7 @@ public class HealthController : MonoBehaviour
                     Destroy(this.transform.FindChild("AIController").gameObject);
 
 
-                    NavMeshAgent tankAI=this.GetComponent<NavMeshAgent>();
-                    Destroy(tankAI);
+                    Destroy(this.GetComponent<NavMeshAgent>());
 
 					LeanTween.rotateLocal(this.gameObject, new Vector3(-19.60388f, -101.5644f, 3.92744f), 4.5f);
 					LeanTween.moveLocalY(this.gameObject, -2.0226f, 4.9f).setEase(LeanTweenType.easeInQuart);
@@ -434,15 +430,15 @@ public class HealthController : MonoBehaviour
 		this.tag="Untagged";
 
         //Code to disable tank physics, turrets etc. and disable all FX that are attached to the dead tank
-		TankController vTC=this.GetComponent<TankController>();
+		TankController tankController=this.GetComponent<TankController>();
 
-        if (vTC != null)
+        if (tankController != null)
         {
 
             this.rigidbody.constraints = RigidbodyConstraints.FreezeAll;
-			if(vTC.shipTurrets != null)
+			if(tankController.shipTurrets != null)
 			{
-				for(int i=0;i<vTC.shipTurrets.Length;i++)
+				for(int i=0;i<tankController.shipTurrets.Length;i++)
 				{
 					this.GetComponent<TankController>().shipTurrets[i].collider.enabled=false;
 				}
@@ -468,10 +464,10 @@ public class HealthController : MonoBehaviour
 		
        
         }
-			int gX_min = -10;
-			int gX_max = 10;
-			int tX_min = -10;
-			int tX_max = 10;
+			int forceXMin = -10;
+			int forceXMax = 10;
+			int forceZMin = -10;
+			int forceZMax = 10;
 
 
         if (gun != null)
@@ -480,7 +476,7 @@ public class HealthController : MonoBehaviour
             {
                 gun.AddComponent<Rigidbody>();
 				Physics.IgnoreCollision(gun.AddComponent<BoxCollider>(), transform.collider);
-				forceVectorGun.Set(Random.Range(gX_min, gX_max), forceVectorGun.y, Random.Range(tX_min, tX_max));
+				forceVectorGun.Set(Random.Range(forceXMin, forceXMax), forceVectorGun.y, Random.Range(forceZMin, forceZMax));
                 gun.rigidbody.AddForce(forceVectorGun, ForceMode.Impulse);
             }
         }
@@ -491,7 +487,7 @@ public class HealthController : MonoBehaviour
             {
                 turret.AddComponent<Rigidbody>();
 				Physics.IgnoreCollision(turret.AddComponent<BoxCollider>(), transform.collider);
-				forceVectorTurret.Set(Random.Range(gX_min, gX_max), forceVectorTurret.y, Random.Range(tX_min, tX_max));
+				forceVectorTurret.Set(Random.Range(forceXMin, forceXMax), forceVectorTurret.y, Random.Range(forceZMin, forceZMax));
 	            turret.rigidbody.AddForce(forceVectorTurret, ForceMode.Impulse);
             }
         }

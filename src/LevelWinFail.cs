@@ -218,11 +218,10 @@ public class LevelWinFail : MonoBehaviour
 		Constants.FromNextOrMenu = true;
 		Constants.reset();
 		
-		int temp = 0;
-		Constants.Total_Dragons = temp;
-		Constants.KIll_count_dragons = temp;
-		Constants.WingShots = temp;
-		Constants.HeadShots = temp;
+		Constants.Total_Dragons = 0;
+		Constants.KIll_count_dragons = 0;
+		Constants.WingShots = 0;
+		Constants.HeadShots = 0;
 		
 		// Players who have not finished the tutorial are routed back to it and never get an
 		// upgrade suggestion.
@@ -248,11 +247,10 @@ public class LevelWinFail : MonoBehaviour
 		
 		Constants.reset();
 		
-		int temp = 0;
-		Constants.Total_Dragons = temp;
-		Constants.KIll_count_dragons = temp;
-		Constants.WingShots = temp;
-		Constants.HeadShots = temp;
+		Constants.Total_Dragons = 0;
+		Constants.KIll_count_dragons = 0;
+		Constants.WingShots = 0;
+		Constants.HeadShots = 0;
 		
 		#region PH SERVER CALLS
 
@@ -303,11 +301,10 @@ public class LevelWinFail : MonoBehaviour
 		Constants.FromNext = true;
 		Constants.reset();
 		
-		int temp = 0;
-		Constants.Total_Dragons = temp;
-		Constants.KIll_count_dragons = temp;
-		Constants.WingShots = temp;
-		Constants.HeadShots = temp;
+		Constants.Total_Dragons = 0;
+		Constants.KIll_count_dragons = 0;
+		Constants.WingShots = 0;
+		Constants.HeadShots = 0;
 		
 		if(!PreferenceManager.getGameTutorialShowin())
 		{
@@ -379,7 +376,7 @@ public class LevelWinFail : MonoBehaviour
 		int 	TempKillPoints = T3DLC.EnemiesEliminated;
 		// XP is a tenth of the cash, truncated: 1234 cash gives 123 XP, and anything under 10 cash
 		// gives 0.
-		int 	TempXP = (int)((float)(TempCash) * (0.1f));
+		int 	TempXP = (int)(TempCash * 0.1f);
 
 		reward = TempCash;
 		Constants.Level_XP = TempXP;
@@ -416,13 +413,13 @@ public class LevelWinFail : MonoBehaviour
 		}
 
 		// Levels 6, 12 and 16 are marked as wing shot levels.
-		int[] TempArray = {6,12,16};
+		int[] wingShotLevels = {6,12,16};
 		int TempSelectedLevel = Constants.Selected_Level;
 		bool isWingShotLevel = false;
 
-		for(int i = 0; i < TempArray.Length; i ++)
+		for(int i = 0; i < wingShotLevels.Length; i ++)
 		{
-			if(TempArray[i] == TempSelectedLevel)
+			if(wingShotLevels[i] == TempSelectedLevel)
 			{
 				isWingShotLevel = true;
 				break;

@@ -561,9 +561,7 @@ public class NewStoreScript : MonoBehaviour
         Tank3DMenuTutorialManager.SetPostPlayTutorialDone(1);
 
         // Compares against the gold price stored by the last OnX call.
-        int count = Constants.getPlayerCoins();
-
-        if (count >= RequiredCoins)
+        if (Constants.getPlayerCoins() >= RequiredCoins)
         {
             MenuScript.SetIgnoreInput(true);
             UpgradeConfirmation.MoveToPostion(0, false, 0);
@@ -691,8 +689,7 @@ public class NewStoreScript : MonoBehaviour
         UpgradeWithCashEvent();
         Tank3DMenuTutorialManager.SetPostPlayTutorialDone(1);
 
-        int count1 = Constants.getPlayerCash();
-        if (count1 >= RquiredCash)
+        if (Constants.getPlayerCash() >= RquiredCash)
         {
             MenuScript.SetIgnoreInput(true);
             UpgradeConfirmation.MoveToPostion(0, false, 0);
@@ -901,14 +898,14 @@ public class NewStoreScript : MonoBehaviour
 		}
 
 		//check for legend achievement
-		bool isAchievements = true;
+		bool allShipsFullyUpgraded = true;
 
 		// Covers ship indices 0..11 only. Every one of them must be fully upgraded.
 		for (int j = 0; j < 12; j++) {
-			isAchievements = isAchievements && checkUpgradeAchievements (j);
+			allShipsFullyUpgraded = allShipsFullyUpgraded && checkUpgradeAchievements (j);
 		}
 
-		if (isAchievements) 
+		if (allShipsFullyUpgraded) 
 		{
 			PlayServicesManager.UnlockAchievement ("<ACHIEVEMENT_ID_LEGEND>");
 		}
@@ -1878,8 +1875,7 @@ public class NewStoreScript : MonoBehaviour
         float CurrentReloadTime = getReloadTime(id);
         float scale = 1 - ((FastestReloadTime - CurrentReloadTime) / (FastestReloadTime - SlowestReloadTime));
 
-        var totalScale = scale;
-        gunUpgradeBarSprite.transform.localScale = new Vector3(totalScale, 1f, 1f);
+        gunUpgradeBarSprite.transform.localScale = new Vector3(scale, 1f, 1f);
         Debug.Log("Upgrade price : " + getReloadTime(id));
         txtGunUpgradeCost.text = getNewGunUpgradePrice(id).ToString();
     }

@@ -36,20 +36,17 @@ public class PoolHandler : MonoBehaviour {
 	
 	public oldRocketScript getRocket(Vector3 position)
 	{
-		oldRocketScript rocket = ObjectPool.Spawn(rocketPrefab, position);
-		return rocket;
+		return ObjectPool.Spawn(rocketPrefab, position);
 	}
 	
 	public ShipRocketScript getShipRocket(Vector3 position)
 	{
-		ShipRocketScript _ShipRocket = ObjectPool.Spawn(shipRocketPrefab, position);
-		return _ShipRocket;
+		return ObjectPool.Spawn(shipRocketPrefab, position);
 	}
 	
 	public FireEffectParticleScript getFireEffect(Vector3 position)
 	{
-		FireEffectParticleScript fireEffect = ObjectPool.Spawn(fireEffectPrefab, position);
-		return fireEffect;
+		return ObjectPool.Spawn(fireEffectPrefab, position);
 	}
 	
 	/// <summary>
@@ -57,8 +54,8 @@ public class PoolHandler : MonoBehaviour {
 	/// </summary>
 	public void showSplat(Vector3 pos)
 	{
-		BloodSplatScript bslat = ObjectPool.Spawn(bslpatPrefab,pos);
-		bslat.playSplat();
+		BloodSplatScript splat = ObjectPool.Spawn(bslpatPrefab,pos);
+		splat.playSplat();
 	}
 	
 	public void spawnShell(Vector3 pos)

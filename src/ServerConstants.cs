@@ -95,19 +95,15 @@ public static class ServerConstants
     /// </summary>
     public static T GetValueFromJSON<T> (string json)
     {
-        T val = JsonConvert.DeserializeObject<T> (json);
-        return val;
+        return JsonConvert.DeserializeObject<T> (json);
     }
 
     public static string GetEncryptedText (string text)
     {
-        string val1 = text;
-        val1 = text;
-        StringBuilder sb = new StringBuilder (val1);
-        StringBuilder output = new StringBuilder (val1.Length);
+        StringBuilder output = new StringBuilder (text.Length);
 
-        for (int i=0; i<val1.Length; i++) {
-            char c = sb [i];
+        for (int i=0; i<text.Length; i++) {
+            char c = text [i];
             for (int j = 0; j<EncryptionKey.Length; j++) {
                 c = (char) (c ^ EncryptionKey [j]);
             }
@@ -118,14 +114,10 @@ public static class ServerConstants
 
     public static string GetDecryptedText (string text)
     {
-        string val1 = text;
-        val1 = text;
-
-        StringBuilder sb = new StringBuilder (val1);
-        StringBuilder output = new StringBuilder (val1.Length);
+        StringBuilder output = new StringBuilder (text.Length);
         
-        for (int i=0; i<val1.Length; i++) {
-            char c = sb [i];
+        for (int i=0; i<text.Length; i++) {
+            char c = text [i];
             for (int j = EncryptionKey.Length - 1; j>=0; j--) {
                 c = (char) (c ^ EncryptionKey [j]);
             }

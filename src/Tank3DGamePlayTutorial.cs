@@ -234,8 +234,6 @@ public class Tank3DGamePlayTutorial : MonoBehaviour {
 
 			FireButton.gameObject.SetActive(true);
 
-			Vector3 newPos = FireButton.localPosition;
-			newPos.Set(-150, FireButton.localPosition.y, FireButton.localPosition.z);
 			LeanTween.scale(FireButton.gameObject, (Vector2.one*0.7f), 0.5f).setLoopPingPong();
 			ZoomDone = true;
 			GAManager.LogDesignEvent("Welcome:Play:Joystick:" + "FireShip" + 1 + ":ZoomTarget");

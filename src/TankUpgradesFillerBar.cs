@@ -147,9 +147,7 @@ public class TankUpgradesFillerBar : FillerBar
     private float StepCountDamage(int index)
     {
         // Cast to float before dividing so integer tables do not truncate the step.
-        float returnValue = (float)(STATCONSTANTS.GunMaxDamage[index]- STATCONSTANTS.GunMinDamage[index])/(float)9;
-
-        return returnValue;  
+        return (float)(STATCONSTANTS.GunMaxDamage[index]- STATCONSTANTS.GunMinDamage[index])/9;
     }
 
     private float StepCountStability(int index)

@@ -108,9 +108,8 @@ public class TurretAimScript : MonoBehaviour
 		if (HelicoptersList.Count > 0) {
 			foreach (GameObject plane in HelicoptersList) {
 				if (this.IsVisible(plane) == true) {
-					float distance = 0;
 					Vector3 heading = plane.transform.position - transform.position;
-					distance = heading.sqrMagnitude;
+					float distance = heading.sqrMagnitude;
 					// MINdistance_HELICOPTER is never set, so it stays 0 and only the upper limit
 					// applies.
 					if (distance < MAXdistance && distance > MINdistance_HELICOPTER) {

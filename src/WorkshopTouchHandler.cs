@@ -45,9 +45,7 @@ public class WorkshopTouchHandler : MonoBehaviour {
         // wrap into 0..360.
         rotationX += tempX;
 
-        Vector3 modifiedRotation = new Vector3(transform.eulerAngles.x, rotationX, 0);
-
-        transform.localEulerAngles = modifiedRotation;
+        transform.localEulerAngles = new Vector3(transform.eulerAngles.x, rotationX, 0);
     }
 
     /// <summary>
