@@ -37,7 +37,7 @@ public class HealthScript : MonoBehaviour
 		GUI.DrawTexture(new Rect(pos.x + positionOffset.x, pos.y + positionOffset.y, width, 8), bgTexture, ScaleMode.ScaleAndCrop, true, 0f);
                             //for the health bar texture
 		
-		GUI.DrawTexture(new Rect(pos.x + positionOffset.x, pos.y + positionOffset.y + 2, width*health, 4), barTexture, ScaleMode.ScaleAndCrop, true, 0f);
+		GUI.DrawTexture(new Rect(pos.x + positionOffset.x, pos.y + positionOffset.y + 2, width*health, height), barTexture, ScaleMode.ScaleAndCrop, true, 0f);
 	}
 
 	/// <summary>

@@ -231,11 +231,11 @@ public class LeaderboardViewHandler : MonoBehaviour
 		
 		SetupRewards(rewards, type);
 		//check for type
-		if(type == 3)
+		if(type == ServerConstants.LEADERBOARD_TYPE_MONTHLY)
 		{
 			timerEnded = OnMonthlyPressed;
 		}
-		else if(type == 2)
+		else if(type == ServerConstants.LEADERBOARD_TYPE_WEEKLY)
 		{
 			timerEnded = OnWeeklyPressed;
 		}
@@ -291,13 +291,13 @@ public class LeaderboardViewHandler : MonoBehaviour
 	
 	public void OnDailyPressed()
 	{
-		ServerCallHandler.LoadLeaderboard(this, 1, (code, message, leaderBoard , news)  =>
+		ServerCallHandler.LoadLeaderboard(this, ServerConstants.LEADERBOARD_TYPE_DAILY, (code, message, leaderBoard , news)  =>
 		                                   {
 			switch (code)
 			{
 			case ServerConstants.ResponceStatusCodes.Success:
 				ServerCallHandler.PrintMessageInLog("Leaderboard Success: " + message);
-				SetupLeaderboard(leaderBoard, leaderBoard.dailyRemainingSeconds ,leaderBoard.dilyRewardLeaderBoard, 1 , news);
+				SetupLeaderboard(leaderBoard, leaderBoard.dailyRemainingSeconds ,leaderBoard.dilyRewardLeaderBoard, ServerConstants.LEADERBOARD_TYPE_DAILY , news);
 				
 				ResetSprites();
 				buttons[0].collider.enabled = false;
@@ -320,13 +320,13 @@ public class LeaderboardViewHandler : MonoBehaviour
 	
 	public void OnWeeklyPressed()
 	{
-		ServerCallHandler.LoadLeaderboard(this, 2, (code, message, leaderBoard , news)  =>
+		ServerCallHandler.LoadLeaderboard(this, ServerConstants.LEADERBOARD_TYPE_WEEKLY, (code, message, leaderBoard , news)  =>
 		                                   {
 			switch (code)
 			{
 			case ServerConstants.ResponceStatusCodes.Success:
 				ServerCallHandler.PrintMessageInLog("Leaderboard Success: " + message);
-				SetupLeaderboard(leaderBoard, leaderBoard.WeeklyRemainingSeconds, leaderBoard.WeeklyRewardLeaderBoard, 2 , news);
+				SetupLeaderboard(leaderBoard, leaderBoard.WeeklyRemainingSeconds, leaderBoard.WeeklyRewardLeaderBoard, ServerConstants.LEADERBOARD_TYPE_WEEKLY , news);
 				
 				ResetSprites();
 				buttons[1].collider.enabled = false;
@@ -346,14 +346,14 @@ public class LeaderboardViewHandler : MonoBehaviour
 	
 	public void OnMonthlyPressed()
 	{
-		ServerCallHandler.LoadLeaderboard(this, 3, (code, message, leaderBoard , news)  =>
+		ServerCallHandler.LoadLeaderboard(this, ServerConstants.LEADERBOARD_TYPE_MONTHLY, (code, message, leaderBoard , news)  =>
 		                                   {
 			switch (code)
 			{
 			case ServerConstants.ResponceStatusCodes.Success:
 				ServerCallHandler.PrintMessageInLog("Leaderboard Success: " + message);
 
-				SetupLeaderboard(leaderBoard, leaderBoard.MonthlyRemainingSeconds, leaderBoard.MonthlyRewardLeaderBoard, 3 , news);
+				SetupLeaderboard(leaderBoard, leaderBoard.MonthlyRemainingSeconds, leaderBoard.MonthlyRewardLeaderBoard, ServerConstants.LEADERBOARD_TYPE_MONTHLY , news);
 				
 				ResetSprites();
 				buttons[2].collider.enabled = false;

@@ -260,7 +260,7 @@ public class LevelWinFail : MonoBehaviour
 			messageToShowOnConnectionScreen = "Loading";
 			// Energy is spent only once the server accepts the mission start; if the server says
 			// there is not enough energy the player is sent to the menu instead.
-			ServerCallHandler.SyncMissionStart (this, EnergyManager.EnergyValue, HealthManager.HealthValue, 3f, 1, Constants.Selected_Level, delegate(ServerConstants.ResponceStatusCodes code, string msg) {
+			ServerCallHandler.SyncMissionStart (this, EnergyManager.EnergyValue, HealthManager.HealthValue, 3f, ServerConstants.SyncMissionStartStatus_DeductEnergy, Constants.Selected_Level, delegate(ServerConstants.ResponceStatusCodes code, string msg) {
 				switch (code) {
 				case ServerConstants.ResponceStatusCodes.Success:
 					EnergyManager.UseEnergy ();

@@ -195,7 +195,7 @@ public class MainMenu : MonoBehaviour
 			return;
 		}
 
-		ServerCallHandler.SyncMissionStart(this, EnergyManager.EnergyValue, HealthManager.HealthValue, 3f, 1, level, delegate(ServerConstants.ResponceStatusCodes code, string msg) {
+		ServerCallHandler.SyncMissionStart(this, EnergyManager.EnergyValue, HealthManager.HealthValue, 3f, ServerConstants.SyncMissionStartStatus_DeductEnergy, level, delegate(ServerConstants.ResponceStatusCodes code, string msg) {
 			HideConnectingScreen();
 			switch (code)
 			{

@@ -391,8 +391,7 @@ public class NewStoreScript : MonoBehaviour
         MoveMainScreenItems();
         SpecialBottomBar.MoveToPostion(0, false, 0.5f);
 
-        // Specials start at counter 8 (see GunIDForGunMoveCounter).
-        gunMoveCounter = 8;
+        gunMoveCounter = GunIDForGunMoveCounter.Special1;
         ButtonsCategorySection.MoveToPostion(0, false, 0.65f);
         CategoryScreenUpgrdaesection.MoveToPostion(0, false, 0.7f);
         GunPrice.text = STATCONSTANTS.gunCashGoldPrice[gunMoveCounter].ToString();
@@ -1084,7 +1083,7 @@ public class NewStoreScript : MonoBehaviour
     {
         MenuScript.ItemSelected();
         MenuScript.storeCamera.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(0);
-        gunMoveCounter = 0;
+        gunMoveCounter = GunIDForGunMoveCounter.Auto1;
 
 
         // The glow components are fetched for each selected ship model.
@@ -1105,7 +1104,7 @@ public class NewStoreScript : MonoBehaviour
     {
         MenuScript.ItemSelected();
         MenuScript.storeCamera.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(1);
-        gunMoveCounter = 1;
+        gunMoveCounter = GunIDForGunMoveCounter.Auto2;
 
 
         _Glows = Guns[gunMoveCounter].GetComponentsInChildren<GlowScript>(); //  We do this since the gun is not static
@@ -1137,7 +1136,7 @@ public class NewStoreScript : MonoBehaviour
     {
         MenuScript.ItemSelected();
         MenuScript.storeCamera.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(2);
-        gunMoveCounter = 2;
+        gunMoveCounter = GunIDForGunMoveCounter.Auto3;
 
 
         _Glows = Guns[gunMoveCounter].GetComponentsInChildren<GlowScript>(); //  We do this since the gun is not static
@@ -1156,7 +1155,7 @@ public class NewStoreScript : MonoBehaviour
     {
         MenuScript.ItemSelected();
         MenuScript.storeCamera.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(3);
-        gunMoveCounter = 3;
+        gunMoveCounter = GunIDForGunMoveCounter.Auto4;
 
 
         _Glows = Guns[gunMoveCounter].GetComponentsInChildren<GlowScript>(); //  We do this since the gun is not static
@@ -1175,7 +1174,7 @@ public class NewStoreScript : MonoBehaviour
     {
         MenuScript.ItemSelected();
         MenuScript.storeCamera.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(4);
-        gunMoveCounter = 4;
+        gunMoveCounter = GunIDForGunMoveCounter.Auto5;
 
 
         _Glows = Guns[gunMoveCounter].GetComponentsInChildren<GlowScript>(); //  We do this since the gun is not static
@@ -1194,7 +1193,7 @@ public class NewStoreScript : MonoBehaviour
     {
         MenuScript.ItemSelected();
         MenuScript.storeCamera.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(5);
-        gunMoveCounter = 5;
+        gunMoveCounter = GunIDForGunMoveCounter.Auto6;
 
 
         _Glows = Guns[gunMoveCounter].GetComponentsInChildren<GlowScript>(); //  We do this since the gun is not static
@@ -1213,7 +1212,7 @@ public class NewStoreScript : MonoBehaviour
     {
         MenuScript.ItemSelected();
         MenuScript.storeCamera.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(6);
-        gunMoveCounter = 6;
+        gunMoveCounter = GunIDForGunMoveCounter.Auto7;
 
 
         _Glows = Guns[gunMoveCounter].GetComponentsInChildren<GlowScript>(); //  We do this since the gun is not static
@@ -1232,7 +1231,7 @@ public class NewStoreScript : MonoBehaviour
     {
         MenuScript.ItemSelected();
         MenuScript.storeCamera.GetComponent<AnimateTweenUsingPositionArray>().MoveToPostion(7);
-        gunMoveCounter = 7;
+        gunMoveCounter = GunIDForGunMoveCounter.Auto8;
 
 
         _Glows = Guns[gunMoveCounter].GetComponentsInChildren<GlowScript>(); //  We do this since the gun is not static
@@ -1250,8 +1249,8 @@ public class NewStoreScript : MonoBehaviour
     void Rifle9()
     {
         MenuScript.ItemSelected();
-        // Counter 24 is Auto9. It is not in the 0..11 range covered by the legend achievement.
-        gunMoveCounter =24;
+        // Auto9 is not in the 0..11 range covered by the legend achievement.
+        gunMoveCounter = GunIDForGunMoveCounter.Auto9;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteRifle(8);
@@ -1275,7 +1274,7 @@ public class NewStoreScript : MonoBehaviour
     void Sniper1()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 0;
+        gunMoveCounter = GunIDForGunMoveCounter.Sniper1;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(1);
         setDownSpriteSniper(0);
@@ -1286,7 +1285,7 @@ public class NewStoreScript : MonoBehaviour
     void Sniper2()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 1;
+        gunMoveCounter = GunIDForGunMoveCounter.Sniper2;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(2);
         setDownSpriteSniper(1);
@@ -1297,7 +1296,7 @@ public class NewStoreScript : MonoBehaviour
     void Sniper3()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 2;
+        gunMoveCounter = GunIDForGunMoveCounter.Sniper3;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(3);
         setDownSpriteSniper(2);
@@ -1308,7 +1307,7 @@ public class NewStoreScript : MonoBehaviour
     void Sniper4()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 3;
+        gunMoveCounter = GunIDForGunMoveCounter.Sniper4;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(4);
         setDownSpriteSniper(3);
@@ -1320,7 +1319,7 @@ public class NewStoreScript : MonoBehaviour
     {
         MenuScript.ItemSelected();
         // Sniper5..8 use counters 12..15.
-        gunMoveCounter = 12;
+        gunMoveCounter = GunIDForGunMoveCounter.Sniper5;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteSniper(4);
@@ -1331,7 +1330,7 @@ public class NewStoreScript : MonoBehaviour
     void Sniper6()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 13;
+        gunMoveCounter = GunIDForGunMoveCounter.Sniper6;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteSniper(5);
@@ -1342,7 +1341,7 @@ public class NewStoreScript : MonoBehaviour
     void Sniper7()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 14;
+        gunMoveCounter = GunIDForGunMoveCounter.Sniper7;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteSniper(6);
@@ -1353,7 +1352,7 @@ public class NewStoreScript : MonoBehaviour
     void Sniper8()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 15;
+        gunMoveCounter = GunIDForGunMoveCounter.Sniper8;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteSniper(7);
@@ -1364,7 +1363,7 @@ public class NewStoreScript : MonoBehaviour
     void Special1()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 8;
+        gunMoveCounter = GunIDForGunMoveCounter.Special1;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteSpecial(0);
@@ -1375,7 +1374,7 @@ public class NewStoreScript : MonoBehaviour
     void Special2()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 9;
+        gunMoveCounter = GunIDForGunMoveCounter.Special2;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteSpecial(1);
@@ -1386,7 +1385,7 @@ public class NewStoreScript : MonoBehaviour
     void Special3()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 10;
+        gunMoveCounter = GunIDForGunMoveCounter.Special3;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteSpecial(2);
@@ -1397,7 +1396,7 @@ public class NewStoreScript : MonoBehaviour
     void Special4()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 11;
+        gunMoveCounter = GunIDForGunMoveCounter.Special4;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteSpecial(3);
@@ -1409,7 +1408,7 @@ public class NewStoreScript : MonoBehaviour
     {
         MenuScript.ItemSelected();
         // Special5..8 use counters 20..23.
-        gunMoveCounter = 20;
+        gunMoveCounter = GunIDForGunMoveCounter.Special5;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteSpecial(4);
@@ -1420,7 +1419,7 @@ public class NewStoreScript : MonoBehaviour
     void Special6()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 21;
+        gunMoveCounter = GunIDForGunMoveCounter.Special6;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteSpecial(5);
@@ -1431,7 +1430,7 @@ public class NewStoreScript : MonoBehaviour
     void Special7()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 22;
+        gunMoveCounter = GunIDForGunMoveCounter.Special7;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteSpecial(6);
@@ -1442,7 +1441,7 @@ public class NewStoreScript : MonoBehaviour
     void Special8()
     {
         MenuScript.ItemSelected();
-        gunMoveCounter = 23;
+        gunMoveCounter = GunIDForGunMoveCounter.Special8;
         UpdateGunsStats(gunMoveCounter);
         CheckGunStatus(gunMoveCounter + 1);
         setDownSpriteSpecial(7);
