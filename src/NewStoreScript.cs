@@ -560,7 +560,9 @@ public class NewStoreScript : MonoBehaviour
         Tank3DMenuTutorialManager.SetPostPlayTutorialDone(1);
 
         // Compares against the gold price stored by the last OnX call.
-        if (Constants.getPlayerCoins() >= RequiredCoins)
+        int count = Constants.getPlayerCoins();
+
+        if (count >= RequiredCoins)
         {
             MenuScript.SetIgnoreInput(true);
             UpgradeConfirmation.MoveToPostion(0, false, 0);
@@ -688,7 +690,8 @@ public class NewStoreScript : MonoBehaviour
         UpgradeWithCashEvent();
         Tank3DMenuTutorialManager.SetPostPlayTutorialDone(1);
 
-        if (Constants.getPlayerCash() >= RquiredCash)
+        int count1 = Constants.getPlayerCash();
+        if (count1 >= RquiredCash)
         {
             MenuScript.SetIgnoreInput(true);
             UpgradeConfirmation.MoveToPostion(0, false, 0);
